@@ -1,0 +1,10 @@
+namespace CaltaNia.Models.Bom
+{
+    /// <summary>Configuration settings</summary>
+    public class Config
+    {
+
+        /// <summary>Gets or sets the filters configuration.</summary>
+        public ConfigBomSummaryFilter[] Filters { get; set; }
+    }
+}

@@ -1,0 +1,212 @@
+using System.Collections.Generic;
+
+namespace CaltaNia.Models.Siz
+{
+    public static class DefaultDsZcol
+    {
+        public static IEnumerable<SizModel.DsZcol> Default()
+        {
+            return new List<SizModel.DsZcol>()
+            {
+                new SizModel.DsZcol()
+                {
+                    Name = "1.5Z20X6 ",
+                    Depth = 7.87,
+                    WebThicknessTop = 2.56,
+                    WebThicknessBottom = 2.36,
+                    Thickness = 0.059,
+                    LipSize = 0.91,
+                    FilletRadius = 0.188,
+                    Degree = 50,
+                    CrossSectionalArea = 0.839,
+                    UnitWeight = 2.86,
+                    DistanceToCentroidBottom = 3.99,
+                    MomentOfInertiaX = 7.841,
+                    SectionModulusTop = 2.021,
+                    SectionModulusBottom = 1.965,
+                    RadiusOfGyrationX = 3.057,
+                    MomentOfInertiaYTop = 0.696,
+                    MomentOfInertiaYBottom = 0.629,
+                    SectionModulusY = 0.432,
+                    RadiusOfGyrationY = 1.256
+                },
+                new SizModel.DsZcol()
+                {
+                    Name = "2.0Z20X6 ",
+                    Depth = 7.87,
+                    WebThicknessTop = 2.56,
+                    WebThicknessBottom = 2.36,
+                    Thickness = 0.079,
+                    LipSize = 0.93,
+                    FilletRadius = 0.188,
+                    Degree = 50,
+                    CrossSectionalArea = 1.117,
+                    UnitWeight = 3.80,
+                    DistanceToCentroidBottom = 3.99,
+                    MomentOfInertiaX = 10.376,
+                    SectionModulusTop = 2.674,
+                    SectionModulusBottom = 2.601,
+                    RadiusOfGyrationX = 3.047,
+                    MomentOfInertiaYTop = 0.927,
+                    MomentOfInertiaYBottom = 0.837,
+                    SectionModulusY = 0.574,
+                    RadiusOfGyrationY = 1.257
+                },
+                new SizModel.DsZcol()
+                {
+                    Name = "2.5Z20X6 ",
+                    Depth = 7.87,
+                    WebThicknessTop = 2.56,
+                    WebThicknessBottom = 2.36,
+                    Thickness = 0.098,
+                    LipSize = 0.85,
+                    FilletRadius = 0.188,
+                    Degree = 45,
+                    CrossSectionalArea = 1.376,
+                    UnitWeight = 4.68,
+                    DistanceToCentroidBottom =3.991 ,
+                    MomentOfInertiaX = 12.720,
+                    SectionModulusTop = 3.279,
+                    SectionModulusBottom = 3.188,
+                    RadiusOfGyrationX = 3.040,
+                    MomentOfInertiaYTop = 1.088,
+                    MomentOfInertiaYBottom = 0.981,
+                    SectionModulusY = 0.675,
+                    RadiusOfGyrationY = 1.226
+                },
+                new SizModel.DsZcol()
+                {
+                    Name = "1.5Z25X6",
+                    Depth = 9.84,
+                    WebThicknessTop = 2.56,
+                    WebThicknessBottom = 2.36,
+                    Thickness = 0.059,
+                    LipSize = 0.91,
+                    FilletRadius = 0.188,
+                    Degree = 50,
+                    CrossSectionalArea = 0.955,
+                    UnitWeight = 3.25,
+                    DistanceToCentroidBottom = 4.98,
+                    MomentOfInertiaX =13.304,
+                    SectionModulusTop = 2.738,
+                    SectionModulusBottom = 2.671,
+                    RadiusOfGyrationX = 3.731,
+                    MomentOfInertiaYTop = 0.700,
+                    MomentOfInertiaYBottom = 0.625,
+                    SectionModulusY = 0.431,
+                    RadiusOfGyrationY = 1.178
+                },
+                new SizModel.DsZcol()
+                {
+                    Name = "2.0Z25X6",
+                    Depth = 9.84,
+                    WebThicknessTop = 2.56,
+                    WebThicknessBottom = 2.36,
+                    Thickness = 0.071,
+                    LipSize = 0.93,
+                    FilletRadius = 0.188,
+                    Degree = 50,
+                    CrossSectionalArea = 1.15,
+                    UnitWeight = 3.91,
+                    DistanceToCentroidBottom = 4.98,
+                    MomentOfInertiaX = 15.966,
+                    SectionModulusTop = 3.285,
+                    SectionModulusBottom = 3.206,
+                    RadiusOfGyrationX = 3.726,
+                    MomentOfInertiaYTop = 0.846,
+                    MomentOfInertiaYBottom = 0.757,
+                    SectionModulusY = 0.520,
+                    RadiusOfGyrationY = 1.181
+                },
+                new SizModel.DsZcol()
+                {
+                    Name = "2.5Z25X6",
+                    Depth = 9.84,
+                    WebThicknessTop = 2.56,
+                    WebThicknessBottom = 2.36,
+                    Thickness = 0.105,
+                    LipSize = 0.99,
+                    FilletRadius = 0.188,
+                    Degree = 50,
+                    CrossSectionalArea = 1.701,
+                    UnitWeight = 5.79,
+                    DistanceToCentroidBottom = 4.98,
+                    MomentOfInertiaX = 23.438,
+                    SectionModulusTop = 4.823,
+                    SectionModulusBottom = 4.706,
+                    RadiusOfGyrationX = 3.712,
+                    MomentOfInertiaYTop = 1.273,
+                    MomentOfInertiaYBottom = 1.139,
+                    SectionModulusY = 0.777,
+                    RadiusOfGyrationY = 1.191
+                },
+                new SizModel.DsZcol()
+                {
+                    Name = "1.5Z30X6",
+                    Depth = 11.81,
+                    WebThicknessTop = 2.56,
+                    WebThicknessBottom = 2.36,
+                    Thickness = 0.059,
+                    LipSize = 0.91,
+                    FilletRadius = 0.188,
+                    Degree = 45,
+                    CrossSectionalArea = 1.072,
+                    UnitWeight = 3.65,
+                    DistanceToCentroidBottom = 5.97,
+                    MomentOfInertiaX = 20.676,
+                    SectionModulusTop = 3.540,
+                    SectionModulusBottom = 3.464,
+                    RadiusOfGyrationX = 4.391,
+                    MomentOfInertiaYTop = 0.715,
+                    MomentOfInertiaYBottom = 0.634,
+                    SectionModulusY = 0.430,
+                    RadiusOfGyrationY = 1.121
+                },
+                new SizModel.DsZcol()
+                {
+                    Name = "2.0Z30X6",
+                    Depth = 11.81,
+                    WebThicknessTop = 2.56,
+                    WebThicknessBottom = 2.36,
+                    Thickness = 0.071,
+                    LipSize = 0.93,
+                    FilletRadius = 0.188,
+                    Degree = 50,
+                    CrossSectionalArea = 1.29,
+                    UnitWeight = 4.39,
+                    DistanceToCentroidBottom = 5.97,
+                    MomentOfInertiaX = 24.761,
+                    SectionModulusTop = 4.240,
+                    SectionModulusBottom = 4.148,
+                    RadiusOfGyrationX = 4.382,
+                    MomentOfInertiaYTop = 0.850,
+                    MomentOfInertiaYBottom = 0.753,
+                    SectionModulusY = 0.520,
+                    RadiusOfGyrationY = 1.115
+                },
+                new SizModel.DsZcol()
+                {
+                    Name = "2.5Z30X6",
+                    Depth = 11.81,
+                    WebThicknessTop = 2.56,
+                    WebThicknessBottom = 2.36,
+                    Thickness = 0.105,
+                    LipSize = 0.99,
+                    FilletRadius = 0.188,
+                    Degree = 50,
+                    CrossSectionalArea = 1.908,
+                    UnitWeight = 6.49,
+                    DistanceToCentroidBottom = 5.969,
+                    MomentOfInertiaX = 36.411,
+                    SectionModulusTop = 6.234,
+                    SectionModulusBottom = 6.099,
+                    RadiusOfGyrationX = 4.369,
+                    MomentOfInertiaYTop = 1.278,
+                    MomentOfInertiaYBottom = 1.134,
+                    SectionModulusY = 0.776,
+                    RadiusOfGyrationY = 1.125
+                },
+            };
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using SizModel;
+
+namespace CaltaNia.Models.Siz
+{
+    public class DsCableSettings
+    {
+        public double MinCableDiameter { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using SizModel;
+
+namespace CaltaNia.Models.Siz
+{
+    public class DsJambSettings
+    {
+        public double MinDepth { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using SizModel;
+
+namespace CaltaNia.Models.Siz
+{
+    public class DsWgirtSettings
+    {
+        public double MinimumDepthInches { get; set; }
+
+        public double MinimumAreaInchesSquared { get; set; }
+    }
+}

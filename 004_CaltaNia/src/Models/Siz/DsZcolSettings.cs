@@ -1,0 +1,9 @@
+using SizModel;
+
+namespace CaltaNia.Models.Siz
+{
+    public class DsZcolSettings
+    {
+        public double MinimumDepthInches { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using SizModel;
+
+namespace CaltaNia.Models.Siz
+{
+    public class DsZgirtSettings
+    {
+        public double MinimumDepthInches { get; set; }
+    }
+}

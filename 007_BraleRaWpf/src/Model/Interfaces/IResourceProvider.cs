@@ -1,0 +1,10 @@
+namespace BraleRa.Wpf.Model.Interfaces
+{
+    /// <summary>
+    /// Supplies a credential.
+    /// </summary>
+    public interface IResourceProvider
+    {
+        string GetCredential();
+    }
+}

@@ -1,0 +1,9 @@
+namespace BraleRa.Wpf.Services
+{
+    public interface IJobFolderSyncListener
+    {
+        Task OnSyncCompletedAsync();
+
+        Task OnJobFolderSyncPropertyUpdatedAsync(string name);
+    }
+}

@@ -1,0 +1,3 @@
+namespace BraleRa.Wpf.Services
+{
+}
