@@ -2,8 +2,7 @@
  * Groups summary totals into categories, each adding up length from text values in either metric
  * or imperial form and reporting it in a common unit.
  */
-using ExtensionMethods;
-using GalviVia.Library;
+using CaltaNia.Library;
 using System;
 using System.Collections.Generic;
 using System.Linq;

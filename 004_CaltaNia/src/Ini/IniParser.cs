@@ -50,6 +50,9 @@ namespace CaltaNia.Ini {
     }
 
 
+    // Older copies of IniAssemblyPart, IniComponentPart and IniPart, left out of the build: the
+    // readers use the ones in IniModelClasses.cs, whose RevisedLength falls back to Length.
+#if INI_PARSER_PART_COPIES
     public class IniAssemblyPart : IniPart {
         public string Shape { get; set; }
         public string Detail { get; set; }
@@ -99,6 +102,7 @@ namespace CaltaNia.Ini {
 
         public Dictionary<string, string> Properties { get; set; }
     }
+#endif
 
 
     public class IniConverter {

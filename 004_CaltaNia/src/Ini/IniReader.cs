@@ -6,9 +6,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
-using ExtensionMethods;
-using GalviVia.Bom;
-using CaltaNia.Bom;
+using CaltaNia.Models.Bom;
 using IniParser;
 
 namespace CaltaNia.Ini

@@ -4,8 +4,7 @@
  * another. Rows are numbered by a running counter, so the values and formats for the same block
  * must stay in step.
  */
-using ExtensionMethods;
-using GalviVia.Bom;
+using CaltaNia.Models.Bom;
 using Microsoft.Win32;
 using SpreadsheetUtil;
 using System;

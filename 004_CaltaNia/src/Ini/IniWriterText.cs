@@ -7,10 +7,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using GalviVia.Bom;
+using CaltaNia.Models.Bom;
 
-using ExtensionMethods;
-using GalviVia.Library;
 
 namespace CaltaNia.Ini
 {

@@ -5,10 +5,9 @@ namespace CaltaNia.Models;
 public class EaveExtensionData
 {
     /// <summary>
-    /// This is the context key that starts a new record; its header keeps the leading '*' because
-    /// it is matched before that marker is stripped.
+    /// This is the context key that starts a new record.
     /// </summary>
-    [SequentialHeader("*Wall Id", IsContextKey = true)]
+    [SequentialHeader("Wall Id", IsContextKey = true)]
     public int WallId { get; set; }
 
     [SequentialHeader("No. Ext")]

@@ -121,7 +121,7 @@ public class FileParserResolver : IFileParserResolver
             },
             new ParserInfo
             {
-                FileNamePattern = "DSPANEL.siz",
+                FileNamePattern = "DS_PANEL.SIZ",
                 ParserType = typeof(DsPanelReader),
                 SupportedExtensions = [".siz"]
             },

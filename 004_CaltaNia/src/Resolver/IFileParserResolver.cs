@@ -1,5 +1,3 @@
-using CaltaNia.Parsers;
-using CaltaNia.Resolver.SizParser;
 
 namespace CaltaNia.Resolver;
 

@@ -260,7 +260,7 @@ public class SeismicInReader
             {
                 // Splits only at the first '=', so a value may itself contain '='; for example
                 // "A=b=c" gives the key "A" and the value "b=c".
-                var parts = line.Split('=', 2);
+                var parts = line.Split(new[] { '=' }, 2);
                 if (parts.Length == 2)
                 {
                     var key = parts[0].Trim();

@@ -1,4 +1,4 @@
-using CaltaNia.Models;
+using CaltaNia.Core.Models;
 using System;
 
 namespace CaltaNia.Utilities

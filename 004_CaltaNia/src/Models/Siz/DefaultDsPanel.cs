@@ -1,4 +1,4 @@
-using SizModel;
+using static CaltaNia.Models.Siz.SizModel;
 
 namespace CaltaNia.Models.Siz;
 

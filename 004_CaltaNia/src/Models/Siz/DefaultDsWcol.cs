@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using static SizModel;
+using static CaltaNia.Models.Siz.SizModel;
 
 namespace CaltaNia.Models.Siz
 {

@@ -1,5 +1,3 @@
-using SizModel;
-
 namespace CaltaNia.Models.Siz
 {
     public class DsDcolSettings

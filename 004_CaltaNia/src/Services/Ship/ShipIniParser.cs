@@ -12,8 +12,12 @@ public partial class ShipIniParser
     /// <summary>
     /// Section names have a PIECE:RECORDXXX naming structure.
     /// </summary>
+#if NET7_0_OR_GREATER
     [GeneratedRegex(@"PIECE:RECORD\d+")]
     private static partial Regex PieceRecordSectionRegex();
+#else
+    private static Regex PieceRecordSectionRegex() => new(@"PIECE:RECORD\d+");
+#endif
     
     /// <summary>
     /// Only sections named PIECE:RECORD followed by digits become pieces; every other section in

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using CaltaNia.Constants;
 using CaltaNia.Models.Siz;
-using CaltaNia.Models.Siz.SizModel;
+using static CaltaNia.Models.Siz.SizModel;
 
 namespace CaltaNia.Services.Siz;
 

@@ -1,6 +1,6 @@
 using System.Text.RegularExpressions;
 using CaltaNia.Models.Siz;
-using CaltaNia.Models.Siz.SizModel;
+using static CaltaNia.Models.Siz.SizModel;
 
 namespace CaltaNia.Services.Siz;
 

@@ -1,4 +1,4 @@
-using GalviVia.Library;
+using CaltaNia.Library;
 using System;
 
 namespace CaltaNia.ShipIni.Model

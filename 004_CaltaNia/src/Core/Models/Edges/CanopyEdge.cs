@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using CaltaNia.Models.Edges;
 
-using CanopyType = CanopyParser.Models.Canopys.CanopyType;
 
 /// <summary>
 /// Represents an edge associated with a canopy structure, containing detailed geometric, metadata,
