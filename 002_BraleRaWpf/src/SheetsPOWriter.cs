@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using GalviVia.Bom;
-using GalviVia.Library;
-using CaltaNia.Bom;
+using CaltaNia.Models.Bom;
+using CaltaNia.Library;
 using SpreadsheetUtil;
 
 namespace BraleRa.Wpf;

@@ -28,6 +28,7 @@ namespace ALTENOR.Common.Dto
         /// time, and strings start empty rather than null.
         /// </summary>
         [Obsolete("For serialization only", true)]
+        [System.Text.Json.Serialization.JsonConstructor]
         private FileDto()
             : this(default, string.Empty, default, default, string.Empty, default, default, default, default, string.Empty, default, default, false)
         {

@@ -1,6 +1,5 @@
-using GalviVia.Bom;
-using CaltaNia.Bom;
-using CaltaNia.Config;
+using CaltaNia.Models.Bom;
+using CaltaNia.Services.Bom;
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -87,7 +86,7 @@ namespace BraleRa
             watcher = new FileSystemWatcher(folder);
             watcher.NotifyFilter = NotifyFilters.LastWrite;
             watcher.Changed += OnBomChanged;
-            watcher.Filter = "BOM.out";
+            watcher.Filter = BomReader.BomFileName; // the name BomReader reads (BOM.OUT); Linux matches case
             watcher.IncludeSubdirectories = false;
             watcher.EnableRaisingEvents = true;
             // read the files currently in the BOM (if any)

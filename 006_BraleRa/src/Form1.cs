@@ -1,10 +1,9 @@
-using GalviVia.Bom;
-using GalviVia.Library;
-using CaltaNia;
-using CaltaNia.Config;
+using CaltaNia.Models;
+using CaltaNia.Models.Bom;
+using CaltaNia.Services;
+using CaltaNia.Library;
 using CaltaNia.Ini;
-using CaltaNia.ShipIni;
-using CaltaNia.ShipIni.Model;
+using CaltaNia.Models.Ship;
 using Newtonsoft.Json;
 using SpreadsheetUtil;
 using System;
@@ -291,25 +290,5 @@ namespace BraleRa {
             MessageBox.Show("Plates Sheet creation complete.");
             Process.Start(sheets.Url);
         }
-    }
-
-    public class GeneratePORequest {
-        public Config Config { get; set; }
-        public JobData JobData { get; set; } = new JobData();
-        public BomSummary Summary { get; set; }
-        public CaltaNia.Bom.FilteredSummary FilteredSummary { get; set; } = new CaltaNia.Bom.FilteredSummary();
-        public JobInfo JobInfo { get; set; } = new JobInfo();
-        public Dictionary<string, string> ReplacementStrings { get; set; } = new Dictionary<string, string>();
-
-        public Shipper Shipper { get; set; }
-        public Dictionary<string, string> ShippingInsulation { get; set; } = new Dictionary<string, string>();
-        public Dictionary<string, string> ShippingBuilding { get; set; } = new Dictionary<string, string>();
-        public Dictionary<string, string> ShippingPortPrime { get; set; } = new Dictionary<string, string>();
-        public Dictionary<string, string> ShippingPortSecondary { get; set; } = new Dictionary<string, string>();
-        public CaltaNia.Ini.BomPunches Punches { get; set; }
-        public string DealerCode { get; set; }
-        public string JobNumber { get; set; }
-        public string ProjectName { get; set; }
-        public string Destination { get; set; }
     }
 }

@@ -6,8 +6,8 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using GalviVia;
-using GalviVia.Bom;
+using CaltaNia.Models.Bom;
+using CaltaNia.Services.Bom;
 using SpreadsheetUtil;
 
 namespace BraleRa

@@ -12,9 +12,11 @@ namespace BraleRa
     using System.Drawing;
     using System.IO;
     using System.Net.Http;
-    using CaltaNia.ShipIni;
-    using CaltaNia.ShipIni.Model;
+    using CaltaNia.Services.Ship;
+    using CaltaNia.Models.Ship;
+    using CaltaNia.Services.Bom;
     using CaltaNia.Ini;
+    using BraleRa.Wpf;
 
     public class GeneratePO : Form
     {
@@ -100,6 +102,8 @@ namespace BraleRa
 
             var iniJob = IniReader.Read(this.request.Summary);
             this.request.Punches = new BomPunches(iniJob);
+
+            BomReader.Read(this.request.Summary, this.request.FilteredSummary, this.request.Config);
 
             if (!string.IsNullOrEmpty(this.request.JobNumber))
             {

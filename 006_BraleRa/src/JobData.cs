@@ -1,4 +1,4 @@
-using GalviVia.Bom;
+using CaltaNia.Models.Bom;
 
 namespace BraleRa
 {

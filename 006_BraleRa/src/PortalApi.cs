@@ -9,8 +9,13 @@ using System.Threading.Tasks;
 
 namespace BraleRa
 {
-    public class ZipCodesResult : Dictionary<string, Object>
+    public class ZipCodesResult : Dictionary<string, ZipCodeDistance>
     {
+    }
+
+    public class ZipCodeDistance
+    {
+        public double? Distance { get; set; }
     }
 
     public class Address

@@ -1,7 +1,6 @@
 using SpreadsheetUtil;
-using GalviVia.Bom;
-using GalviVia.Other;
-using GalviVia.Library;
+using CaltaNia.Models.Bom;
+using CaltaNia.Library;
 using System.Collections.Generic;
 using System.Linq;
 using System;
@@ -223,7 +222,7 @@ namespace BraleRa
 				{
 					accessoryRow++;
 
-					reqJobDetails.Add(string.Format("{0}!A{1}:B{2}", "Job Details", accessoryRow, accessoryRow), new string[]
+					reqJobDetails.Add(string.Format("{0}!A{1}:B{2}", "Job Details", accessoryRow, accessoryRow), new object[]
 					{
 						acc.Quantity,
 					   	acc.Name
@@ -354,7 +353,7 @@ namespace BraleRa
 				var totalsRow = curRow + headerRow;
 				BomPart p;
 
-				for (int i = 0; i < page.Parts.Length; i++)
+				for (int i = 0; i < page.Parts.Count; i++)
 				{
 					p = page.Parts[i];
 					rowIndex = curRow + headerRow;

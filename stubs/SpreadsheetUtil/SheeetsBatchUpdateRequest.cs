@@ -31,7 +31,7 @@ public class SheeetsBatchUpdateRequest
     {
         changes.Add(workbook =>
         {
-            var style = Resolve(workbook, range).Style;
+            var style = Style(workbook, range);
             if (backgroundColor != null)
             {
                 style.Fill.BackgroundColor = Color(backgroundColor);
@@ -120,6 +120,13 @@ public class SheeetsBatchUpdateRequest
     {
         var bang = range.LastIndexOf('!');
         return range.Substring(bang + 1).Replace("$", string.Empty).Trim();
+    }
+
+    /// <summary>The style of the range's cells; a whole-column range ("BOM!G:G") styles the columns themselves.</summary>
+    private static IXLStyle Style(XLWorkbook workbook, string range)
+    {
+        var cells = Resolve(workbook, range);
+        return Address(range).Any(char.IsDigit) ? cells.Style : cells.Worksheet.Columns(Address(range)).Style;
     }
 
     /// <summary>The cells an A1 range names; a range without a tab name is on the first tab.</summary>

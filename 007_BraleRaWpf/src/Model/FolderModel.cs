@@ -163,7 +163,7 @@ public class FolderModel : BaseModel
     }
 }
 
-public class JobDataModel : FolderModel
+public partial class JobDataModel : FolderModel
 {
     public JobStatus Status { get; set; }
     /// <summary>

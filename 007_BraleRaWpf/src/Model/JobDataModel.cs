@@ -8,7 +8,7 @@ using SpreadsheetUtil;
 
 namespace BraleRa.Wpf.Model
 {
-    public class JobDataModel : BaseModel
+    public partial class JobDataModel // the rest (base FolderModel, status, shipping) is in FolderModel.cs
     {
         private string _dealerCode;
         private string _jobNumber;

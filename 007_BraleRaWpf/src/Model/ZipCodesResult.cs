@@ -1,11 +1,16 @@
 /*
- * A string-keyed dictionary of untyped values, adding no members of its own.
+ * The portal's distances from one destination zip, keyed by the origin zip code.
  */
 using System.Collections.Generic;
 
 namespace BraleRa.Wpf.Model
 {
-    public class ZipCodesResult: Dictionary<string, object>
+    public class ZipCodesResult: Dictionary<string, ZipCodeDistance>
     {
+    }
+
+    public class ZipCodeDistance
+    {
+        public double? Distance { get; set; }
     }
 }

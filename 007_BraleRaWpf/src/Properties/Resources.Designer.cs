@@ -46,5 +46,23 @@ namespace BraleRa.Wpf.Properties {
                 resourceCulture = value;
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to the spreadsheet service credentials.
+        /// </summary>
+        internal static string Credentials {
+            get {
+                return ResourceManager.GetString("Credentials", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to { "DefaultPOTemplate": "", "Filters": [] }.
+        /// </summary>
+        internal static string ConfigBomSummary {
+            get {
+                return ResourceManager.GetString("ConfigBomSummary", resourceCulture);
+            }
+        }
     }
 }

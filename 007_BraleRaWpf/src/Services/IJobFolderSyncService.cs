@@ -50,7 +50,8 @@ namespace BraleRa.Wpf.Services
     /// </summary>
     public enum JobDataChangeType
     {
-        FolderPathChanged,
+        JobLoaded,
+        JobOpened,
         PropertiesChanged,
         JobClosed
     }

@@ -3,7 +3,6 @@ using ALTENOR.Common.Dto;
 using ALTENOR.Common.Enums;
 using ALTENOR.Common.Helpers;
 using Microsoft.Extensions.Logging;
-using BraleRa.Wpf.Handler;
 using BraleRa.Wpf.Model;
 
 namespace BraleRa.Wpf.Services;
@@ -216,7 +215,9 @@ public class JobDataService(
 	private async Task PersistJobDataAndNotifyInitializationAsync()
 	{
 		await SaveSolrifenSettingsAsync(_folderPath!, _data!);
-		await NotifyJobDataChangedAsync(JobDataChangeType.FolderPathChanged);
+		// JobLoaded builds the tabs, watcher and parser; JobOpened then starts the folder sync.
+		await NotifyJobDataChangedAsync(JobDataChangeType.JobLoaded);
+		await NotifyJobDataChangedAsync(JobDataChangeType.JobOpened);
 	}
 
 	/// <summary>
@@ -352,7 +353,7 @@ public class JobDataService(
 		if (!string.IsNullOrEmpty(jobData.FolderId))
 		{
 			// A case-sensitive substring test on the full path decides the sold type.
-			SoldType soldType = fullPath.Contains(@"C:\QMS_SOLD")
+			SoldType soldType = fullPath.Contains(Infrastructure.Constants.RaldemexSold)
 				? SoldType.Sold
 				: SoldType.NotSold;
 

@@ -10,7 +10,6 @@ using ALTENOR.Common.Dto;
 using Microsoft.Extensions.Logging;
 using Prism.Dialogs;
 using Prism.Ioc;
-using BraleRa.Wpf.Services.PrismDialogService.Api;
 using BraleRa.Wpf.Services.PrismDialogService;
 
 namespace BraleRa.Wpf.Services

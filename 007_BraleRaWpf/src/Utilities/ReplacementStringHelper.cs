@@ -123,8 +123,8 @@ namespace BraleRa.Wpf.Utilities
                 // Based on RoofType, return a more descriptive string used in the original summary
                 return m.RoofType switch
                 {
-                    RoofKind.Gable => "Gable",
-                    RoofKind.Asymmetrical => "Asymmetrical",
+                    RoofKind.SymGable => "Gable",
+                    RoofKind.AsymGable => "Asymmetrical",
                     RoofKind.SingleSlopeLeft => "Single slope",
                     RoofKind.SingleSlopeRight => "Single slope",
                     _ => string.IsNullOrWhiteSpace(m.BuildingType) ? "Gable" : m.BuildingType

@@ -1,5 +1,4 @@
 using BraleRa.Wpf.Infrastructure.Base;
-using BraleRa.Wpf.Infrastructure.RuleEngine;
 using BraleRa.Wpf.Model;
 using BraleRa.Wpf.Services;
 using BraleRa.Wpf.Services.PrismDialogService;

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using BraleRa.Wpf.Infrastructure.Base;
-using BraleRa.Wpf.Infrastructure.RuleEngine;
 using BraleRa.Wpf.Model;
 using BraleRa.Wpf.Services;
 using ALTENOR.Common.Enums;

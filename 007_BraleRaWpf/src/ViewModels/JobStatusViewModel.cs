@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using AutoMapper;
-using CoreUtils.Extensions;
 using BraleRa.Wpf.Infrastructure.Base;
 using BraleRa.Wpf.Model;
 using BraleRa.Wpf.Services;

@@ -514,7 +514,7 @@ public class MainViewModel : BaseViewModel, IJobDataListener
 				// Begin sync (now operating on hidden folder)
 				try
 				{
-					await _jobFolderSyncService.PerformSyncAsync();
+					await _jobFolderSyncService.PerformSyncAsync(useHiddenFolder: true);
 				}
 				catch (FileSyncException ex)
 				{

@@ -1,5 +1,4 @@
 using BraleRa.Wpf.Infrastructure.Base;
-using BraleRa.Wpf.Messages;
 using BraleRa.Wpf.Model;
 using BraleRa.Wpf.Services;
 using ALTENOR.Common.Dto;

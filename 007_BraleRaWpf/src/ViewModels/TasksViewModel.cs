@@ -4,8 +4,6 @@ using BraleRa.Wpf.Infrastructure.Base;
 using BraleRa.Wpf.Model;
 using BraleRa.Wpf.Services;
 using BraleRa.Wpf.Services.PrismDialogService;
-using BraleRa.Wpf.Services.SystemDialogService;
-using ALTENOR.Common.Diagnostics;
 using ALTENOR.Common.Dto;
 using Microsoft.Extensions.Logging;
 using Prism.Commands;

@@ -3,7 +3,6 @@
  */
 using System;
 using System.Runtime.CompilerServices;
-using BraleRa.Wpf.Infrastructure.Command;
 using Prism.Commands;
 using Prism.Mvvm;
 

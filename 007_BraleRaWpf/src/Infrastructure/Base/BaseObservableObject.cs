@@ -12,7 +12,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using BraleRa.Wpf.Infrastructure.Command;
 using Prism.Commands;
 
 namespace BraleRa.Wpf.Infrastructure.Base

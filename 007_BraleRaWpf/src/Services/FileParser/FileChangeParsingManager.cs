@@ -4,7 +4,7 @@
  * and ParseFailed events are only logged here. Both sets of subscriptions are made in the
  * constructor and removed in Dispose, which also disposes the service.
  */
-using BraleRa.Wpf.Services.Interface;
+using BraleRa.Wpf.Model.FileParser;
 using Microsoft.Extensions.Logging;
 
 namespace BraleRa.Wpf.Services.FileParser

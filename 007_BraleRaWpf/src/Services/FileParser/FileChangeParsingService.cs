@@ -7,7 +7,6 @@
  */
 using BraleRa.Wpf.Model.FileParser;
 using BraleRa.Wpf.Model.FolderWatcher;
-using BraleRa.Wpf.Services.Interface;
 using Microsoft.Extensions.Logging;
 using Prism.Events;
 

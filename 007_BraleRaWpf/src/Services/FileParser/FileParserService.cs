@@ -8,7 +8,6 @@
  */
 using System.Reflection;
 using BraleRa.Wpf.Model.FileParser;
-using BraleRa.Wpf.Services.Interface;
 using CaltaNia.Models;
 using CaltaNia.Models.Bom;
 using CaltaNia.Resolver;

@@ -6,7 +6,6 @@
  * subscribes to the job data service and the watcher's error event, and Dispose removes both
  * subscriptions and disposes the watcher.
  */
-using BraleRa.Wpf.Services.Interface;
 using Microsoft.Extensions.Logging;
 
 namespace BraleRa.Wpf.Services.FolderWatcher

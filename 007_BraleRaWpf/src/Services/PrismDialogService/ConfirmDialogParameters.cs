@@ -7,6 +7,15 @@ namespace BraleRa.Wpf.Services.PrismDialogService;
 /// </summary>
 public class ConfirmDialogParameters
 {
+    public ConfirmDialogParameters(string title, string message, IList<DialogButtonOption> buttons = null, double? width = null, double? height = null)
+    {
+        Title = title;
+        Message = message;
+        Buttons = buttons;
+        Width = width;
+        Height = height;
+    }
+
     /// <summary>
     /// Gets or sets the title of the dialog box.
     /// </summary>

@@ -244,8 +244,8 @@ public class SheetsBomWriter
             {
                 row = $"{i + rowIndex}";
                 // Weights, lengths and punch positions all go through the converter. inputIsMetric
-                // tells it which units the parsed values are in.
-                var converter = new UnitConverter(inputIsMetric);
+                // tells it which units the parsed values are in; the BOM is written in metric.
+                var converter = new UnitConverter(inputIsMetric, true);
                 var weight = converter.ConvertWeight(piece.Weight);
                 // A zero length is treated as 1 so the weight / length division below cannot
                 // divide by zero. Such pieces get their raw weight in K instead of a formula.
@@ -275,8 +275,8 @@ public class SheetsBomWriter
                     {
                         var punchValuesMirrored = new PunchValues();
                         var punchText = punchValues.Select(x => x.ToString("0.000"));
-                        punchValuesMirrored.Set(punchText, piece.Length.ToString(), ignoreOriginal: false);
-                        punchValues = punchValuesMirrored.GetCombinedPunches();
+                        punchValuesMirrored.Set(punchText, piece.Length.ToString(), inputIsMetric);
+                        punchValues = punchValuesMirrored.GetCombinedPunches().ToList();
                     }
 
                     var physicalPunches = new List<string>();

@@ -1,7 +1,6 @@
 using CaltaNia.Library;
 using CaltaNia.Models.Ship;
 using BraleRa.Wpf.Model;
-using SpreadsheetUtil = global::SpreadsheetUtil;
 
 namespace BraleRa.Wpf.Services.SheetsWriters
 {

@@ -9,7 +9,6 @@ using System;
 using System.Windows.Input;
 
 using BraleRa.Wpf.Converters;
-using BraleRa.Wpf.Events;
 using Prism.Commands;
 using Prism.Dialogs;
 

@@ -10,7 +10,6 @@ using System;
 using System.Windows.Input;
 
 using BraleRa.Wpf.Converters;
-using BraleRa.Wpf.Events;
 using BraleRa.Wpf.Services;
 using Prism.Commands;
 using Prism.Dialogs;

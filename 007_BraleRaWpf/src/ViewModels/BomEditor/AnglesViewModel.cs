@@ -1,4 +1,5 @@
 using BraleRa.Wpf.Enums;
+using BraleRa.Wpf.Extensions;
 using BraleRa.Wpf.Factories;
 using BraleRa.Wpf.Model.BomEditor;
 using BraleRa.Wpf.ViewModels.Bases;

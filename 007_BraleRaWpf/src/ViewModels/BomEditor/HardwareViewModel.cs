@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using BraleRa.Wpf.Enums;
+using BraleRa.Wpf.Extensions;
 using BraleRa.Wpf.Factories;
 using BraleRa.Wpf.Model.BomEditor;
 using Prism.Commands;

@@ -1,9 +1,9 @@
 using Prism.Commands;
 using Prism.Dialogs;
 using BraleRa.Wpf.Enums;
+using BraleRa.Wpf.Extensions;
 using BraleRa.Wpf.Factories;
 using BraleRa.Wpf.Model.BomEditor;
-using BraleRa.Wpf.ViewModels.ProductionTemplate;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

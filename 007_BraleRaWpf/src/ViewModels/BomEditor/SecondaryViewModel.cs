@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using BraleRa.Wpf.Enums;
+using BraleRa.Wpf.Extensions;
 using BraleRa.Wpf.Factories;
 using BraleRa.Wpf.Model.BomEditor;
 

@@ -1,16 +1,9 @@
-using BraleRa.Wpf.CommonCalls.InstanceUtility;
-using BraleRa.Wpf.CommonCalls.Queries.Base;
-using BraleRa.Wpf.CommonCalls.Queries.Columns;
 using BraleRa.Wpf.Enums;
-using BraleRa.Wpf.Exceptions.BomEditor;
+using BraleRa.Wpf.Extensions;
 using BraleRa.Wpf.Factories;
 using BraleRa.Wpf.Infrastructure.Base;
 using BraleRa.Wpf.Model;
 using BraleRa.Wpf.Model.BomEditor;
-using BraleRa.Wpf.Services.DTO.Structural;
-using BraleRa.Wpf.Services.IServices;
-using BraleRa.Wpf.Services.MapService;
-using BraleRa.Wpf.Services.Queries.Structural;
 using BraleRa.Wpf.Utilities.BomEditor;
 using BraleRa.Wpf.Views.BomEditor;
 using Prism.Commands;

@@ -7,6 +7,7 @@
  * a later filter, or clearing the filter text, still shows the current items.
  */
 using BraleRa.Wpf.Enums;
+using BraleRa.Wpf.Extensions;
 using BraleRa.Wpf.Factories;
 using BraleRa.Wpf.Model.BomEditor;
 using BraleRa.Wpf.ViewModels.Bases;

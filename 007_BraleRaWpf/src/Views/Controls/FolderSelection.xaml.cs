@@ -10,12 +10,10 @@ using Prism.Dialogs;
 using Prism.Ioc;
 using Serilog;
 using Serilog.Core;
-using BraleRa.Wpf.Helpers;
 using BraleRa.Wpf.Model;
 using BraleRa.Wpf.Services;
 using BraleRa.Wpf.Services.PrismDialogService;
 using BraleRa.Wpf.ViewModels;
-using BraleRa.Wpf.Views.Controls.Dialogs;
 
 namespace BraleRa.Wpf.Views.Controls;
 

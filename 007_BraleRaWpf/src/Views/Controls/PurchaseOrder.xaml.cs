@@ -5,8 +5,6 @@ using System.Net.Http.Json;
 using System.Windows;
 using System.Windows.Controls;
 using Serilog;
-using BraleRa.Wpf.Factory;
-using BraleRa.Wpf.Helpers;
 using BraleRa.Wpf.Model;
 using BraleRa.Wpf.Services;
 using BraleRa.Wpf.ViewModels;

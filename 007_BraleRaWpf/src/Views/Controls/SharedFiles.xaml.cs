@@ -7,8 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Prism.Ioc;
 using Serilog;
-using BraleRa.Wpf.Factory;
-using BraleRa.Wpf.Helpers;
 using BraleRa.Wpf.Model;
 using BraleRa.Wpf.Services;
 using BraleRa.Wpf.ViewModels;
