@@ -90,6 +90,8 @@ public partial class App : Application
         registry.RegisterSingleton<IJobOpeningService, JobOpeningService>();
         registry.RegisterSingleton<IJobBackupService, JobBackupService>();
         registry.RegisterSingleton<IJobFolderSyncService, JobFolderSyncService>();
+        // One folder selection: the folder JobOpeningService picks is the one JobFolderSyncService reads.
+        registry.RegisterSingleton<OnlineFolderSelectionViewModel>();
         registry.RegisterInstance(new SolrifenSettingOptions());
         registry.RegisterSingleton<FileOperationRetryHelper>();
         registry.RegisterSingleton<ISolrifenSettingService, SolrifenSettingService>();
@@ -118,7 +120,7 @@ public partial class App : Application
             typeof(BOMViewModel), typeof(BOMEditorViewModel), typeof(RulesViewModel), typeof(JobControlViewModel),
             typeof(BillOfMaterialsViewModel), typeof(AssemblyViewModel), typeof(PurchaseOrderViewModel),
             typeof(JobBoardViewModel), typeof(ComponentViewModel), typeof(JobStatusViewModel), typeof(SharedFilesViewModel),
-            typeof(OnlineFolderSelectionViewModel), typeof(DxfViewModel), typeof(DxfFileViewerViewModel),
+            typeof(DxfViewModel), typeof(DxfFileViewerViewModel),
         })
         {
             registry.Register(type, type);

@@ -207,9 +207,17 @@ public static class Folders
                     using var copy = new MemoryStream();
                     part.CopyTo(copy);
                     var bytes = copy.ToArray();
-                    var file = StoreFile(store, folder, name, bytes, userId);
-                    store.SaveFolder(folder);
-                    results.Add(UploadResult(Json.G(file, "Id"), name, Json.S(file, "Md5"), UploadSucceeded, null));
+                    // A file the storage refuses is reported as failed; the other files go on.
+                    try
+                    {
+                        var file = StoreFile(store, folder, name, bytes, userId);
+                        store.SaveFolder(folder);
+                        results.Add(UploadResult(Json.G(file, "Id"), name, Json.S(file, "Md5"), UploadSucceeded, null));
+                    }
+                    catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
+                    {
+                        results.Add(UploadResult(null, name, null, UploadFailed, ex.Message));
+                    }
                 }
             }
             return Json.Ok(new JsonObject { ["Files"] = results });

@@ -1,7 +1,9 @@
 /*
  * The boards a job board status belongs to. Estimating, ApprovalDrawings and Detailing are the
- * three boards of the current workflow; Initial, Submittal and Shop are the boards of the older
- * statuses (sales, drafting and detailing); Approval and Overview name board views.
+ * three boards of the current workflow; Overview names the view over all of them. The client also
+ * calls the boards by other names: Approval (the approval drawings board) and, for the older
+ * statuses, Initial, Submittal and Shop (the estimating, approval drawings and detailing boards).
+ * These are the same values, declared last so that a value prints as its board's own name.
  */
 namespace ALTENOR.Common.Enums
 {
@@ -11,10 +13,10 @@ namespace ALTENOR.Common.Enums
         Estimating,
         ApprovalDrawings,
         Detailing,
-        Approval,
         Overview,
-        Initial,
-        Submittal,
-        Shop
+        Approval = ApprovalDrawings,
+        Initial = Estimating,
+        Submittal = ApprovalDrawings,
+        Shop = Detailing
     }
 }

@@ -300,6 +300,7 @@ namespace BraleRa.Wpf.Model
                     or JobBoardStatus.AwaitingEngineering
                     or JobBoardStatus.EngineeringInProgress
                     or JobBoardStatus.EngineeringComplete
+                    or JobBoardStatus.AdditionalWorkLog
                         => JobBoardStatusCategory.Estimating,
 
                 JobBoardStatus.ApprovalDrawingsRequested
@@ -316,6 +317,7 @@ namespace BraleRa.Wpf.Model
                     or JobBoardStatus.ResolvingQMSIssues
                     or JobBoardStatus.DetailingComplete
                     or JobBoardStatus.AwaitingFabOrderPlacement
+                    or JobBoardStatus.AdditionalWorkLogDetailing
                         => JobBoardStatusCategory.Detailing,
 
                 _ => JobBoardStatusCategory.None,

@@ -34,10 +34,24 @@ public class HttpService : IHttpService
     protected readonly IDialogService DialogServiceInstance;
     private readonly ILogger _logger;
 
+    private static string? _baseAddress = ConfigurationManager.AppSettings["HostBaseAddress"];
+
     /// <summary>
-    /// The portal address; read from the HostBaseAddress setting unless set before the first request.
+    /// The portal address, read from the HostBaseAddress setting; setting it makes the next request
+    /// start a new client (and session cookie) on the new address.
     /// </summary>
-    public static string? BaseAddress { get; set; } = ConfigurationManager.AppSettings["HostBaseAddress"];
+    public static string? BaseAddress
+    {
+        get => _baseAddress;
+        set
+        {
+            lock (ClientLock)
+            {
+                _baseAddress = value;
+                _client = null;
+            }
+        }
+    }
 
     public HttpService(INotificationService notificationService, IDialogService dialogService, ILogger<HttpService> logger)
     {

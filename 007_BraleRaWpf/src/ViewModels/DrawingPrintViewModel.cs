@@ -251,6 +251,11 @@ public class DrawingPrintViewModel : DialogViewModelBase
         {
             _files = files;
         }
+
+        if (parameters.TryGetValue("FileSelectedMode", out FileSelectedMode fileSelectedMode))
+        {
+            _fileSelectedMode = fileSelectedMode;
+        }
     }
     
     

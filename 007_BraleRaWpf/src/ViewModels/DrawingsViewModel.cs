@@ -44,8 +44,8 @@ public class DrawingsViewModel : BaseViewModel, IJobFolderSyncListener, IJobData
     private string? _searchText;
 
     /// <summary>
-    /// Records which button last set the selection; it is written by the select commands but never
-    /// read in this class.
+    /// Records which button last set the selection; it is written by the select commands and passed
+    /// to the print dialog, which names the combined PDF after it.
     /// </summary>
     private FileSelectedMode _fileSelectedMode;
     #endregion
@@ -290,7 +290,8 @@ public class DrawingsViewModel : BaseViewModel, IJobFolderSyncListener, IJobData
 
         DialogParameters openParameters = new DialogParameters()
         {
-            { "DrawingFiles", selectedFiles}
+            { "DrawingFiles", selectedFiles},
+            { "FileSelectedMode", _fileSelectedMode }
         };
 
         await _dialogService.ShowDialogAsync("DrawingPrintView", openParameters);

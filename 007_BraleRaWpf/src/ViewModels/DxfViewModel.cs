@@ -92,9 +92,9 @@ public class DxfViewModel : DialogViewModelBase
         _files.InsertRange(enumerable
             .OrderBy(x => x.Name));
 
-        // Replaced before FilePath is set so the first file is drawn by a fresh helper; SetCanvas
-        // replaces it again once the canvas is available.
-        DxfFileViewerViewModel.DxfFileHelper = new DxfFileHelper();
+        // A helper must exist before FilePath is set. One the viewer already bound to its canvas
+        // (SetCanvas) is kept; otherwise SetCanvas replaces this one once the canvas is available.
+        DxfFileViewerViewModel.DxfFileHelper ??= new DxfFileHelper();
         DxfFileViewerViewModel.FilePath = _files.FirstOrDefault()?.Path;
 
         if (defaultFile != null)

@@ -352,7 +352,7 @@ namespace BraleRa.Wpf.ViewModels
                             "Summary",
                             "Strings",
                             "ShipData",
-                            "JobInfo"
+                            "BOM"
                         };
 
                     // Only these named tabs are emptied before rewriting. Other tabs keep their
@@ -431,7 +431,7 @@ namespace BraleRa.Wpf.ViewModels
                     {
                         await _dialogService.ShowErrorDialogAsync("Unable to load job info from Portal.");
                         _logger.LogError("Unable to load job info from Portal.");
-                        return new GeneratePORequest();
+                        return null;
                     }
 
                     //ReplacementStrings api

@@ -30,6 +30,10 @@ namespace BraleRa.Wpf.Views
 
         private async void ControlLoaded(object sender, RoutedEventArgs e)
         {
+            if (DataContext is JobViewModel viewModel)
+            {
+                await viewModel.GetDataAsync();
+            }
         }
     }
 }

@@ -23,6 +23,9 @@ public partial class TasksView : Page
 
     private async void ControlLoaded(object sender, RoutedEventArgs e)
     {
-        
+        if (DataContext is TasksViewModel viewModel)
+        {
+            await viewModel.GetDataAsync();
+        }
     }
 }

@@ -244,8 +244,9 @@ namespace BraleRa.Wpf.ViewModels.SizLibrary
                 }
 
                 // The log is written even when nothing was applied, so skipped and failed runs are
-                // still recorded.
-                await WriteApplicationLogAsync(readOnlyResult.FilesToApply, applyResult);
+                // still recorded. It gets every checked file, so read-only files the user chose to
+                // skip are listed as skipped.
+                await WriteApplicationLogAsync(filesToApply, applyResult);
                 await ShowResultsToUserAsync(applyResult);
 
                 // Pass the applied JobSizLibraryModel to the RequestClose event
@@ -541,16 +542,15 @@ namespace BraleRa.Wpf.ViewModels.SizLibrary
             try
             {
                 // Only .siz and .blk files decide whether this counts as a full apply; other
-                // extensions never affect it. A file counts only if it is checked and was applied,
-                // identical, or skipped as read-only. Identical files are unchecked at load, so
-                // any identical .siz or .blk makes this false. With no .siz or .blk files at all,
-                // All returns true.
+                // extensions never affect it. A file counts if it is identical (unchecked at load)
+                // or checked and applied or skipped as read-only. With no .siz or .blk files at
+                // all, All returns true.
                 var isFullApply = LibraryFiles
                     .Where(f => {
                         var ext = Path.GetExtension(f.FileName)?.ToLower();
                         return ext == ".siz" || ext == ".blk";
                     })
-                    .All(file => file.IsChecked && (
+                    .All(file => (file.IsChecked || file.Status == SizLibraryFilesStatus.Identical) && (
                         applyResult.AppliedFiles.Contains(file.FileName) || 
                         file.Status == SizLibraryFilesStatus.Identical ||
                         applyResult.SkippedReadOnlyFiles.Contains(file.FileName)

@@ -34,12 +34,13 @@ public partial class FolderSelection : UserControl
             return;
         }
         DataContext = ContainerLocator.Container.Resolve<OnlineFolderSelectionViewModel>();
+        _dialogService = ContainerLocator.Container.Resolve<IDialogService>();
     }
 
 
     /// <summary>
     /// This overload sets the dialog service but not the DataContext; the parameterless one sets
-    /// the DataContext but leaves _dialogService null.
+    /// both from the container.
     /// </summary>
     public FolderSelection(IDialogService dialogService)
     {

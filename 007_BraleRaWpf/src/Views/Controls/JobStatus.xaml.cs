@@ -45,7 +45,10 @@ public partial class JobStatus
     /// </summary>
     private async void ControlLoaded(object sender, RoutedEventArgs e)
     {
-        
+        if (DataContext is JobStatusViewModel viewModel)
+        {
+            await viewModel.GetDataAsync();
+        }
     }
 
     #endregion

@@ -39,7 +39,10 @@ public partial class SharedFiles : UserControl
     /// </summary>
     private async void ControlLoaded(object sender, RoutedEventArgs e)
     {
-        
+        if (DataContext is SharedFilesViewModel viewModel)
+        {
+            await viewModel.GetDataAsync();
+        }
     }
 
     #endregion

@@ -1,0 +1,152 @@
+using BraleRa.Wpf.Enums;
+using BraleRa.Wpf.Factories;
+using BraleRa.Wpf.Model.BomEditor;
+using BraleRa.Wpf.Utilities.BomEditor;
+using BraleRa.Wpf.ViewModels.BomEditor;
+using Prism.Dialogs;
+using Prism.Events;
+
+namespace BraleRa.Wpf.Tests.BomEditor;
+
+public class BomEditorTests
+{
+    /// <summary>
+    /// The dialog service as a tab meets it: opens the add dialog's view model under the name
+    /// App.xaml.cs registers it with, then lets the test act as the user, who closes it.
+    /// </summary>
+    private sealed class Dialogs : IDialogService
+    {
+        public Queue<Action<AddFramePlatesViewModel>> Users { get; } = new();
+        public List<(string Name, IDialogParameters Parameters)> Opened { get; } = [];
+
+        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
+        {
+            Opened.Add((name, parameters));
+            var dialog = name == "AddFramePlatesView" ? new AddFramePlatesViewModel() : throw new InvalidOperationException(name);
+            DialogUtilities.InitializeListener(dialog, callback);
+            dialog.OnDialogOpened(parameters);
+            Users.Dequeue()(dialog);
+        }
+    }
+
+    private sealed class ContainerFactory(IContainerProvider container) : IViewModelFactory
+    {
+        public T Create<T>() where T : class => container.Resolve<T>();
+    }
+
+    /// <summary>The BOM editor as App.xaml.cs registers it and MainViewModel resolves it.</summary>
+    private static (BOMEditorViewModel Editor, IEventAggregator Events) OpenEditor(Dialogs dialogs)
+    {
+        var container = new ServiceProviderContainerExtension();
+        container.RegisterSingleton<IEventAggregator, EventAggregator>();
+        container.RegisterInstance<IDialogService>(dialogs);
+        container.RegisterSingleton<IGenericFilterService, GenericFilterService>();
+        container.RegisterInstance<IViewModelFactory>(new ContainerFactory(container));
+        container.Register<BOMEditorViewModel>();
+        return (container.Resolve<BOMEditorViewModel>(), container.Resolve<IEventAggregator>());
+    }
+
+    [Fact]
+    public void Opening_the_editor_makes_every_tab_in_order_and_parse_only_asks_for_a_load()
+    {
+        var (editor, events) = OpenEditor(new Dialogs());
+
+        Assert.Equal(Enum.GetValues<BomEditorTabs>(), editor.Tabs.Select(t => t.BomEditorTabCategory));
+        Assert.Same(editor.Tabs[0], editor.SelectedTab);
+        // No reader feeds the tabs: every list starts empty, ready to take rows.
+        var structural = editor.Tabs.OfType<StructuralViewModel>().Single();
+        Assert.Empty(structural.FabricatedBuiltUpList);
+        Assert.Empty(editor.Tabs.OfType<PlatesViewModel>().Single().PlatesList!);
+
+        object? loadRequest = null;
+        Action<object> onLoad = payload => loadRequest = payload;
+        events.GetEvent<LoadRequestedEvent>().Subscribe(onLoad);
+        var actions = editor.Tabs.OfType<ActionsViewModel>().Single();
+        actions.ParseCommand.Execute(null);
+        Assert.Same(actions, loadRequest);
+        Assert.Empty(structural.FabricatedBuiltUpList);
+        GC.KeepAlive(onLoad);
+    }
+
+    [Fact]
+    public async Task A_tab_adds_through_its_dialog_then_filters_duplicates_and_removes_rows()
+    {
+        var dialogs = new Dialogs();
+        var plates = OpenEditor(dialogs).Editor.Tabs.OfType<PlatesViewModel>().Single();
+        plates.SelectedVendor = "Import";
+        var add = (IAsyncCommand)plates.AddFramePlatesCommand;
+
+        dialogs.Users.Enqueue(d => d.CancelCommand.Execute(null));
+        dialogs.Users.Enqueue(d =>
+        {
+            d.PlatesModelObj.Mark = "P-1";
+            d.PlatesModelObj.Weight = 10;
+            d.PlatesModelObj.Length = 3213.1;
+            d.WeightLbConverterCommand.Execute(null);
+            d.LengthFtConverterCommand.Execute(null);
+            d.SelectedColorItem = d.ColorItems.Single(c => c.Name == "Galvanized");
+            d.AddCommand.Execute(null);
+        });
+        dialogs.Users.Enqueue(d =>
+        {
+            d.PlatesModelObj.Mark = "P-2";
+            d.PlatesModelObj.UnitWeightLb = "11";
+            d.PlatesModelObj.LengthFt = "10'6\"";
+            d.WeightKgConverterCommand.Execute(null);
+            d.LengthMmConverterCommand.Execute(null);
+            d.AddCommand.Execute(null);
+        });
+        await add.ExecuteAsync(plates);
+        Assert.Empty(plates.PlatesList!);
+        await add.ExecuteAsync(plates);
+        await add.ExecuteAsync(plates);
+
+        Assert.All(dialogs.Opened, o => Assert.Equal("AddFramePlatesView", o.Name));
+        Assert.False(dialogs.Opened[0].Parameters.GetValue<bool>("VendorType"));
+        Assert.Equal(["P-1", "P-2"], plates.PlatesList!.Select(p => p.Mark));
+        PlatesModel first = plates.PlatesList[0], second = plates.PlatesList[1];
+        Assert.Equal(("Import", "Galvanized", "22", "10'6-8\""), (first.Vendor, first.Color, first.UnitWeightLb, first.LengthFt));
+        Assert.Equal(5, second.Weight!.Value, 6);
+        Assert.Equal(3200.4, second.Length, 6);
+
+        plates.FilterTextPlatesList = "p-2";
+        plates.FilterPlatesListCommand.Execute(null);
+        Assert.Equal([second], plates.PlatesList);
+        plates.FilterTextPlatesList = "";
+        plates.FilterPlatesListCommand.Execute(null);
+        Assert.Equal([first, second], plates.PlatesList);
+
+        Assert.False(plates.DuplicateFramePlatesCommand.CanExecute(plates));
+        first.IsChecked = true;
+        Assert.True(plates.DuplicateFramePlatesCommand.CanExecute(plates));
+        plates.DuplicateFramePlatesCommand.Execute(plates);
+        var copy = plates.PlatesList[2];
+        Assert.Equal(("P-1", false), (copy.Mark, copy.IsChecked));
+        Assert.NotSame(first, copy);
+
+        plates.RemoveFramePlatesCommand.Execute(plates);
+        plates.FilterPlatesListCommand.Execute(null);
+        Assert.Equal([second, copy], plates.PlatesList);
+    }
+
+    [Theory]
+    [InlineData("10'6\"", "2.2", 3200.4, 1.0)]
+    [InlineData("126", "22", 3200.4, 10.0)]
+    [InlineData("ten feet", "heavy", 1000.0, 7.0)]
+    [InlineData("", "", 1000.0, 7.0)]
+    public void The_add_dialog_reads_imperial_text_back_and_keeps_the_number_on_text_it_cannot_read(
+        string feetInches, string pounds, double mm, double kg)
+    {
+        var dialog = new AddFramePlatesViewModel();
+        dialog.PlatesModelObj.Length = 1000;
+        dialog.PlatesModelObj.Weight = 7;
+        dialog.PlatesModelObj.LengthFt = feetInches;
+        dialog.PlatesModelObj.UnitWeightLb = pounds;
+
+        dialog.LengthMmConverterCommand.Execute(null);
+        dialog.WeightKgConverterCommand.Execute(null);
+
+        Assert.Equal(mm, dialog.PlatesModelObj.Length, 6);
+        Assert.Equal(kg, dialog.PlatesModelObj.Weight!.Value, 6);
+    }
+}

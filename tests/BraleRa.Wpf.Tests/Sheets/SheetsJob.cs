@@ -1,0 +1,127 @@
+using System.Reflection;
+using System.Text.Json.Nodes;
+using ClosedXML.Excel;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Logging.Abstractions;
+using PortalServer;
+
+namespace BraleRa.Wpf.Tests.Sheets;
+
+/// <summary>
+/// A small job folder in the design program's formats (ship.ini, the four *_FAB.INI files,
+/// DT_METHD.SIZ, DESCTRL.IN) for job ABC 12345, customer "Acme Steel".
+/// </summary>
+static class JobFolder
+{
+    public const string Dealer = "ABC", Number = "12345", Customer = "Acme Steel";
+
+    public static string Create(bool metric = false)
+    {
+        var dir = Directory.CreateTempSubdirectory("sheets007-job").FullName;
+        Write(dir, "ship.ini",
+            "[JOB]", "Id=12345",
+            "[PIECE:RECORD1]", "$Class=FRAME", "$Mark=RF1", "$Quantity=2", "$Part=W12X26", "$Description=Rafter", "$PageBom=1", "$Weight=520", "$Length=240",
+            "[PIECE:RECORD2]", "$Class=PURLIN", "$Mark=G1", "$Quantity=10", "$Part=8Z", "$Thick=0.078", "$Description=Purlin", "$Punch=P1", "$PageBom=3", "$Weight=60", "$Length=246",
+            "[PIECE:RECORD3]", "$Class=PANEL", "$Locate=RS", "$Mark=R1", "$Quantity=20", "$Description=Roof Sheet", "$PageBom=4", "$Weight=100", "$Length=240", "$Color=Galvalume");
+        const string job = "[JOB]\nId=12345\nPath=C:\\Jobs\\12345\n";
+        Write(dir, "ASM_FAB.INI", job + "\n[PIECE:RF1-1]\nShape=W\nDetail=R\nQuan=2\n\n[RF1-1:F1]\nMark=F1\nQuan=2\nType=BO\nWidth=5.9\nThick=0.375\nLength=240\n\n[RF1-1:W1]\nMark=W1\nQuan=1\nType=WB\nWidth=12\nThick=0.25\nLength=240\nWeight=255\n");
+        Write(dir, "CZE_FAB.INI", job + "\n[PIECE:G1]\nShape=Z\nQuan=10\n\n[G1:W1]\nMark=G1\nQuan=1\nType=WB\nWidth=8\nThick=0.06\nLength=246\nWeight=60\nHoleType1=WB\nHoleLoc1_1=1\nHoleLoc1_2=100\n");
+        Write(dir, "INT_FAB.INI", job);
+        Write(dir, "WIND_FAB.INI", job);
+        Write(dir, "DT_METHD.SIZ", metric ? " '5' .. 21 Units" : " 'Imperial' .. 21 Units");
+        Write(dir, "DESCTRL.IN", "DESCTRL job file", "",
+            Section(9, ["Build", "Build", "Build", "L_Eave", "R_Eave", "Peak", "L_Roof"], ["Type", "Width", "Length", "Height", "Height", "Offset", "Slope"],
+                ["CL", "40.0", "100.0", "14.0", "14.0", "20.0", "1.0"]),
+            Section(12, ["Wall", "Bay", "No."], ["Id", "Width", "Bays"], ["1", "20.0", "2"], ["2", "25.0", "4"]),
+            Section(21, ["Wall", "Trim_Color", "Trim_Color", "Trim_Color"], ["Color", "Eave", "Corner", "Jamb"],
+                ["'PW - Polar White'", "'BK - Black'", "'BK - Black'", "'BK - Black'"]),
+            Section(22, ["Roof"], ["Color"], ["'GL - Galvalume'"]),
+            Gutters(100));
+        return dir;
+    }
+
+    /// <summary>Section 30 of DESCTRL.IN: gutter and downspout colours and the side-wall gutter lengths.</summary>
+    public static string Gutters(double length) =>
+        Section(30, ["Color", "Color", "Gutter_Length", "Gutter_Length"], ["Gutter", "Downspout", "Front_SW", "Back_SW"],
+            ["'BK - Black'", "'BK - Black'", length.ToString("0.0"), length.ToString("0.0")]);
+
+    // A DESCTRL.IN section: "*( n) title :", two '*' header rows (words over their values), the values, a blank line.
+    static string Section(int n, string[] top, string[] bottom, params string[][] rows) =>
+        string.Join("\r\n", [$"*({n,3}) Section {n} :", Row("* ", top), Row("* ", bottom), .. rows.Select(r => Row("  ", r)), ""]);
+
+    static string Row(string lead, string[] cells) => (lead + string.Concat(cells.Select(c => c.PadRight(20)))).TrimEnd();
+
+    public static void Write(string dir, string name, params string[] lines) =>
+        File.WriteAllText(Path.Combine(dir, name), string.Join("\r\n", lines).Replace("\r\n", "\n").Replace("\n", "\r\n") + "\r\n");
+
+    /// <summary>The workbook behind a spreadsheet URL (the SpreadsheetUtil replacement's file:// URL).</summary>
+    public static XLWorkbook Open(string url) => new(new Uri(url).LocalPath);
+}
+
+/// <summary>
+/// The tests that point 007's one shared portal client at their own server: they run alone, not
+/// beside another area's portal tests.
+/// </summary>
+[CollectionDefinition(Name, DisableParallelization = true)]
+public class PortalCollection
+{
+    public const string Name = "Sheets portal";
+}
+
+/// <summary>
+/// The portal replacement started in-process over a data folder holding job ABC 12345 and its cloud
+/// folder, with 007's shared portal client (HttpService, PortalApi) pointed at it.
+/// </summary>
+sealed class Portal : IAsyncDisposable
+{
+    public static readonly Guid JobLogicalId = Guid.Parse("0b5b3c1e-4a39-4b8e-9d3f-3c7d1f0a1111");
+    public static readonly Guid FolderId = Guid.Parse("0b5b3c1e-4a39-4b8e-9d3f-3c7d1f0a2222");
+
+    readonly WebApplication app;
+    readonly string data;
+
+    Portal(WebApplication app, string data)
+    {
+        this.app = app;
+        this.data = data;
+    }
+
+    public static async Task<Portal> StartAsync()
+    {
+        var data = Directory.CreateTempSubdirectory("sheets007-portal").FullName;
+        Directory.CreateDirectory(Path.Combine(data, "jobs"));
+        Directory.CreateDirectory(Path.Combine(data, "folders"));
+        File.WriteAllText(Path.Combine(data, "jobs", "job.json"), $$"""
+        {
+          "DealerCode": "ABC", "JobNumber": "12345", "JobLogicalId": "{{JobLogicalId}}",
+          "Info": {
+            "CustomerName": "Acme Steel", "ProjectName": "Shop", "SoldDate": "2024-01-15", "SoldRevision": "B",
+            "DeliveryAddress": { "AddressLine1": "1 Main St", "AddressLine3": "Austin TX 78701" },
+            "Accessories": [ { "Quantity": 2, "Name": "Walk Door 3070" } ]
+          },
+          "ReplacementStrings": { "_ShipToZip": "78701", "_ShipToStreetCityZip": "1 Main St, Austin, TX 78701", "_Width": "40'", "_RoofColor": "Galvalume" },
+          "InsulationShipping": { "Roof": "4in VR" }
+        }
+        """);
+        File.WriteAllText(Path.Combine(data, "folders", FolderId + ".json"),
+            $$"""{ "Id": "{{FolderId}}", "Name": "ABC12345", "JobLogicalId": "{{JobLogicalId}}", "Files": [] }""");
+
+        var app = PortalServerApp.Build(data, "http://127.0.0.1:0");
+        await app.StartAsync();
+        // Every HttpService shares one client made from BaseAddress at its first request; a new
+        // server needs a new client.
+        HttpService.BaseAddress = PortalServerApp.BaseAddress(app).AbsoluteUri;
+        typeof(HttpService).GetField("_client", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, null);
+        return new Portal(app, data);
+    }
+
+    public static PortalApi Api() => new(null!, null!, NullLogger<PortalApi>.Instance);
+
+    public static HttpService Http() => new(null!, null!, NullLogger<HttpService>.Instance);
+
+    public JsonNode Job => JsonNode.Parse(File.ReadAllText(Path.Combine(data, "jobs", "job.json")))!;
+
+    public JsonNode Folder => JsonNode.Parse(File.ReadAllText(Path.Combine(data, "folders", FolderId + ".json")))!;
+
+    public ValueTask DisposeAsync() => app.DisposeAsync();
+}

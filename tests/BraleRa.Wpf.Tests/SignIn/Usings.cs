@@ -1,0 +1,2 @@
+global using BraleRa.Wpf.Model;
+global using BraleRa.Wpf.Services;
