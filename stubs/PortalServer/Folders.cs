@@ -30,8 +30,6 @@ public static class Folders
             ["ProjectName"] = Json.S(Json.P(jf.Job, "Info"), "ProjectName"),
         })])));
 
-        app.MapGet("jobsoldtype/{jobLogicalId:guid}", (Guid jobLogicalId) =>
-            store.FindJob(jobLogicalId) is { } jf ? Json.Ok(Json.P(jf.Job, "SoldType")?.DeepClone() ?? 0) : Results.NotFound());
 
         app.MapGet("jobinfo/folderId", (Guid? folderId) =>
         {
@@ -77,8 +75,6 @@ public static class Folders
         app.MapGet("folder/{id:guid}", (Guid id) =>
             store.Folder(id) is { } f ? Json.Ok(FolderDto(store, f)) : Results.NotFound());
 
-        app.MapGet("folder/byjoblogicalid/{jobLogicalId:guid}", (Guid jobLogicalId) =>
-            store.FolderOfJob(jobLogicalId) is { } f ? Json.Ok(FolderDto(store, f)) : Results.NotFound());
 
         app.MapMethods("folder/existsbyjob/{jobLogicalId:guid}", ["HEAD", "GET"], (Guid jobLogicalId) =>
             store.FolderOfJob(jobLogicalId) is null ? Results.NotFound() : Results.Ok());
@@ -140,18 +136,6 @@ public static class Folders
         app.MapGet("files/{folderId:guid}", (Guid folderId) =>
             store.Folder(folderId) is { } f ? Json.Ok(new JsonArray([.. LiveFiles(f).Select(x => x.DeepClone())])) : Results.NotFound());
 
-        app.MapGet("files/{id:guid}/content", (Guid id) =>
-        {
-            foreach (var folder in store.Folders())
-            {
-                if (LiveFiles(folder).FirstOrDefault(x => Json.G(x, "Id") == id) is { } file)
-                {
-                    var path = store.FileContentPath(Json.G(folder, "Id")!.Value, id);
-                    return File.Exists(path) ? Results.File(File.ReadAllBytes(path), "application/octet-stream", Json.S(file, "Name")) : Results.NotFound();
-                }
-            }
-            return Results.NotFound();
-        });
 
         // Batch download: { "FileIds": [...] } -> a zip archive, one entry per file under its name.
         app.MapPost("files/batch", async (HttpRequest request) =>

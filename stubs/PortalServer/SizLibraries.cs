@@ -12,8 +12,6 @@ public static class SizLibraries
         app.MapGet("sizlibraries", () => Json.Ok(new JsonArray([.. store.List("sizlibraries")
             .OrderBy(l => Json.S(l, "Name"), StringComparer.OrdinalIgnoreCase).Select(l => l!.DeepClone())])));
 
-        app.MapGet("sizlibraries/{id:guid}", (Guid id) =>
-            store.List("sizlibraries").FirstOrDefault(l => Json.G(l, "Id") == id) is { } l ? Json.Ok(l.DeepClone()) : Results.NotFound());
 
         app.MapGet("sizlibraries/{id:guid}/files", (Guid id) => Json.Ok(new JsonArray([.. store.List("sizlibrary-files")
             .Where(f => Json.G(f, "LibraryId") == id)
@@ -49,20 +47,6 @@ public static class SizLibraries
             }
         });
 
-        app.MapMethods("sizlibraries/updateLibrary", ["PUT", "POST"], async (HttpContext context) =>
-        {
-            var body = await Json.Body(context.Request);
-            lock (store.Gate)
-            {
-                var libraries = store.List("sizlibraries");
-                if (libraries.OfType<JsonObject>().FirstOrDefault(l => Json.G(l, "Id") == Json.G(body, "Id")) is not { } library) return Results.NotFound();
-                Json.SetGiven(library, body, "Name");
-                Json.Put(library, "ModifiedBy", Auth.UserId(context, store));
-                Json.Put(library, "ModifiedOn", Json.Now());
-                store.Save("sizlibraries", libraries);
-                return Json.Ok(library.DeepClone());
-            }
-        });
 
         app.MapPost("sizlibraries/file", async (HttpContext context) =>
         {
@@ -94,30 +78,7 @@ public static class SizLibraries
             });
         });
 
-        app.MapMethods("sizlibraries/updatefile", ["PUT", "POST"], async (HttpContext context) =>
-        {
-            var body = await Json.Body(context.Request);
-            lock (store.Gate)
-            {
-                var file = store.List("sizlibrary-files").FirstOrDefault(f => Json.G(f, "Id") == Json.G(body, "Id"));
-                if (file is null) return Results.NotFound();
-                var (id, error) = AddFile(store, Json.G(file, "LibraryId"), body, Auth.UserId(context, store));
-                return error is null ? Json.Ok(id) : Results.BadRequest(error);
-            }
-        });
 
-        app.MapDelete("sizlibraries/file/{id:guid}", (Guid id) =>
-        {
-            lock (store.Gate)
-            {
-                var files = store.List("sizlibrary-files");
-                if (files.FirstOrDefault(f => Json.G(f, "Id") == id) is not { } file) return Results.NotFound();
-                files.Remove(file);
-                store.Save("sizlibrary-files", files);
-                File.Delete(store.PathOf("sizlibraries", id.ToString()));
-                return Json.Ok(true);
-            }
-        });
 
         app.MapDelete("sizlibraries/library/{id:guid}", (Guid id) =>
         {

@@ -375,10 +375,9 @@ namespace BraleRa.Wpf.Services
             // FolderId must hold a valid Guid here; any other non-null text makes Guid.Parse
             // throw.
             var folderId = Guid.Parse(_jobDataService.Data.FolderId);
-            var folderEndpoint = "folder/{id}".Replace("{id}", folderId.ToString());
 
             // get server folder and files
-            var s_folder = await _httpService.GetAsync<FolderDto>(folderEndpoint);
+            var s_folder = await GetServerFolderAsync(folderId.ToString());
 
             // save local folder state
             var serverFolder = s_folder!;

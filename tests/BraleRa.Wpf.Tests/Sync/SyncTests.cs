@@ -66,6 +66,7 @@ public class SyncPortalTests
         rig.AddServerFile("DESCTRL.IN", "server desctrl", SyncRig.OldTime);
         rig.AddServerFile("BOM.OUT", "server bom v2", recent);
         rig.AddServerFile("A1.dxf", "drawing", recent);
+        rig.AddServerFile("server-notes.docx", "not synced either", recent);
         var desctrl = rig.AddLocalFile("DESCTRL.IN", "local desctrl edit", DateTime.UtcNow);
         var bom = rig.AddLocalFile("BOM.OUT", "bom v1", SyncRig.OldTime);
         var ship = rig.AddLocalFile("SHIP.INI", "ship", DateTime.UtcNow);
@@ -78,7 +79,8 @@ public class SyncPortalTests
         var folder = await rig.ServerFolderAsync();
         Assert.Equal(rig.UserId, folder.OwnedBy);
         Assert.True(rig.Sync.IsLocked);
-        Assert.Equal(["A1.dxf", "BOM.OUT", "DESCTRL.IN", "SHIP.INI"], folder.Files.Select(f => f.Name).Order());
+        Assert.Equal(["A1.dxf", "BOM.OUT", "DESCTRL.IN", "server-notes.docx", "SHIP.INI"], folder.Files.Select(f => f.Name).Order());
+        Assert.False(File.Exists(Path.Combine(rig.JobFolder, "server-notes.docx")));
         var byName = folder.Files.ToDictionary(f => f.Name);
         Assert.Equal(FileHelper.CalculateMd5OfFile(desctrl), byName["DESCTRL.IN"].Md5);
         Assert.Equal("local desctrl edit", rig.ServerContent(byName["DESCTRL.IN"]));
