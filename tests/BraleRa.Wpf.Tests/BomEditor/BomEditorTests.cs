@@ -3,39 +3,19 @@ using BraleRa.Wpf.Factories;
 using BraleRa.Wpf.Model.BomEditor;
 using BraleRa.Wpf.Utilities.BomEditor;
 using BraleRa.Wpf.ViewModels.BomEditor;
-using Prism.Dialogs;
 using Prism.Events;
 
 namespace BraleRa.Wpf.Tests.BomEditor;
 
 public class BomEditorTests
 {
-    /// <summary>
-    /// The dialog service as a tab meets it: opens the add dialog's view model under the name
-    /// App.xaml.cs registers it with, then lets the test act as the user, who closes it.
-    /// </summary>
-    private sealed class Dialogs : IDialogService
-    {
-        public Queue<Action<AddFramePlatesViewModel>> Users { get; } = new();
-        public List<(string Name, IDialogParameters Parameters)> Opened { get; } = [];
-
-        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
-        {
-            Opened.Add((name, parameters));
-            var dialog = name == "AddFramePlatesView" ? new AddFramePlatesViewModel() : throw new InvalidOperationException(name);
-            DialogUtilities.InitializeListener(dialog, callback);
-            dialog.OnDialogOpened(parameters);
-            Users.Dequeue()(dialog);
-        }
-    }
-
     private sealed class ContainerFactory(IContainerProvider container) : IViewModelFactory
     {
         public T Create<T>() where T : class => container.Resolve<T>();
     }
 
     /// <summary>The BOM editor as App.xaml.cs registers it and MainViewModel resolves it.</summary>
-    private static (BOMEditorViewModel Editor, IEventAggregator Events) OpenEditor(Dialogs dialogs)
+    private static (BOMEditorViewModel Editor, IEventAggregator Events) OpenEditor(TestDialogs dialogs)
     {
         var container = new ServiceProviderContainerExtension();
         container.RegisterSingleton<IEventAggregator, EventAggregator>();
@@ -43,13 +23,14 @@ public class BomEditorTests
         container.RegisterSingleton<IGenericFilterService, GenericFilterService>();
         container.RegisterInstance<IViewModelFactory>(new ContainerFactory(container));
         container.Register<BOMEditorViewModel>();
+        dialogs.Container = container;
         return (container.Resolve<BOMEditorViewModel>(), container.Resolve<IEventAggregator>());
     }
 
     [Fact]
     public void Opening_the_editor_makes_every_tab_in_order_and_parse_only_asks_for_a_load()
     {
-        var (editor, events) = OpenEditor(new Dialogs());
+        var (editor, events) = OpenEditor(new TestDialogs());
 
         Assert.Equal(Enum.GetValues<BomEditorTabs>(), editor.Tabs.Select(t => t.BomEditorTabCategory));
         Assert.Same(editor.Tabs[0], editor.SelectedTab);
@@ -71,13 +52,13 @@ public class BomEditorTests
     [Fact]
     public async Task A_tab_adds_through_its_dialog_then_filters_duplicates_and_removes_rows()
     {
-        var dialogs = new Dialogs();
+        var dialogs = new TestDialogs();
         var plates = OpenEditor(dialogs).Editor.Tabs.OfType<PlatesViewModel>().Single();
         plates.SelectedVendor = "Import";
         var add = (IAsyncCommand)plates.AddFramePlatesCommand;
 
-        dialogs.Users.Enqueue(d => d.CancelCommand.Execute(null));
-        dialogs.Users.Enqueue(d =>
+        dialogs.Host<AddFramePlatesViewModel>("AddFramePlatesView", d => d.CancelCommand.Execute(null));
+        dialogs.Host<AddFramePlatesViewModel>("AddFramePlatesView", d =>
         {
             d.PlatesModelObj.Mark = "P-1";
             d.PlatesModelObj.Weight = 10;
@@ -87,7 +68,7 @@ public class BomEditorTests
             d.SelectedColorItem = d.ColorItems.Single(c => c.Name == "Galvanized");
             d.AddCommand.Execute(null);
         });
-        dialogs.Users.Enqueue(d =>
+        dialogs.Host<AddFramePlatesViewModel>("AddFramePlatesView", d =>
         {
             d.PlatesModelObj.Mark = "P-2";
             d.PlatesModelObj.UnitWeightLb = "11";
@@ -101,8 +82,8 @@ public class BomEditorTests
         await add.ExecuteAsync(plates);
         await add.ExecuteAsync(plates);
 
-        Assert.All(dialogs.Opened, o => Assert.Equal("AddFramePlatesView", o.Name));
-        Assert.False(dialogs.Opened[0].Parameters.GetValue<bool>("VendorType"));
+        Assert.All(dialogs.Shown, o => Assert.Equal("AddFramePlatesView", o.Name));
+        Assert.False(dialogs.Shown[0].Parameters.GetValue<bool>("VendorType"));
         Assert.Equal(["P-1", "P-2"], plates.PlatesList!.Select(p => p.Mark));
         PlatesModel first = plates.PlatesList[0], second = plates.PlatesList[1];
         Assert.Equal(("Import", "Galvanized", "22", "10'6-8\""), (first.Vendor, first.Color, first.UnitWeightLb, first.LengthFt));

@@ -1,13 +1,9 @@
 using BraleRa.Wpf.Enums;
 using BraleRa.Wpf.Utilities;
-using BraleRa.Wpf.ViewModels;
 using Microsoft.Win32;
-using Prism.Commands;
-using Prism.Dialogs;
 
 namespace BraleRa.Wpf.Tests.Drawings;
 
-[Collection(DrawingsCollection.Name)]
 public class DrawingPrintTests : IDisposable
 {
     private static string Today => DateTime.Now.ToString("yyyyMMdd");

@@ -1,9 +1,5 @@
-using BraleRa.Wpf.ViewModels;
-using Prism.Commands;
-
 namespace BraleRa.Wpf.Tests.Drawings;
 
-[Collection(DrawingsCollection.Name)]
 public class DrawingsTabTests
 {
     private static readonly string LineDxf = Cad.Line(0, 0, 100, 50);

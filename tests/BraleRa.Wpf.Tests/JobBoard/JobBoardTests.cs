@@ -3,7 +3,6 @@ using BraleRa.Wpf.Converters;
 
 namespace BraleRa.Wpf.Tests.JobBoard;
 
-[Collection(PortalCollection.Name)]
 public class JobBoardTests
 {
     private static readonly Guid SoldJob = Guid.NewGuid();
@@ -31,7 +30,7 @@ public class JobBoardTests
             Seed.Board(JobBoardStatus.Detailing, Harness.Me, name: "det-mine"),
             Seed.Board(JobBoardStatus.DetailingComplete, Harness.Other, name: "det-other"));
         await h.SignInAsync();
-        var board = h.Resolve<JobBoardViewModel>();
+        var board = h.Get<JobBoardViewModel>();
 
         await board.GetJobBoardListInitiallyCommand.RunAsync();
 
@@ -57,19 +56,18 @@ public class JobBoardTests
         var job = Seed.Board(JobBoardStatus.AwaitingCustomerApproval, Harness.Me, name: "24-001_Acme");
         await using var h = await StartBoardAsync(job);
         await h.SignInAsync();
-        var board = h.Resolve<JobBoardViewModel>();
+        var board = h.Get<JobBoardViewModel>();
         await board.GetJobBoardListInitiallyCommand.RunAsync();
         var due = DateTime.Today.AddDays(20);
 
         IEnumerable<string>? offered = null;
-        h.Dialogs.User = async dialog =>
+        h.Dialogs.Host<JobBoardEditViewModel>("JobBoardEditView", async edit =>
         {
-            var edit = (JobBoardEditViewModel)dialog;
             offered = edit.FilteredStatuses!.ToList();
             edit.SelectedStatusDescription = "Approval Drawings Adjustments Requested";
             edit.ProjectDue = due;
             await edit.SaveCommand.RunAsync();
-        };
+        });
         await board.EditJobBoardCommand.RunAsync(board.JobBoardApprovalDrawings.Single());
 
         Assert.Contains("Approval Drawings Awaiting Customer Approval", offered!);
@@ -94,7 +92,7 @@ public class JobBoardTests
         var job = Seed.Board(JobBoardStatus.Detailing, Harness.Me, SoldJob);
         await using var h = await StartBoardAsync(job);
         await h.SignInAsync();
-        var board = h.Resolve<JobBoardViewModel>();
+        var board = h.Get<JobBoardViewModel>();
         await board.GetJobBoardListInitiallyCommand.RunAsync();
 
         await board.OpenJobCommand.RunAsync(board.JobBoardDetailing.Single());
@@ -114,7 +112,7 @@ public class JobBoardTests
     {
         await using var h = await StartBoardAsync(Seed.Board(JobBoardStatus.Estimating, null, sold ? SoldJob : UnsoldJob));
         await h.SignInAsync(user);
-        var board = h.Resolve<JobBoardViewModel>();
+        var board = h.Get<JobBoardViewModel>();
         board.ViewingAllJobsCommand.Execute(null);
         await board.GetJobBoardListInitiallyCommand.RunAsync();
 
@@ -132,7 +130,7 @@ public class JobBoardTests
     {
         await using var h = await StartBoardAsync();
         await h.SignInAsync();
-        var board = h.Resolve<JobBoardViewModel>();
+        var board = h.Get<JobBoardViewModel>();
 
         switch (fault)
         {
@@ -140,8 +138,7 @@ public class JobBoardTests
                 await board.RefreshJobBoardCommand.RunAsync();
                 break;
             case BoardFault.PortalDown:
-                HttpService.BaseAddress = "http://127.0.0.1:9/";
-                typeof(HttpService).GetField("_client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!.SetValue(null, null);
+                await h.StopPortalAsync();
                 await board.RefreshJobBoardCommand.RunAsync();
                 break;
             case BoardFault.EditWithoutJob:

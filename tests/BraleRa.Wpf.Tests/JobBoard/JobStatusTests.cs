@@ -2,7 +2,6 @@
 // POST and PUT jobboard and jobboard/defaults, with the allowed status moves.
 namespace BraleRa.Wpf.Tests.JobBoard;
 
-[Collection(PortalCollection.Name)]
 public class JobStatusTests
 {
     private static readonly Guid Estimator = Guid.NewGuid();
@@ -22,7 +21,7 @@ public class JobStatusTests
         var folderId = Guid.NewGuid();
         var jobId = Guid.NewGuid();
         h.Job.Open(jobId, folderId.ToString());
-        var status = h.Resolve<JobStatusViewModel>();
+        var status = h.Get<JobStatusViewModel>();
 
         await status.GetDataAsync();
         Assert.Equal(JobBoardStatus.None, status.CurrentJobBoardStatus!.Status);
@@ -39,7 +38,7 @@ public class JobStatusTests
 
         await status.SetJobStatusTransitionCommand!.RunAsync(nameof(JobBoardStatus.Estimating));
 
-        var reopened = h.Resolve<JobStatusViewModel>();
+        var reopened = h.Get<JobStatusViewModel>();
         await reopened.GetDataAsync();
         Assert.Equal(JobBoardStatus.Estimating, reopened.CurrentJobBoardStatus!.Status);
         Assert.Equal(started.ProjectDue, reopened.CurrentJobBoardStatus.ProjectDue);
@@ -66,7 +65,7 @@ public class JobStatusTests
         await using var h = await Harness.StartAsync(seed => seed.Write("jobboard", new[] { board }));
         await h.SignInAsync();
         h.Job.Open(board.JobLogicalId, board.FolderId.ToString());
-        var status = h.Resolve<JobStatusViewModel>();
+        var status = h.Get<JobStatusViewModel>();
         await status.GetDataAsync();
 
         await status.SetJobStatusTransitionCommand!.RunAsync(to.ToString());
@@ -98,7 +97,7 @@ public class JobStatusTests
         await h.SignInAsync();
         h.Job.Open(Guid.NewGuid(), fault == StatusFault.StartWithoutFolder ? "not-a-guid" : Guid.NewGuid().ToString());
         if (fault == StatusFault.HistoryWithoutLogs) h.Job.Open(board.JobLogicalId, board.FolderId.ToString());
-        var status = h.Resolve<JobStatusViewModel>();
+        var status = h.Get<JobStatusViewModel>();
         await status.GetDataAsync();
 
         var command = fault switch

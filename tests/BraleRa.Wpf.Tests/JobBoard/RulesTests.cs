@@ -1,26 +1,24 @@
 // Job 4: the Rules tab (RulesViewModel over RuleMockData) and the rule details dialog.
 namespace BraleRa.Wpf.Tests.JobBoard;
 
-[Collection(PortalCollection.Name)]
 public class RulesTests
 {
     [Fact]
     public async Task Rules_list_opens_a_rule_whose_edits_land_on_the_rule()
     {
         await using var h = await Harness.StartAsync();
-        var rules = h.Resolve<RulesViewModel>();
+        var rules = h.Get<RulesViewModel>();
         var listed = rules.RulesView!.Cast<Rule>().ToList();
         Assert.Equal(4, listed.Count);
         var rule = listed.Single(r => r.Id == "G1001");
 
-        h.Dialogs.User = dialog =>
+        h.Dialogs.Host<RuleDetailsViewModel>("RuleDetailsView", details =>
         {
-            var details = (RuleDetailsViewModel)dialog;
             details.RecommendedFix = "Order 6\" flanges.";
             details.ValidityValue = "5\"";
             details.SaveCommand.Execute(null);
             return Task.CompletedTask;
-        };
+        });
         await rules.ShowRuleDetailsCommand.RunAsync(rule);
 
         var opened = h.Dialogs.Opened<RuleDetailsViewModel>();
@@ -40,7 +38,7 @@ public class RulesTests
     public async Task Rules_filter_on_description_fix_or_id(string text, string expected)
     {
         await using var h = await Harness.StartAsync();
-        var rules = h.Resolve<RulesViewModel>();
+        var rules = h.Get<RulesViewModel>();
 
         rules.FilterText = text;
 

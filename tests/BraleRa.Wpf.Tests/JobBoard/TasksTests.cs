@@ -2,7 +2,6 @@
 // PUT and DELETE task/{id}.
 namespace BraleRa.Wpf.Tests.JobBoard;
 
-[Collection(PortalCollection.Name)]
 public class TasksTests
 {
     private static readonly Guid ThisJob = Guid.NewGuid();
@@ -17,7 +16,7 @@ public class TasksTests
         var h = await Harness.StartAsync(seed => seed.Write("tasks", tasks));
         await h.SignInAsync();
         h.Job.Open(ThisJob, Guid.NewGuid().ToString());
-        return (h, h.Resolve<TasksViewModel>());
+        return (h, h.Get<TasksViewModel>());
     }
 
     [Fact]
@@ -30,14 +29,13 @@ public class TasksTests
         Assert.Equal(["check anchor bolts"], tasks.TaskList!.Select(t => t.Content));
 
         var due = DateTime.Today.AddDays(3);
-        h.Dialogs.User = async dialog =>
+        h.Dialogs.Host<TaskEditViewModel>("TaskEditView", async edit =>
         {
-            var edit = (TaskEditViewModel)dialog;
             edit.Content = "order sheeting";
             edit.DueDate = due;
             edit.AssignedTo = edit.People!.Single(p => p.FullName == "Mia Estimator");
             await edit.SaveCommand.RunAsync();
-        };
+        });
         await tasks.CreateTaskCommand.RunAsync();
 
         var created = h.Read<TaskDto>("tasks").Single(t => t.Content == "order sheeting");
@@ -46,13 +44,12 @@ public class TasksTests
         Assert.Equal(created.Id, tasks.TaskList.Single(t => t.Content == "order sheeting").Id);
 
         string? shownAssignee = null;
-        h.Dialogs.User = async dialog =>
+        h.Dialogs.Host<TaskEditViewModel>("TaskEditView", async edit =>
         {
-            var edit = (TaskEditViewModel)dialog;
             shownAssignee = edit.AssignedTo?.FullName;
             edit.Content = "order sheeting and trim";
             await edit.SaveCommand.RunAsync();
-        };
+        });
         await tasks.EditTaskCommand.RunAsync(tasks.TaskList.Single(t => t.Id == created.Id));
         Assert.Equal("Mia Estimator", shownAssignee);
         Assert.Equal("order sheeting and trim", h.Read<TaskDto>("tasks").Single(t => t.Id == created.Id).Content);
@@ -97,7 +94,7 @@ public class TasksTests
                 await tasks.CreateTaskCommand.RunAsync();
                 break;
             case TaskFault.DeleteDeclined:
-                h.Dialogs.ConfirmAnswer = ButtonResult.No;
+                h.Dialogs.Press = "No";
                 await tasks.DeleteTaskCommand.RunAsync(new TaskModel { Id = kept.Id });
                 break;
             case TaskFault.DeleteGoneTask:

@@ -4,7 +4,6 @@ using BraleRa.Wpf.Infrastructure;
 namespace BraleRa.Wpf.Tests.JobFolder;
 
 /// <summary>Jobs 1-3: restore an unfinished job, open a job from the portal, upload a local job folder.</summary>
-[Collection(PortalCollection.Name)]
 public class JobOpeningTests
 {
     private const string Name = "ABC1234_Smith Barn";
@@ -22,7 +21,7 @@ public class JobOpeningTests
 
         Assert.True(result.Success, result.ErrorMessage);
         Assert.Equal(jobId, result.JobLogicalId);
-        Assert.Equal(folderId.ToString(), portal.Job.Data.FolderId);
+        Assert.Equal(folderId.ToString(), portal.JobData.Data.FolderId);
         var current = portal.Get<ISolrifenSettingService>().Settings.CurrentJobFolder!;
         Assert.Equal((Name, folderId, SoldType.Sold), (current.Name, current.FolderId, current.SoldType));
         Assert.Equal(["DESCTRL.IN"], portal.ServerFiles(folderId)); // the sync uploaded the unfinished work
@@ -46,7 +45,7 @@ public class JobOpeningTests
         Assert.Equal(["DESCTRL.IN"], Directory.GetFiles(local).Select(Path.GetFileName));
         Assert.Equal(DesCtrl, File.ReadAllText(Path.Combine(local, "DESCTRL.IN")));
         Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5, DateTimeKind.Utc), File.GetLastWriteTimeUtc(Path.Combine(local, "DESCTRL.IN")));
-        Assert.Equal(("ABC1234", "Smith Barn", folderId.ToString()), (portal.Job.Data.JobNumber, portal.Job.Data.CustomerName, portal.Job.Data.FolderId));
+        Assert.Equal(("ABC1234", "Smith Barn", folderId.ToString()), (portal.JobData.Data.JobNumber, portal.JobData.Data.CustomerName, portal.JobData.Data.FolderId));
         var settings = portal.Get<ISolrifenSettingService>().Settings;
         Assert.Equal(Name, settings.RecentlyUsedFolders[0]);
         Assert.Equal(SoldType.Sold, settings.CurrentJobFolder!.SoldType);
@@ -77,7 +76,7 @@ public class JobOpeningTests
         Assert.False(result.Success);
         Assert.Contains(message, result.ErrorMessage);
         Assert.False(Directory.Exists(Path.Combine(Root(Constants.RaldemexSold), Name)));
-        Assert.Null(portal.Job.Data);
+        Assert.Null(portal.JobData.Data);
         Assert.Null(portal.Get<ISolrifenSettingService>().Settings.CurrentJobFolder);
     }
 
@@ -93,8 +92,8 @@ public class JobOpeningTests
         Assert.True(result.Success, result.ErrorMessage);
         var folder = Assert.Single(portal.Store.Folders());
         Assert.Equal((Name, jobId.ToString()), ((string?)folder["Name"], (string?)folder["JobLogicalId"]));
-        Assert.Equal((string?)folder["Id"], portal.Job.Data.FolderId);
-        Assert.Equal(["BOM.OUT", "DESCTRL.IN"], portal.ServerFiles(Guid.Parse(portal.Job.Data.FolderId)));
+        Assert.Equal((string?)folder["Id"], portal.JobData.Data.FolderId);
+        Assert.Equal(["BOM.OUT", "DESCTRL.IN"], portal.ServerFiles(Guid.Parse(portal.JobData.Data.FolderId)));
         Assert.Equal(SoldType.NotSold, portal.Get<ISolrifenSettingService>().Settings.CurrentJobFolder!.SoldType);
     }
 
@@ -119,7 +118,7 @@ public class JobOpeningTests
         Assert.False(result.Success);
         Assert.Contains(message, result.ErrorMessage);
         Assert.Equal(failure == UploadFailure.AlreadyUploaded ? 1 : 0, portal.Store.Folders().Count());
-        Assert.Null(portal.Job.Data);
+        Assert.Null(portal.JobData.Data);
     }
 
     [Theory]

@@ -2,14 +2,11 @@ using System.Text.Json.Nodes;
 using BraleRa.Wpf.Enums;
 using BraleRa.Wpf.Model.FileParser;
 using BraleRa.Wpf.Services.FileParser;
-using BraleRa.Wpf.ViewModels;
 using CaltaNia.Models;
-using PortalServer;
 
 namespace BraleRa.Wpf.Tests.JobFolder;
 
 /// <summary>Jobs 6, 8-11 on an open job: backup, job tab, shared files, find job, watch and parse.</summary>
-[Collection(PortalCollection.Name)]
 public class OpenJobTests
 {
     private const string Name = "ABC1234_Smith Barn";
@@ -107,7 +104,7 @@ public class OpenJobTests
         await OpenAsync(portal);
         var tab = portal.Get<JobViewModel>();
         await tab.GetDataAsync();
-        await portal.StopServerAsync();
+        await portal.StopPortalAsync();
 
         tab.ProjectName = "Big Barn";
         await ((AsyncDelegateCommand)tab.SaveJobInfoCommand).Execute();

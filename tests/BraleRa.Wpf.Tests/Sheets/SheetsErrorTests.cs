@@ -11,7 +11,6 @@ namespace BraleRa.Wpf.Tests.Sheets;
 /// What the spreadsheet jobs check before and around writing: the job files they read, a portal
 /// that answers nothing, a PO to overwrite, and the colour-choice rules of the PO strings.
 /// </summary>
-[Collection(PortalCollection.Name)]
 public class SheetsErrorTests
 {
     /// <summary>
@@ -53,7 +52,7 @@ public class SheetsErrorTests
     public async Task PortalAnsweringNothing_GivesNothing(string call)
     {
         var portal = await Portal.StartAsync();
-        var api = Portal.Api();
+        var api = portal.Api;
         if (call == "down")
         {
             await portal.DisposeAsync();
@@ -70,7 +69,7 @@ public class SheetsErrorTests
                 case "insulation": Assert.Null(await api.RunInsulationAsync("XYZ", JobFolder.Number)); break;
                 // A destination the portal cannot place gives no distances (Generate PO then fails).
                 case "zip": Assert.All((await api.RunZipCodesAsync("00000", ["78155", "77060"])).Values, d => Assert.Null(d.Distance)); break;
-                case "bomurl": Assert.False(await Portal.Http().PutAsync<bool>("folder/bomurl/" + Guid.NewGuid(), "file:///x.xlsx")); break;
+                case "bomurl": Assert.False(await portal.Http.PutAsync<bool>("folder/bomurl/" + Guid.NewGuid(), "file:///x.xlsx")); break;
             }
         }
     }

@@ -1,9 +1,5 @@
-using System.Reflection;
 using System.Text.Json.Nodes;
 using ClosedXML.Excel;
-using Microsoft.AspNetCore.Builder;
-using Microsoft.Extensions.Logging.Abstractions;
-using PortalServer;
 
 namespace BraleRa.Wpf.Tests.Sheets;
 
@@ -59,41 +55,20 @@ static class JobFolder
 }
 
 /// <summary>
-/// The tests that point 007's one shared portal client at their own server: they run alone, not
-/// beside another area's portal tests.
+/// The portal replacement over a data folder holding job ABC 12345 and its cloud folder, with the
+/// program's portal clients (HttpService, PortalApi) joined and pointed at it.
 /// </summary>
-[CollectionDefinition(Name, DisableParallelization = true)]
-public class PortalCollection
-{
-    public const string Name = "Sheets portal";
-}
-
-/// <summary>
-/// The portal replacement started in-process over a data folder holding job ABC 12345 and its cloud
-/// folder, with 007's shared portal client (HttpService, PortalApi) pointed at it.
-/// </summary>
-sealed class Portal : IAsyncDisposable
+sealed class Portal() : ProgramRig("sheets")
 {
     public static readonly Guid JobLogicalId = Guid.Parse("0b5b3c1e-4a39-4b8e-9d3f-3c7d1f0a1111");
     public static readonly Guid FolderId = Guid.Parse("0b5b3c1e-4a39-4b8e-9d3f-3c7d1f0a2222");
 
-    readonly WebApplication app;
-    readonly string data;
-
-    Portal(WebApplication app, string data)
-    {
-        this.app = app;
-        this.data = data;
-    }
-
     public static async Task<Portal> StartAsync()
     {
-        var data = Directory.CreateTempSubdirectory("sheets007-portal").FullName;
-        Directory.CreateDirectory(Path.Combine(data, "jobs"));
-        Directory.CreateDirectory(Path.Combine(data, "folders"));
-        File.WriteAllText(Path.Combine(data, "jobs", "job.json"), $$"""
+        var portal = new Portal();
+        portal.AddJob(JobFolder.Dealer, JobFolder.Number, JsonNode.Parse($$"""
         {
-          "DealerCode": "ABC", "JobNumber": "12345", "JobLogicalId": "{{JobLogicalId}}",
+          "JobLogicalId": "{{JobLogicalId}}",
           "Info": {
             "CustomerName": "Acme Steel", "ProjectName": "Shop", "SoldDate": "2024-01-15", "SoldRevision": "B",
             "DeliveryAddress": { "AddressLine1": "1 Main St", "AddressLine3": "Austin TX 78701" },
@@ -102,26 +77,16 @@ sealed class Portal : IAsyncDisposable
           "ReplacementStrings": { "_ShipToZip": "78701", "_ShipToStreetCityZip": "1 Main St, Austin, TX 78701", "_Width": "40'", "_RoofColor": "Galvalume" },
           "InsulationShipping": { "Roof": "4in VR" }
         }
-        """);
-        File.WriteAllText(Path.Combine(data, "folders", FolderId + ".json"),
-            $$"""{ "Id": "{{FolderId}}", "Name": "ABC12345", "JobLogicalId": "{{JobLogicalId}}", "Files": [] }""");
-
-        var app = PortalServerApp.Build(data, "http://127.0.0.1:0");
-        await app.StartAsync();
-        // Every HttpService shares one client made from BaseAddress at its first request; a new
-        // server needs a new client.
-        HttpService.BaseAddress = PortalServerApp.BaseAddress(app).AbsoluteUri;
-        typeof(HttpService).GetField("_client", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, null);
-        return new Portal(app, data);
+        """)!.AsObject());
+        portal.SaveFolder(FolderId, "ABC12345", JobLogicalId, null, []);
+        await portal.StartPortalAsync();
+        portal.JoinServices();
+        return portal;
     }
 
-    public static PortalApi Api() => new(null!, null!, NullLogger<PortalApi>.Instance);
+    public IPortalApi Api => Get<IPortalApi>();
 
-    public static HttpService Http() => new(null!, null!, NullLogger<HttpService>.Instance);
+    public JsonNode Job => Store.FindJob(JobLogicalId)!.Job;
 
-    public JsonNode Job => JsonNode.Parse(File.ReadAllText(Path.Combine(data, "jobs", "job.json")))!;
-
-    public JsonNode Folder => JsonNode.Parse(File.ReadAllText(Path.Combine(data, "folders", FolderId + ".json")))!;
-
-    public ValueTask DisposeAsync() => app.DisposeAsync();
+    public JsonNode Folder => Store.Folder(FolderId)!;
 }

@@ -12,7 +12,6 @@ namespace BraleRa.Wpf.Tests.Sheets;
 /// models themselves touch WPF): the job files and the portal build the request, the 007 writers
 /// fill the .xlsx that the SpreadsheetUtil replacement keeps, and the sheet's URL goes to the portal.
 /// </summary>
-[Collection(PortalCollection.Name)]
 public class SheetsJobTests
 {
     [Fact]
@@ -23,7 +22,7 @@ public class SheetsJobTests
         await using var portal = await Portal.StartAsync();
         var template = await SpreadsheetUtil.Sheets.Create(root);
         template.CreateSpreadsheet("PO-Template", "ABC Quote", "JobInfo", "Strings", "ShipData", "BOM", "Summary");
-        var api = Portal.Api();
+        var api = portal.Api;
         var data = new JobDataModel { DealerCode = JobFolder.Dealer, JobNumber = JobFolder.Number, CustomerName = JobFolder.Customer };
 
         // GeneratePORequestMethodAsync
@@ -58,7 +57,7 @@ public class SheetsJobTests
         // SaveQuoteUrlToPortalAsync: the dealer's tab opens from the saved link
         var title = sheets.GetSheetTitles().FirstOrDefault(t => t.StartsWith(data.DealerCode)) ?? sheets.GetSheetTitles().First();
         var link = new UriBuilder(data.SheetsPoUrl) { Query = string.Empty, Fragment = $"gid={sheets.GetSheetId(title)}" };
-        await Portal.Http().PutAsync<string>("jobinfo/quoteurl/" + Portal.JobLogicalId, link.Uri.AbsoluteUri);
+        await portal.Http.PutAsync<string>("jobinfo/quoteurl/" + Portal.JobLogicalId, link.Uri.AbsoluteUri);
 
         Assert.Equal(Path.Combine(root, "Quotes"), Path.GetDirectoryName(new Uri(sheets.Url).LocalPath));
         Assert.StartsWith("PO-12345-AcmeSteel", data.SheetsPoId);
@@ -102,7 +101,7 @@ public class SheetsJobTests
         async Task<ISheetsService> GenerateAsync()
         {
             var request = new GenerateBomRequest { JobData = data, Shipper = ShipIniReader.Read(dir) };
-            var jobInfo = await Portal.Api().RunAsync(data.DealerCode, data.JobNumber);
+            var jobInfo = await portal.Api.RunAsync(data.DealerCode, data.JobNumber);
             var sheets = await factory.CreateAsync(root);
             await sheets.CreateSpreadsheetAsync("BOM-12345-AcmeSteel", "Job Details", "BOM Tracker", "Summary");
             await sheets.MoveSpreadsheet("Bom", root);
@@ -110,7 +109,7 @@ public class SheetsJobTests
             var writer = new SheetsBomWriter(sheets, request.Shipper, request.Punches);
             writer.WriteJobInfo(jobInfo);
             writer.WriteBom(jobInfo, mirror, DtMethodReader.ReadIsMetric(dir));
-            Assert.True(await Portal.Http().PutAsync<bool>("folder/bomurl/" + data.FolderId, sheets.Url));
+            Assert.True(await portal.Http.PutAsync<bool>("folder/bomurl/" + data.FolderId, sheets.Url));
             data.SheetsBomUrl = sheets.Url;
             return sheets;
         }
@@ -157,7 +156,7 @@ public class SheetsJobTests
         await sheets.MoveSpreadsheet("Asm", root);
         await new SheetsAsmWriter(sheets).WriteJob(AssembliesReader.Read(dir, false).AssembliesJob);
         data.SheetsAsmUrl = sheets.Url;
-        Assert.True(await Portal.Http().PutAsync<bool>("folder/asmurl/" + data.FolderId, sheets.Url));
+        Assert.True(await portal.Http.PutAsync<bool>("folder/asmurl/" + data.FolderId, sheets.Url));
 
         Assert.Equal(sheets.Url, (string?)portal.Folder["AssemblyUrl"]);
         Assert.StartsWith("PLTBOM-12345-AcmeSteel", data.SheetsAsmId);

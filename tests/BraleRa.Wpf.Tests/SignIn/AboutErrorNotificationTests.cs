@@ -1,17 +1,12 @@
 // Jobs 2 and 3 of issue 6: the About dialog (version, portal address, open the log through 001's
 // ILogService, the sample error dialog), the toasts of NotificationService as NotificationsView
-// sees them through NotificationsViewModel, and the spinner's count. The About tests change the
-// HostBaseAddress setting that HttpService reads, so they share its collection.
-using System.ComponentModel;
+// sees them through NotificationsViewModel, and the spinner's count.
 using System.Security.Authentication;
-using BraleRa.Wpf.ViewModels;
 using CoreUtils.Services;
 using Microsoft.Extensions.Logging.Abstractions;
-using Prism.Dialogs;
 
 namespace BraleRa.Wpf.Tests.SignIn;
 
-[Collection("HttpService")]
 public class AboutErrorNotificationTests
 {
     /// <summary>The About dialog names the HostBaseAddress setting, or says it is missing.</summary>
@@ -24,7 +19,7 @@ public class AboutErrorNotificationTests
         ConfigurationManager.AppSettings["HostBaseAddress"] = setting;
         try
         {
-            var about = new AboutViewModel(new RecordingLogService(), new DialogDriver());
+            var about = new AboutViewModel(new RecordingLogService(), new TestDialogs());
             about.OnDialogOpened(new DialogParameters());
             Assert.Equal(shown, about.PortalApiEndpoint);
         }
@@ -38,7 +33,7 @@ public class AboutErrorNotificationTests
     public void About_ShowsVersion_OpensLogAndCloses_ShowsSampleError()
     {
         var logService = new RecordingLogService();
-        var dialogs = new DialogDriver();
+        var dialogs = new TestDialogs();
         var about = new AboutViewModel(logService, dialogs);
         IDialogResult? closed = null;
         DialogUtilities.InitializeListener(about, r => closed = r);

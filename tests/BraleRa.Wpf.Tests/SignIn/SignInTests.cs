@@ -1,15 +1,11 @@
 // Job 1 of issue 6: the start's sign-in (AuthService.LoginWithCancelCloseAppAsync, which
 // MainViewModel.DefaultAppStartLoginAsync calls, -> LoginView/LoginViewModel -> POST login through
 // HttpService) against the portal replacement; the expired-session rule of
-// ContinueIfLoggedInAsync; the keepalive. HttpService and AuthService keep static state (one
-// client, AuthService.Instance), so these tests share a collection with every test that uses them.
+// ContinueIfLoggedInAsync; the keepalive.
 using System.Net;
-using ALTENOR.Common.Dto;
-using Prism.Dialogs;
 
 namespace BraleRa.Wpf.Tests.SignIn;
 
-[Collection("HttpService")]
 public class SignInTests
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(20);
@@ -18,7 +14,7 @@ public class SignInTests
     public async Task Start_SignIn_KeepsSessionAndEmployees_AndRemembersNames()
     {
         await using var host = await SignInHost.StartAsync();
-        host.Dialogs.User = DialogDriver.Enter("D1", "jdoe", "pw1");
+        host.UserEnters("D1", "jdoe", "pw1");
         bool? loggedIn = null, cancelled = null;
 
         await host.Auth.LoginWithCancelCloseAppAsync(ok => loggedIn = ok, ok => cancelled = ok).WaitAsync(Wait);
@@ -30,7 +26,7 @@ public class SignInTests
         Assert.Equal("jdoe", host.Auth.Session!.UserName);
         Assert.True(host.Auth.Session.ExpirationTime > DateTime.UtcNow);
         Assert.Equal(["Anna Smith", "Zed Doe"], host.Auth.Employees.Select(e => e.FullName));
-        Assert.False(host.Dialogs.LastLogin!.IsBusy);
+        Assert.False(host.Dialogs.Opened<ViewModels.LoginViewModel>().IsBusy);
 
         // The next start fills the dialog with the names used, never the password.
         var next = new ViewModels.LoginViewModel(host.NewSettings(), new SpinnerService(Microsoft.Extensions.Logging.Abstractions.NullLogger<SpinnerService>.Instance), host.Http, host.Dialogs);
@@ -43,7 +39,7 @@ public class SignInTests
     public async Task WrongPassword_ShowsInvalidCredentials_KeepsDialogOpen_ThenCancelClosesProgram()
     {
         await using var host = await SignInHost.StartAsync();
-        host.Dialogs.User = DialogDriver.Enter("D1", "jdoe", "wrong", thenCancel: true);
+        host.UserEnters("D1", "jdoe", "wrong", thenCancel: true);
         bool? loggedIn = null, cancelled = null;
 
         await host.Auth.LoginWithCancelCloseAppAsync(ok => loggedIn = ok, ok => cancelled = ok).WaitAsync(Wait);
@@ -56,7 +52,7 @@ public class SignInTests
         Assert.Equal("Invalid Credentials", error.GetValue<string>("UserFriendlyErrorMessage"));
         Assert.Equal(HttpStatusCode.Unauthorized, Assert.IsType<HttpRequestException>(error.GetValue<Exception>("ErrorException")).StatusCode);
         Assert.Null(host.NewSettings().Settings.LastUsedUserName);
-        Assert.False(host.Dialogs.LastLogin!.IsBusy);
+        Assert.False(host.Dialogs.Opened<ViewModels.LoginViewModel>().IsBusy);
     }
 
     /// <summary>
@@ -88,7 +84,7 @@ public class SignInTests
     {
         await using var host = await SignInHost.StartAsync();
         host.Auth.Session = new SessionDto(Guid.NewGuid(), "jdoe", DateTime.UtcNow.AddMinutes(-5), false);
-        host.Dialogs.User = DialogDriver.Enter("D1", "asmith", "pw2");
+        host.UserEnters("D1", "asmith", "pw2");
         var ran = new TaskCompletionSource();
 
         await host.Auth.ContinueIfLoggedInAsync(() => { ran.TrySetResult(); return Task.CompletedTask; }).WaitAsync(Wait);
@@ -107,7 +103,7 @@ public class SignInTests
         var refused = await Assert.ThrowsAsync<HttpRequestException>(() => host.Auth.KeepSessionAlive());
         Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
 
-        host.Dialogs.User = DialogDriver.Enter("D1", "jdoe", "pw1");
+        host.UserEnters("D1", "jdoe", "pw1");
         await host.Auth.LoginWithCancelCloseAppAsync(_ => { }, _ => { }).WaitAsync(Wait);
         var serverTime = await host.Auth.KeepSessionAlive();
 

@@ -1,13 +1,9 @@
 using BraleRa.Wpf.Enums;
 using BraleRa.Wpf.ViewModels.SizLibrary;
-using Prism.Commands;
-using Prism.Dialogs;
 using static BraleRa.Wpf.Tests.SizLibrary.SizLibraryHost;
 
 namespace BraleRa.Wpf.Tests.SizLibrary;
 
-// HttpService keeps one client for the process, so the tests that point it at a portal take turns.
-[Collection("HttpService")]
 public class ApplyLibraryTests
 {
     /// <summary>Opens the Apply Library dialog as its opener does, picks the library and applies it.</summary>

@@ -2,12 +2,10 @@ using System.Text;
 using BraleRa.Wpf.Infrastructure;
 using BraleRa.Wpf.ViewModels.SizLibrary;
 using Microsoft.Win32;
-using Prism.Commands;
 using static BraleRa.Wpf.Tests.SizLibrary.SizLibraryHost;
 
 namespace BraleRa.Wpf.Tests.SizLibrary;
 
-[Collection("HttpService")]
 public class ManageLibraryTests
 {
     [Fact]

@@ -1,4 +1,3 @@
-using ALTENOR.Common.Dto;
 using ALTENOR.Common.Infrastructure;
 using BraleRa.Wpf.Enums;
 using BraleRa.Wpf.Exceptions;
@@ -50,7 +49,6 @@ public class SyncDecisionTests
     }
 }
 
-[Collection(PortalCollection.Name)]
 public class SyncPortalTests
 {
     /// <summary>
@@ -220,13 +218,13 @@ public class SyncPortalTests
         switch (trouble)
         {
             case Trouble.ServerDown:
-                await rig.Server.StopAsync();
+                await rig.StopPortalAsync();
                 break;
             case Trouble.ServerGoneAfterLock:
                 rig.Notifications.LiveToasts.CollectionChanged += (_, _) =>
                 {
                     if (rig.Notifications.LiveToasts.Any(t => t.Message.StartsWith("Folder owned by")))
-                        rig.Server.StopAsync().GetAwaiter().GetResult();
+                        rig.StopPortalAsync().GetAwaiter().GetResult();
                 };
                 break;
             case Trouble.OneFileRefused:

@@ -1,2 +1,0 @@
-global using BraleRa.Wpf.Model;
-global using BraleRa.Wpf.Services;
