@@ -6,13 +6,8 @@
 using System.Reflection;
 using System.Windows;
 using System.Windows.Threading;
-using ALTENOR.Common.Helpers;
-using ALTENOR.Common.Services;
-using BraleRa.Wpf.Factories;
 using BraleRa.Wpf.Helper;
 using BraleRa.Wpf.Services;
-using BraleRa.Wpf.Services.FileParser;
-using BraleRa.Wpf.Services.FolderWatcher;
 using BraleRa.Wpf.ViewModels;
 using BraleRa.Wpf.ViewModels.BomEditor;
 using BraleRa.Wpf.ViewModels.ErrorDialog;
@@ -21,14 +16,12 @@ using BraleRa.Wpf.Views;
 using BraleRa.Wpf.Views.BomEditor;
 using BraleRa.Wpf.Views.ErrorDialog;
 using BraleRa.Wpf.Views.SizLibrary;
-using CaltaNia.Resolver;
 using CoreUtils.Services;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Prism.Dialogs;
 using Prism.Ioc;
 using Serilog;
-using SpreadsheetUtil;
 
 namespace BraleRa.Wpf;
 
@@ -78,37 +71,10 @@ public partial class App : Application
         registry.RegisterRequiredTypes();
         registry.RegisterDialogWindow<ChromelessDialogWindow>();
 
-        // Services
-        registry.RegisterSingleton<IHttpService, HttpService>();
-        registry.RegisterSingleton<IPortalApi, PortalApi>();
-        registry.RegisterSingleton<IAuthService, AuthService>();
-        registry.RegisterSingleton<INotificationService, NotificationService>();
-        registry.RegisterSingleton<ISpinnerService, SpinnerService>();
+        // Services, and the two on the WPF dispatcher
+        ServiceRegistrations.Register(registry);
         registry.RegisterSingleton<IThreadingUiService, ThreadingUiService>();
         registry.RegisterSingleton<IDispatcher, WpfDispatcher>();
-        registry.RegisterSingleton<IJobDataService, JobDataService>();
-        registry.RegisterSingleton<IJobOpeningService, JobOpeningService>();
-        registry.RegisterSingleton<IJobBackupService, JobBackupService>();
-        registry.RegisterSingleton<IJobFolderSyncService, JobFolderSyncService>();
-        // One folder selection: the folder JobOpeningService picks is the one JobFolderSyncService reads.
-        registry.RegisterSingleton<OnlineFolderSelectionViewModel>();
-        registry.RegisterInstance(new SolrifenSettingOptions());
-        registry.RegisterSingleton<FileOperationRetryHelper>();
-        registry.RegisterSingleton<ISolrifenSettingService, SolrifenSettingService>();
-        registry.RegisterSingleton<IJobFolderWatcherManager, JobFolderWatcherManager>();
-        registry.RegisterSingleton<IJobFolderWatcher, JobFolderWatcher>();
-        registry.RegisterSingleton<IFileChangeParsingManager, FileChangeParsingManager>();
-        registry.RegisterSingleton<IFileChangeParsingService, FileChangeParsingService>();
-        registry.RegisterSingleton<IFileParserService, FileParserService>();
-        registry.RegisterSingleton<IFileParserResolver, FileParserResolver>();
-        registry.RegisterSingleton<IFolderMoveService, FolderMoveService>();
-        registry.RegisterSingleton<IBrowserService, BrowserService>();
-        registry.RegisterSingleton<ISizLibraryService, SizLibraryService>();
-        registry.RegisterSingleton<IFileSyncWhitelistService, FileSyncWhitelistService>();
-        registry.RegisterSingleton<IMbsColorService, MbsColorService>();
-        registry.RegisterSingleton<ISheetsFactory, SheetsFactory>();
-        registry.RegisterSingleton<IGenericFilterService, GenericFilterService>();
-        registry.RegisterSingleton<IViewModelFactory, ViewModelFactory>();
 
         // Views and view models resolved by name from code (tabs, controls, services)
         foreach (var type in new[]

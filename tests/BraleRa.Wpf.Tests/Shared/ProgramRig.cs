@@ -106,8 +106,8 @@ public class ProgramRig : IAsyncDisposable
     }
 
     /// <summary>
-    /// Registers the services as App.RegisterTypes does (those compiled here), with the dialog
-    /// windows played by <see cref="Dialogs"/>, the UI dispatcher inline and the settings under
+    /// Registers the program's services (ServiceRegistrations, as App.RegisterTypes does), with the
+    /// dialog windows played by <see cref="Dialogs"/>, the UI dispatcher inline and the settings under
     /// Root/settings, then the area's own (a later registration of a service wins); builds the
     /// container and sets the static hooks as App.OnStartup does.
     /// </summary>
@@ -118,30 +118,9 @@ public class ProgramRig : IAsyncDisposable
         Container.Services.AddAutoMapper(cfg => cfg.AddProfile<MappingProfileHelper>());
         registry.RegisterSingleton<IEventAggregator, EventAggregator>();
         registry.RegisterInstance<IDialogService>(Dialogs);
-        registry.RegisterSingleton<IHttpService, HttpService>();
-        registry.RegisterSingleton<IPortalApi, PortalApi>();
-        registry.RegisterSingleton<IAuthService, AuthService>();
-        registry.RegisterSingleton<INotificationService, NotificationService>();
-        registry.RegisterSingleton<ISpinnerService, SpinnerService>();
+        ServiceRegistrations.Register(registry);
         registry.RegisterSingleton<IDispatcher, InlineDispatcher>();
-        registry.RegisterSingleton<IJobDataService, JobDataService>();
-        registry.RegisterSingleton<IJobOpeningService, JobOpeningService>();
-        registry.RegisterSingleton<IJobBackupService, JobBackupService>();
-        registry.RegisterSingleton<IJobFolderSyncService, JobFolderSyncService>();
-        registry.RegisterSingleton<OnlineFolderSelectionViewModel>();
         registry.RegisterInstance(new SolrifenSettingOptions { DirectoryPath = Path.Combine(Root, "settings") });
-        registry.RegisterSingleton<FileOperationRetryHelper>();
-        registry.RegisterSingleton<ISolrifenSettingService, SolrifenSettingService>();
-        registry.RegisterSingleton<IJobFolderWatcherManager, JobFolderWatcherManager>();
-        registry.RegisterSingleton<IJobFolderWatcher, JobFolderWatcher>();
-        registry.RegisterSingleton<IFileChangeParsingManager, FileChangeParsingManager>();
-        registry.RegisterSingleton<IFileChangeParsingService, FileChangeParsingService>();
-        registry.RegisterSingleton<IFileParserService, FileParserService>();
-        registry.RegisterSingleton<IFileParserResolver, FileParserResolver>();
-        registry.RegisterSingleton<IBrowserService, BrowserService>();
-        registry.RegisterSingleton<ISizLibraryService, SizLibraryService>();
-        registry.RegisterSingleton<IFileSyncWhitelistService, FileSyncWhitelistService>();
-        registry.RegisterSingleton<IMbsColorService, MbsColorService>();
         area?.Invoke(registry);
         ContainerLocator.SetContainerExtension(Container);
         Container.FinalizeExtension();
