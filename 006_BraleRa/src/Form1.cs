@@ -18,7 +18,7 @@ namespace BraleRa {
     public partial class Form1 : Form {
         Config config;
         private readonly FileWatcher fw;
-        private readonly JobData jobData = new JobData();
+        private JobData jobData = new JobData();
 
         public Form1() {
             InitializeComponent();
@@ -197,6 +197,7 @@ namespace BraleRa {
         private void LoadJobData() {
             string path = Path.Combine(lbJobFolder.Text, "bralera.ini");
             var parser = new IniParser.FileIniDataParser();
+            jobData = new JobData();
             if (File.Exists(path)) {
                 IniParser.Model.IniData iniData = parser.ReadFile(path);
                 jobData.DealerCode = iniData["Project"]["Dealer Code"];

@@ -58,6 +58,7 @@ namespace BraleRa
             btnGenerate.Visible = false;
             progressBar1.Visible = true;            
 
+            request.Summary = new BomSummary(request.Summary.JobDirectory);
             BomReader.Read(request.Summary);
 
             JobInfo jobInfo = new JobInfo();

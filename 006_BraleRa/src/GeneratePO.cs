@@ -14,6 +14,7 @@ namespace BraleRa
     using System.Net.Http;
     using CaltaNia.Services.Ship;
     using CaltaNia.Models.Ship;
+    using CaltaNia.Models.Bom;
     using CaltaNia.Services.Bom;
     using CaltaNia.Ini;
     using BraleRa.Wpf;
@@ -98,6 +99,11 @@ namespace BraleRa
             this.btnGenerate.Visible = false;
             this.progressBar1.Visible = true;
 
+            this.request.Summary = new BomSummary(this.request.Summary.JobDirectory);
+            this.request.FilteredSummary = new FilteredSummary();
+            this.request.ShippingBuilding = new Dictionary<string, string>();
+            this.request.ShippingPortPrime = new Dictionary<string, string>();
+            this.request.ShippingPortSecondary = new Dictionary<string, string>();
             this.request.Shipper = ShipIniReader.Read(this.request.Summary.JobDirectory);
 
             var iniJob = IniReader.Read(this.request.Summary);
@@ -209,6 +215,7 @@ namespace BraleRa
                 else
                 {
                     await sheets.LoadSpreadsheet(this.SheetsPOId);
+                    await sheets.ClearSpreadsheetAsync(this.SheetsPOId, new[] { "JobInfo", "Summary", "Strings", "ShipData", "BOM" });
                 }
             }
 

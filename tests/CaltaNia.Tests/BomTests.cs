@@ -54,6 +54,20 @@ public class BomTests
     }
 
     [Fact]
+    public void Read_WebPunchLinesEndingAPage_NextPageIsRead()
+    {
+        var lines = Bom.Split('\n').ToList();
+        lines.Insert(lines.IndexOf("----------------------------------------"), "Web=".PadLeft(40) + " 12.000 24.000");
+        var summary = new BomSummary(JobFolder.Create(("BOM.OUT", string.Join("\n", lines)), ("DT_METHD.SIZ", DtMethod("1"))));
+
+        BomReader.Read(summary);
+
+        Assert.Equal([1, 5], summary.Pages.Select(p => p.Number));
+        Assert.Equal(2, summary.Pages[0].Parts.Count);
+        Assert.Equal("P1", Assert.Single(summary.Pages[1].Parts).Mark);
+    }
+
+    [Fact]
     public void Read_NeedsUnitsFileAndBomFile()
     {
         var noUnits = new BomSummary(JobFolder.Create(("BOM.OUT", Bom)));

@@ -117,7 +117,11 @@ public class BomReader
                         }
                     }
                     // The line that ended a punch block is still added as a part, so no row is
-                    // lost after the inner loops advance.
+                    // lost after the inner loops advance; a line of dashes there ends the page.
+                    if (line.Repeats('-'))
+                    {
+                        break;
+                    }
                     lastPart = page.AddPart(line);
                 }
             }
