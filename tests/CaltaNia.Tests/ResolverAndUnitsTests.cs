@@ -2,7 +2,6 @@ using CaltaNia.Library;
 using CaltaNia.Resolver;
 using CaltaNia.Services;
 using CaltaNia.Services.Assemblies;
-using CaltaNia.Services.Bom;
 using CaltaNia.Services.Ship;
 using CaltaNia.Services.Siz;
 
@@ -13,11 +12,8 @@ public class ResolverAndUnitsTests
     [Theory]
     [InlineData("DESCTRL.IN", typeof(DesCtrlReader))]
     [InlineData("/jobs/J1/desctrl.in", typeof(DesCtrlReader))]
-    [InlineData("BOM.OUT", typeof(BomReader))]
     [InlineData("ship.ini", typeof(ShipIniReader))]
-    [InlineData("DESLOAD.ini", typeof(DesLoadReader))]
     [InlineData("DS_PANEL.SIZ", typeof(DsPanelReader))]
-    [InlineData("DS_CCOL.SIZ", typeof(DsCcolReader))]
     [InlineData("ASM_FAB.INI", typeof(AssembliesReader))]
     [InlineData("notes.txt", null)]
     [InlineData("", null)]

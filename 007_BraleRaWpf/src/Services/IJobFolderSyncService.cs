@@ -50,6 +50,7 @@ namespace BraleRa.Wpf.Services
     /// </summary>
     public enum JobDataChangeType
     {
+        FolderPathChanged,
         JobLoaded,
         JobOpened,
         PropertiesChanged,

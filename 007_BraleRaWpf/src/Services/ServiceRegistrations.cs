@@ -1,7 +1,6 @@
 /*
  * The program's services, as App.RegisterTypes registers them (one instance each). Kept free of
- * WPF types: App adds the two that need the WPF dispatcher (IThreadingUiService, IDispatcher), and
- * the tests join the services through this same list.
+ * WPF types: App adds the two that need the WPF dispatcher (IThreadingUiService, IDispatcher).
  */
 using ALTENOR.Common.Helpers;
 using ALTENOR.Common.Services;

@@ -1,6 +1,5 @@
 /*
- * The toast that NotificationService keeps and NotificationsView shows (moved here from
- * TasksViewModel.cs, unchanged, so the services that use it need no view model).
+ * The toast that NotificationService keeps and NotificationsView shows.
  */
 using Prism.Commands;
 using System.Windows.Input;

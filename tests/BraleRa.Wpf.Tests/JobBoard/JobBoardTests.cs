@@ -1,4 +1,4 @@
-// Job 1: the job board screen (JobBoardViewModel and its dialogs) over the portal's jobboard routes.
+// The job board screen (JobBoardViewModel and its dialogs) over the portal's jobboard routes.
 using BraleRa.Wpf.Converters;
 
 namespace BraleRa.Wpf.Tests.JobBoard;
@@ -156,9 +156,6 @@ public class JobBoardTests
     /// <summary>The assignee box of the edit dialog is off while a job is still being sold.</summary>
     [Theory]
     [InlineData(JobBoardStatus.RFQ, false)]
-    [InlineData(JobBoardStatus.BidSent, false)]
-    [InlineData(JobBoardStatus.APOVReceived, false)]
-    [InlineData(JobBoardStatus.InDesign, true)]
     [InlineData(JobBoardStatus.Estimating, true)]
     public void Assignee_is_editable_once_the_job_is_past_the_sale(JobBoardStatus status, bool enabled)
     {

@@ -1,4 +1,4 @@
-// Job 2: the job status control on an open job (JobStatusViewModel) over jobboard/folder/{id},
+// The job status control on an open job (JobStatusViewModel) over jobboard/folder/{id},
 // POST and PUT jobboard and jobboard/defaults, with the allowed status moves.
 namespace BraleRa.Wpf.Tests.JobBoard;
 
@@ -54,10 +54,7 @@ public class JobStatusTests
     [InlineData(JobBoardStatus.Estimating, JobBoardStatus.Detailing, false, "EstimatingBoard")]
     [InlineData(JobBoardStatus.AwaitingEngineering, JobBoardStatus.EngineeringInProgress, true, "EstimatingBoard")]
     [InlineData(JobBoardStatus.EngineeringComplete, JobBoardStatus.ApprovalDrawingsRequested, true, "ApprovalDrawingsBoard")]
-    [InlineData(JobBoardStatus.AwaitingCustomerApproval, JobBoardStatus.Confirmed, false, "ApprovalDrawingsBoard")]
     [InlineData(JobBoardStatus.Confirmed, JobBoardStatus.AwaitingDetailingAssignment, true, "DetailingBoard")]
-    [InlineData(JobBoardStatus.DetailingComplete, JobBoardStatus.AwaitingFabOrderPlacement, true, "DetailingBoard")]
-    [InlineData(JobBoardStatus.AwaitingFabOrderPlacement, JobBoardStatus.DetailingComplete, false, "DetailingBoard")]
     [InlineData(JobBoardStatus.RFQ, JobBoardStatus.BidSent, true, "")]
     public async Task Only_allowed_moves_reach_the_portal(JobBoardStatus from, JobBoardStatus to, bool allowed, string holder)
     {

@@ -1,4 +1,4 @@
-// Job 4: the Rules tab (RulesViewModel over RuleMockData) and the rule details dialog.
+// The Rules tab (RulesViewModel over RuleMockData) and the rule details dialog.
 namespace BraleRa.Wpf.Tests.JobBoard;
 
 public class RulesTests

@@ -1,4 +1,4 @@
-// Job 3: the job's tasks (TasksViewModel and the task dialog) over tasks?jobId=, POST task,
+// The job's tasks (TasksViewModel and the task dialog) over tasks?jobId=, POST task,
 // PUT and DELETE task/{id}.
 namespace BraleRa.Wpf.Tests.JobBoard;
 

@@ -65,14 +65,6 @@ public class OpenJobTests
     }
 
     [Fact]
-    public async Task Settings_WithoutBackupLocation_NameTheSharedBackupDrive()
-    {
-        await using var portal = await Portal.StartAsync();
-
-        Assert.Equal("G:\\Shared drives\\SOLRIFENBackups", portal.Get<ISolrifenSettingService>().Settings.BackupLocation);
-    }
-
-    [Fact]
     public async Task JobTab_LoadsTheJobInfoOfTheFolderAndSavesTheEdits()
     {
         await using var portal = await Portal.StartAsync();

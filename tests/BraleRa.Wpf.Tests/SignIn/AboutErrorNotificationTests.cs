@@ -1,4 +1,4 @@
-// Jobs 2 and 3 of issue 6: the About dialog (version, portal address, open the log through 001's
+// The About dialog (version, portal address, open the log through 001's
 // ILogService, the sample error dialog), the toasts of NotificationService as NotificationsView
 // sees them through NotificationsViewModel, and the spinner's count.
 using System.Security.Authentication;

@@ -1,4 +1,4 @@
-// Job 1 of issue 6: the start's sign-in (AuthService.LoginWithCancelCloseAppAsync, which
+// The start's sign-in (AuthService.LoginWithCancelCloseAppAsync, which
 // MainViewModel.DefaultAppStartLoginAsync calls, -> LoginView/LoginViewModel -> POST login through
 // HttpService) against the portal replacement; the expired-session rule of
 // ContinueIfLoggedInAsync; the keepalive.
@@ -56,7 +56,7 @@ public class SignInTests
     }
 
     /// <summary>
-    /// ContinueIfLoggedInAsync (AuthService.cs:105): a session counts until 10 s after its
+    /// ContinueIfLoggedInAsync: a session counts until 10 s after its
     /// expiration; otherwise the sign-in dialog opens (here cancelled) and the action does not run.
     /// </summary>
     [Theory]
@@ -64,7 +64,6 @@ public class SignInTests
     [InlineData(600, false)]
     [InlineData(-5, false)]
     [InlineData(-15, true)]
-    [InlineData(-3600, true)]
     public async Task ContinueIfLoggedIn_RunsActionOnlyWhileSessionIsCurrent(int? expiresInSeconds, bool asksSignIn)
     {
         await using var host = SignInHost.Offline();

@@ -52,7 +52,7 @@ public class SyncDecisionTests
 public class SyncPortalTests
 {
     /// <summary>
-    /// Job 4: opening the job syncs it: the folder is locked for the user, the local edit and the
+    /// Opening the job syncs it: the folder is locked for the user, the local edit and the
     /// local-only file go up, the newer server copy and the server-only drawing come down (with the
     /// server's time), files off the whitelist stay local; a second sync moves nothing.
     /// </summary>
@@ -99,7 +99,7 @@ public class SyncPortalTests
         Assert.Empty(rig.Dialogs.Errors);
     }
 
-    /// <summary>Job 5: approve, then check in: each change goes to the portal as a FilePatchDto on a clone, and
+    /// <summary>Approve, then check in: each change goes to the portal as a FilePatchDto on a clone, and
     /// the answer is mapped back onto the listed file; check-in's nulls clear the review.</summary>
     [Fact]
     public async Task File_review_changes_are_patched_and_mapped_back()
@@ -133,7 +133,7 @@ public class SyncPortalTests
     }
 
     /// <summary>
-    /// Job 7, relinquish: after the backup, the folder moves to the hidden location, the sync there
+    /// Relinquish: after the backup, the folder moves to the hidden location, the sync there
     /// uploads the last edit, the lock is released and the job closes.
     /// </summary>
     [Fact]
