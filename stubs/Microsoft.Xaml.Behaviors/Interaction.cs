@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Markup;
 
 [assembly: XmlnsDefinition("http://schemas.microsoft.com/xaml/behaviors", "Microsoft.Xaml.Behaviors")]
-[assembly: XmlnsDefinition("http://schemas.microsoft.com/xaml/behaviors", "Microsoft.Xaml.Behaviors.Core")]
 [assembly: XmlnsPrefix("http://schemas.microsoft.com/xaml/behaviors", "b")]
 
 namespace Microsoft.Xaml.Behaviors;
@@ -41,20 +40,11 @@ public sealed class BehaviorCollection : FreezableCollection<Behavior>
         ((INotifyCollectionChanged)this).CollectionChanged += OnCollectionChanged;
     }
 
-    public DependencyObject? AssociatedObject => _associatedObject;
-
     public void Attach(DependencyObject dependencyObject)
     {
         _associatedObject = dependencyObject;
         foreach (var behavior in this)
             behavior.Attach(dependencyObject);
-    }
-
-    public void Detach()
-    {
-        foreach (var behavior in this)
-            behavior.Detach();
-        _associatedObject = null;
     }
 
     private void OnCollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)

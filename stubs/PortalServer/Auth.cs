@@ -1,7 +1,6 @@
 // Stands in for the portal web server's sign-in: POST login checks the user name and password
 // against users.json of the data folder and opens a session with an expiry; GET session/keepalive
-// extends it. The session id travels as the PortalSession cookie, an "Authorization: Bearer <id>"
-// header or an X-Session-Id header.
+// extends it. The session id travels as the PortalSession cookie.
 using System.Text.Json.Nodes;
 
 namespace PortalServer;
@@ -85,11 +84,7 @@ public static class Auth
     /// <summary>The caller's session while it has not expired, else null.</summary>
     public static Session? Current(HttpContext context, DataStore store)
     {
-        var request = context.Request;
-        var id = request.Cookies[CookieName];
-        var authorization = request.Headers.Authorization.ToString();
-        if (authorization.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase)) id = authorization[7..].Trim();
-        if (request.Headers.TryGetValue("X-Session-Id", out var header)) id = header.ToString();
+        var id = context.Request.Cookies[CookieName];
         return id is not null && store.Sessions.TryGetValue(id, out var session) && session.ExpirationTime >= DateTime.UtcNow ? session : null;
     }
 

@@ -179,34 +179,14 @@ public static class Json
 
     public static IResult Ok(JsonNode? node) => Results.Text(node?.ToJsonString() ?? "null", "application/json");
 
-    /// <summary>The request body as JSON; a body that is not JSON comes back as a string value.</summary>
+    /// <summary>The request body as JSON.</summary>
     public static async Task<JsonNode?> Body(HttpRequest request)
     {
         using var reader = new StreamReader(request.Body);
         var text = await reader.ReadToEndAsync();
-        if (string.IsNullOrWhiteSpace(text)) return null;
-        try
-        {
-            return JsonNode.Parse(text, Options, DocOptions);
-        }
-        catch (JsonException)
-        {
-            return JsonValue.Create(text);
-        }
+        return string.IsNullOrWhiteSpace(text) ? null : JsonNode.Parse(text, Options, DocOptions);
     }
 
-    /// <summary>
-    /// A text sent either as a JSON string, a plain-text body, a form field or an object property
-    /// (any of the names).
-    /// </summary>
-    public static async Task<string?> TextBody(HttpRequest request, params string[] names)
-    {
-        if (request.HasFormContentType)
-        {
-            var form = await request.ReadFormAsync();
-            return names.Select(n => (string?)form[n]).FirstOrDefault(v => !string.IsNullOrEmpty(v));
-        }
-        var body = await Body(request);
-        return body is JsonValue ? Str(body) : names.Select(n => S(body, n)).FirstOrDefault(v => v is not null);
-    }
+    /// <summary>A text sent as a JSON string.</summary>
+    public static async Task<string?> TextBody(HttpRequest request) => Str(await Body(request));
 }

@@ -57,7 +57,7 @@ public static class Folders
 
         app.MapPut("jobinfo/quoteurl/{jobLogicalId:guid}", async (Guid jobLogicalId, HttpRequest request) =>
         {
-            var url = await Json.TextBody(request, "quoteUrl", "JobSheetQuoteUrl", "Url");
+            var url = await Json.TextBody(request);
             lock (store.Gate)
             {
                 if (store.FindJob(jobLogicalId) is not { } jf) return Results.NotFound();
@@ -76,7 +76,7 @@ public static class Folders
             store.Folder(id) is { } f ? Json.Ok(FolderDto(store, f)) : Results.NotFound());
 
 
-        app.MapMethods("folder/existsbyjob/{jobLogicalId:guid}", ["HEAD", "GET"], (Guid jobLogicalId) =>
+        app.MapMethods("folder/existsbyjob/{jobLogicalId:guid}", ["HEAD"], (Guid jobLogicalId) =>
             store.FolderOfJob(jobLogicalId) is null ? Results.NotFound() : Results.Ok());
 
         app.MapPost("folder", async (HttpContext context) =>
@@ -113,7 +113,7 @@ public static class Folders
             }
         });
 
-        app.MapMethods("folder/{id:guid}/ownedby", ["PATCH", "PUT"], async (Guid id, HttpRequest request) =>
+        app.MapPatch("folder/{id:guid}/ownedby", async (Guid id, HttpRequest request) =>
         {
             var owner = Json.G(await Json.Body(request), "OwnedBy");
             lock (store.Gate)
@@ -164,14 +164,12 @@ public static class Folders
 
         // Multi-file upload: multipart/form-data, one file part "files" per file (its file name is
         // the file's name in the folder) and a part "metadata" holding the BulkUploadFileDto list
-        // (Id, Path, FolderId) in the same order; a "folderId" form field or query value may name
-        // the folder of all files instead.
+        // (Id, Path, FolderId) in the same order.
         app.MapPost("files/content", async (HttpContext context) =>
         {
             if (!context.Request.HasFormContentType) return Results.BadRequest("Expected multipart/form-data.");
             var form = await context.Request.ReadFormAsync();
             var metadata = string.IsNullOrEmpty(form["metadata"]) ? null : JsonNode.Parse(form["metadata"]!, Json.Options) as JsonArray;
-            var folderId = Json.ToGuid(form["folderId"]) ?? Json.ToGuid(context.Request.Query["folderId"]);
             var userId = Auth.UserId(context, store);
             var results = new JsonArray();
             lock (store.Gate)
@@ -180,7 +178,7 @@ public static class Folders
                 {
                     var part = form.Files[i];
                     var name = Path.GetFileName(part.FileName);
-                    var fileFolderId = metadata is not null && i < metadata.Count ? Json.G(metadata[i], "FolderId") : folderId;
+                    var fileFolderId = metadata is not null && i < metadata.Count ? Json.G(metadata[i], "FolderId") : null;
                     var folder = fileFolderId is { } fid ? store.Folder(fid) : null;
                     if (folder is null || string.IsNullOrEmpty(name))
                     {
@@ -207,7 +205,7 @@ public static class Folders
             return Json.Ok(new JsonObject { ["Files"] = results });
         });
 
-        app.MapMethods("file/{id:guid}", ["PATCH", "PUT"], async (Guid id, HttpRequest request) =>
+        app.MapPatch("file/{id:guid}", async (Guid id, HttpRequest request) =>
         {
             var patch = await Json.Body(request);
             lock (store.Gate)
@@ -236,9 +234,9 @@ public static class Folders
     }
 
     static void MapUrl(WebApplication app, DataStore store, string route, string property) =>
-        app.MapMethods(route, ["PUT", "POST"], async (Guid id, HttpRequest request) =>
+        app.MapPut(route, async (Guid id, HttpRequest request) =>
         {
-            var url = await Json.TextBody(request, property, "Url");
+            var url = await Json.TextBody(request);
             lock (store.Gate)
             {
                 if (store.Folder(id) is not { } folder) return Results.NotFound();

@@ -42,7 +42,7 @@ public static class Jobs006
 
         app.MapPut("jobdealer/QuoteUrl/{dealer}/{job}", async (string dealer, string job, HttpRequest request) =>
         {
-            var quoteUrl = await Json.TextBody(request, "quoteUrl");
+            var quoteUrl = (string?)(await request.ReadFormAsync())["quoteUrl"];
             lock (store.Gate)
             {
                 if (store.FindJob(dealer, job) is not { } jf) return Results.NotFound();

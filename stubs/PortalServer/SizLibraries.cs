@@ -1,6 +1,6 @@
 // Stands in for the portal web server's SIZ libraries (sets of design-program .SIZ files a job can
-// take): sizlibraries.json, sizlibrary-files.json (the files' contents in sizlibraries/<fileId>)
-// and sizlibrary-assignments.json (which library each job took).
+// take): sizlibraries.json (the libraries, kept by the data owner), sizlibrary-files.json (the
+// files' contents in sizlibraries/<fileId>) and sizlibrary-assignments.json (which library each job took).
 using System.Text.Json.Nodes;
 
 namespace PortalServer;
@@ -27,37 +27,6 @@ public static class SizLibraries
             return Json.Ok(dto);
         });
 
-        app.MapPost("sizlibraries/createlibrary", async (HttpContext context) =>
-        {
-            var name = (await Json.TextBody(context.Request, "Name", "LibraryName"))?.Trim();
-            if (string.IsNullOrEmpty(name)) return Results.BadRequest("A library needs a name.");
-            lock (store.Gate)
-            {
-                var libraries = store.List("sizlibraries");
-                if (libraries.Any(l => string.Equals(Json.S(l, "Name"), name, StringComparison.OrdinalIgnoreCase)))
-                    return Results.Conflict("A library of that name exists.");
-                var library = new JsonObject
-                {
-                    ["Id"] = Guid.NewGuid(), ["Name"] = name, ["CreatedBy"] = Auth.UserId(context, store), ["CreatedOn"] = Json.Now(),
-                    ["ModifiedBy"] = null, ["ModifiedOn"] = null,
-                };
-                libraries.Add(library);
-                store.Save("sizlibraries", libraries);
-                return Json.Ok(library.DeepClone());
-            }
-        });
-
-
-        app.MapPost("sizlibraries/file", async (HttpContext context) =>
-        {
-            var body = await Json.Body(context.Request);
-            lock (store.Gate)
-            {
-                var (id, error) = AddFile(store, Json.G(body, "LibraryId"), body, Auth.UserId(context, store));
-                return error is null ? Json.Ok(id) : Results.BadRequest(error);
-            }
-        });
-
         app.MapPost("sizlibraries/file/batch", async (HttpContext context) =>
         {
             var body = await Json.Body(context.Request);
@@ -66,7 +35,7 @@ public static class SizLibraries
             {
                 foreach (var file in Json.P(body, "Files") as JsonArray ?? [])
                 {
-                    var (id, error) = AddFile(store, Json.G(body, "LibraryId") ?? Json.G(file, "LibraryId"), file, Auth.UserId(context, store));
+                    var (id, error) = AddFile(store, Json.G(body, "LibraryId"), file, Auth.UserId(context, store));
                     results.Add(new JsonObject { ["FileName"] = Json.S(file, "FileName"), ["FileId"] = id, ["Success"] = error is null, ["ErrorMessage"] = error });
                 }
             }

@@ -10,8 +10,8 @@ public static class Tasks
 
     public static void Map(WebApplication app, DataStore store)
     {
-        app.MapGet("tasks", (Guid? jobId) => Json.Ok(new JsonArray([.. store.List("tasks")
-            .Where(t => jobId is null || Json.G(t, "JobLogicalId") == jobId)
+        app.MapGet("tasks", (Guid jobId) => Json.Ok(new JsonArray([.. store.List("tasks")
+            .Where(t => Json.G(t, "JobLogicalId") == jobId)
             .OrderBy(t => Json.S(t, "CreateDate"), StringComparer.Ordinal)
             .Select(t => t!.DeepClone())])));
 

@@ -19,7 +19,4 @@ public class UploadServiceUnavailableException()
 /// </summary>
 public class UploadPartialFailureException(IReadOnlyList<UploadFileDto> failures)
     : FileSyncException($"{failures.Count} file(s) failed to upload: " +
-        string.Join(", ", failures.Select(f => string.IsNullOrEmpty(f.ErrorMessage) ? f.Name : $"{f.Name} ({f.ErrorMessage})")))
-{
-    public IReadOnlyList<UploadFileDto> Failures { get; } = failures;
-}
+        string.Join(", ", failures.Select(f => string.IsNullOrEmpty(f.ErrorMessage) ? f.Name : $"{f.Name} ({f.ErrorMessage})")));

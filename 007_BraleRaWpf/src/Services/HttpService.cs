@@ -30,8 +30,6 @@ public class HttpService : IHttpService
     private static readonly object ClientLock = new();
     private static HttpClient? _client;
 
-    protected readonly INotificationService NotificationServiceInstance;
-    protected readonly IDialogService DialogServiceInstance;
     private readonly ILogger _logger;
 
     private static string? _baseAddress = ConfigurationManager.AppSettings["HostBaseAddress"];
@@ -55,8 +53,6 @@ public class HttpService : IHttpService
 
     public HttpService(INotificationService notificationService, IDialogService dialogService, ILogger<HttpService> logger)
     {
-        NotificationServiceInstance = notificationService;
-        DialogServiceInstance = dialogService;
         _logger = logger;
     }
 

@@ -27,9 +27,9 @@ public class ApplyLibraryTests
     public async Task Apply_WritesTheCheckedFiles_AssignsTheLibrary_AndAppendsTheLog()
     {
         await using var host = await StartAsync();
-        var library = await host.CreateLibraryAsync("Plant L400", batch: false,
+        var libraryId = await host.AddLibraryAsync("Plant L400",
             ("DS_NEW.SIZ", "new\r\n"), ("DS_OLD.SIZ", "library\r\n"), ("DS_SAME.SIZ", "same\r\nlines\r\n"));
-        await host.CreateLibraryAsync("Another", batch: false, ("X.SIZ", "x"));
+        await host.AddLibraryAsync("Another", ("X.SIZ", "x"));
         File.WriteAllText(host.JobFile("DS_OLD.SIZ"), "job\r\n");
         File.WriteAllText(host.JobFile("DS_SAME.SIZ"), "same\nlines\n");
         File.WriteAllText(host.JobFile("LibraryApplicationLog.md"), "earlier\n");
@@ -44,11 +44,11 @@ public class ApplyLibraryTests
         Assert.Equal("library\r\n", File.ReadAllText(host.JobFile("DS_OLD.SIZ")));
         Assert.Equal("same\nlines\n", File.ReadAllText(host.JobFile("DS_SAME.SIZ")));
 
-        Assert.Equal(library.Id, control.AssignedLibrary?.LibraryId);
+        Assert.Equal(libraryId, control.AssignedLibrary?.LibraryId);
         var reopened = host.Container.Resolve<JobControlViewModel>(); // the panel loads the job's library from the portal
         await Until(() => reopened.AssignedLibrary != null);
         var assigned = reopened.AssignedLibrary!;
-        Assert.Equal((library.Id, "Plant L400", host.UserId), (assigned.LibraryId, assigned.SizLibrary?.Name, assigned.AddedBy));
+        Assert.Equal((libraryId, "Plant L400", host.UserId), (assigned.LibraryId, assigned.SizLibrary?.Name, assigned.AddedBy));
 
         var log = File.ReadAllLines(host.JobFile("LibraryApplicationLog.md"));
         Assert.Equal(["earlier", "# Library Applied: Plant L400"], log[..2]);
@@ -67,7 +67,7 @@ public class ApplyLibraryTests
     public async Task Load_ComparesEachLibraryFileWithTheJobFolder(string? inJobFolder, string inLibrary, SizLibraryFilesStatus expected)
     {
         await using var host = await StartAsync();
-        await host.CreateLibraryAsync("L", batch: true, ("DS_1.SIZ", inLibrary));
+        await host.AddLibraryAsync("L", ("DS_1.SIZ", inLibrary));
         if (inJobFolder != null) File.WriteAllText(host.JobFile("DS_1.SIZ"), inJobFolder);
 
         var vm = host.Container.Resolve<OpenApplyLibraryViewModel>();
@@ -87,7 +87,7 @@ public class ApplyLibraryTests
     public async Task Apply_AsksBeforeOverwritingReadOnlyFiles_AndKeepsThemReadOnly(string press, string expectedContent, string expectedLogLine)
     {
         await using var host = await StartAsync();
-        await host.CreateLibraryAsync("L", batch: true, ("DS_NEW.SIZ", "new\r\n"), ("DS_RO.SIZ", "library\r\n"));
+        await host.AddLibraryAsync("L", ("DS_NEW.SIZ", "new\r\n"), ("DS_RO.SIZ", "library\r\n"));
         var readOnly = host.JobFile("DS_RO.SIZ");
         File.WriteAllText(readOnly, "job\r\n");
         File.SetAttributes(readOnly, FileAttributes.ReadOnly);

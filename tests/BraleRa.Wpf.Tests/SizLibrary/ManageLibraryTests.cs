@@ -12,8 +12,8 @@ public class ManageLibraryTests
     public async Task Manage_ListsTheLibraries_EditAddsThePickedFiles_DeleteRemovesOne()
     {
         await using var host = await StartAsync();
-        var kept = await host.CreateLibraryAsync("B kept", batch: false, ("DS_A.SIZ", "a\r\n"), ("DS_B.SIZ", "b\r\n"));
-        var dropped = await host.CreateLibraryAsync("A dropped", batch: false, ("X.SIZ", "x"));
+        var kept = await host.AddLibraryAsync("B kept", ("DS_A.SIZ", "a\r\n"), ("DS_B.SIZ", "b\r\n"));
+        var dropped = await host.AddLibraryAsync("A dropped", ("X.SIZ", "x"));
         var picked = Directory.CreateDirectory(Path.Combine(host.Root, "picked")).FullName;
         foreach (var (name, text) in new[] { ("DS_A.SIZ", "a\n"), ("DS_B.SIZ", "b2\r\n"), ("DS_C.SIZ", "c") })
             File.WriteAllText(Path.Combine(picked, name), text);
@@ -45,8 +45,8 @@ public class ManageLibraryTests
 
         Assert.Equal(["B kept"], (await host.Libraries.GetAllSizLibrariesAsync()).Select(l => l.Name));
         Assert.Equal(["DS_A.SIZ a\r\n", "DS_B.SIZ b2\r\n", "DS_C.SIZ c"],
-            (await host.Libraries.GetSizLibraryFilesAsync(kept.Id)).Select(f => $"{f.FileName} {Encoding.UTF8.GetString(f.Content!)}"));
-        Assert.Empty(await host.Libraries.GetSizLibraryFilesAsync(dropped.Id));
+            (await host.Libraries.GetSizLibraryFilesAsync(kept)).Select(f => $"{f.FileName} {Encoding.UTF8.GetString(f.Content!)}"));
+        Assert.Empty(await host.Libraries.GetSizLibraryFilesAsync(dropped));
         Assert.Contains("A dropped", Assert.Single(host.Dialogs.Confirms));
         Assert.Empty(host.Dialogs.Errors);
     }

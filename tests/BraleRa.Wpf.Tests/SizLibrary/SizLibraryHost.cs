@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Text;
+using System.Text.Json.Nodes;
 using BraleRa.Wpf.Model.SizLibrary;
 using BraleRa.Wpf.ViewModels.SizLibrary;
 
@@ -34,14 +35,16 @@ sealed class SizLibraryHost() : ProgramRig("sizlib")
         return host;
     }
 
-    /// <summary>A library made through the service: create, then upload the files (batch or one by one).</summary>
-    public async Task<SizLibraryModel> CreateLibraryAsync(string name, bool batch, params (string Name, string Text)[] files)
+    /// <summary>A library of the portal (sizlibraries.json) with these files, uploaded through the service in one batch; returns its id.</summary>
+    public async Task<Guid> AddLibraryAsync(string name, params (string Name, string Text)[] files)
     {
-        var library = await Libraries.CreateSizLibraryAsync(name);
-        Assert.NotNull(library);
+        var id = Guid.NewGuid();
+        var libraries = Store.List("sizlibraries");
+        libraries.Add(new JsonObject { ["Id"] = id, ["Name"] = name, ["CreatedBy"] = UserId, ["CreatedOn"] = DateTime.UtcNow });
+        Store.Save("sizlibraries", libraries);
         var models = files.Select(f => new SizLibraryFileModel { FileName = f.Name, Content = Encoding.UTF8.GetBytes(f.Text) }).ToList();
-        Assert.True(await Libraries.AddLibraryFilesAsync(library.Id, models, batch));
-        return library;
+        Assert.True(await Libraries.AddLibraryFilesAsync(id, models, batchUpload: true));
+        return id;
     }
 
     public string JobFile(string name) => Path.Combine(JobFolder, name);

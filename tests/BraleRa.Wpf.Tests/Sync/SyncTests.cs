@@ -240,7 +240,7 @@ public class SyncPortalTests
         Assert.IsType(expected, ex);
         if (ex is UploadPartialFailureException partial)
         {
-            Assert.Equal("DESCTRL.IN", Assert.Single(partial.Failures).Name);
+            Assert.StartsWith("1 file(s) failed to upload: DESCTRL.IN", partial.Message);
             Assert.Contains("SHIP.INI", (await rig.ServerFolderAsync()).Files.Select(f => f.Name));
         }
     }

@@ -1,8 +1,8 @@
 /*
- * Edits a SIZ library (or, outside edit mode, creates one by name): files picked from disk are
- * compared with what the library already holds (New / Identical / Overwrite; identical files are
- * unchecked and disabled), and Save uploads the checked ones in one batch. The library goes back
- * to the caller under "UpdatedLibrary" with an OK result.
+ * Edits a SIZ library: files picked from disk are compared with what the library already holds
+ * (New / Identical / Overwrite; identical files are unchecked and disabled), and Save uploads the
+ * checked ones in one batch. The library goes back to the caller under "UpdatedLibrary" with an
+ * OK result.
  */
 using System.Collections.ObjectModel;
 using System.IO;
@@ -131,22 +131,6 @@ namespace BraleRa.Wpf.ViewModels.SizLibrary
             try
             {
                 var library = _library;
-                if (!IsEditMode)
-                {
-                    if (string.IsNullOrWhiteSpace(LibraryName))
-                    {
-                        await _dialogService.ShowErrorDialogAsync("Enter a library name.");
-                        return;
-                    }
-
-                    library = await _sizLibraryService.CreateSizLibraryAsync(LibraryName.Trim());
-                    if (library == null)
-                    {
-                        await _dialogService.ShowErrorDialogAsync("Failed to create the library.");
-                        return;
-                    }
-                }
-
                 var filesToUpload = _files.Where(f => f.IsChecked).ToList();
                 if (filesToUpload.Any() && !await _sizLibraryService.AddLibraryFilesAsync(library!.Id, filesToUpload, batchUpload: true))
                     return;
