@@ -117,6 +117,7 @@ public class DrawingsViewModel : BaseViewModel, IJobFolderSyncListener, IJobData
             // or the spinner stays engaged.
             await _spinnerService.Engage(nameof(OnRefreshFilesAsync));
             await _jobFolderSyncService.RefreshFilesAsync(false);
+            await LoadFilesAsync();
             await _notificationService.ShowMessageAsync("Files are refreshed.");
         }
         catch (Exception e)

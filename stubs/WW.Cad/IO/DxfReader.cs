@@ -1,10 +1,9 @@
 // Stands in for DxfReader / CadReader of the commercial CAD library WW.Cad (not served): reads an ASCII DXF file
 // (group code / value line pairs): $TILEMODE from the header, layer colours, blocks, and the entities LINE, CIRCLE,
-// ARC, LWPOLYLINE, POLYLINE/VERTEX, TEXT, MTEXT, INSERT and DIMENSION (drawn through its block). Other entities are
-// skipped. Binary DXF and DWG files are not read.
+// ARC, LWPOLYLINE, POLYLINE/VERTEX, TEXT, MTEXT (its text as written), INSERT and DIMENSION (drawn through its
+// block). Other entities are skipped. Binary DXF and DWG files are not read.
 using System.Globalization;
 using System.IO;
-using System.Text.RegularExpressions;
 using WW.Cad.Base;
 using WW.Cad.Model;
 using WW.Cad.Model.Entities;
@@ -37,15 +36,6 @@ public class DxfReader
     public static DxfModel Read(string filename)
     {
         var lines = File.ReadAllLines(filename, System.Text.Encoding.Latin1);
-        var model = new DxfReader(lines).ReadModel();
-        model.FileName = filename;
-        return model;
-    }
-
-    public static DxfModel Read(Stream stream)
-    {
-        using var reader = new StreamReader(stream, System.Text.Encoding.Latin1, leaveOpen: true);
-        var lines = reader.ReadToEnd().Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
         return new DxfReader(lines).ReadModel();
     }
 
@@ -85,10 +75,7 @@ public class DxfReader
         }
 
         if (model.Entities.Any(e => e.PaperSpace))
-        {
             model.ActiveLayout = new DxfLayout();
-            model.Layouts.Add(model.ActiveLayout);
-        }
         return model;
     }
 
@@ -164,7 +151,7 @@ public class DxfReader
                 while (IsAt("VERTEX"))
                 {
                     var vertex = ReadRecord();
-                    polyline.Vertices.Add(new DxfLwPolyline.Vertex(new Point2D(Double(vertex, 10), Double(vertex, 20)), Double(vertex, 42)));
+                    polyline.Vertices.Add(new Point2D(Double(vertex, 10), Double(vertex, 20)));
                 }
                 if (IsAt("SEQEND"))
                     ReadRecord();
@@ -195,18 +182,13 @@ public class DxfReader
             case "LWPOLYLINE":
             {
                 var polyline = new DxfLwPolyline { Closed = (Int(record, 70, 0) & 1) == 1, Elevation = Double(record, 38) };
-                // Each vertex starts with its code 10; a code 42 after it is that vertex's bulge.
+                // Each vertex starts with its code 10; the code 20 after it is that vertex's Y.
                 foreach (var (code, value) in record)
                 {
                     if (code == 10)
-                        polyline.Vertices.Add(new DxfLwPolyline.Vertex(new Point2D(ParseDouble(value), 0), 0));
-                    else if (polyline.Vertices.Count > 0 && (code == 20 || code == 42))
-                    {
-                        var last = polyline.Vertices[^1];
-                        polyline.Vertices[^1] = code == 20
-                            ? last with { Position = new Point2D(last.Position.X, ParseDouble(value)) }
-                            : last with { Bulge = ParseDouble(value) };
-                    }
+                        polyline.Vertices.Add(new Point2D(ParseDouble(value), 0));
+                    else if (code == 20 && polyline.Vertices.Count > 0)
+                        polyline.Vertices[^1] = new Point2D(polyline.Vertices[^1].X, ParseDouble(value));
                 }
                 return polyline;
             }
@@ -230,9 +212,7 @@ public class DxfReader
                 var rotation = record.Any(p => p.Code == 11)
                     ? System.Math.Atan2(Double(record, 21), Double(record, 11)) * 180 / System.Math.PI
                     : Double(record, 50);
-                var raw = string.Concat(record.Where(p => p.Code == 3).Select(p => p.Value)) + (Text(record, 1) ?? string.Empty);
-                // Paragraph breaks become spaces, formatting codes (\f...; \H...; etc.) and braces are dropped.
-                var text = Regex.Replace(raw.Replace("\\P", " "), @"\\[A-Za-z][^;\\{}]*;|[{}]", string.Empty);
+                var text = string.Concat(record.Where(p => p.Code == 3).Select(p => p.Value)) + (Text(record, 1) ?? string.Empty);
                 var position = Point(record, 10);
                 // Attachment 1-3 is at the top of the text: its baseline is one text height lower.
                 if (Int(record, 71, 1) <= 3)

@@ -1,5 +1,5 @@
 // Stands in for the drawing model of the commercial CAD library WW.Cad (not served): the model with its header,
-// layers, blocks, layouts and entities as DxfReader reads them from a DXF file.
+// layers, blocks, paper-space layout and entities as DxfReader reads them from a DXF file.
 using WW.Cad.Model.Entities;
 using WW.Cad.Model.Objects;
 using WW.Cad.Model.Tables;
@@ -8,15 +8,11 @@ namespace WW.Cad.Model
 {
     public class DxfModel
     {
-        public string? FileName { get; set; }
-
         public DxfHeader Header { get; } = new();
 
         public List<DxfLayer> Layers { get; } = new();
 
         public List<DxfBlock> Blocks { get; } = new();
-
-        public List<DxfLayout> Layouts { get; } = new();
 
         /// <summary>The paper-space layout, or null when the drawing has no paper-space entities.</summary>
         public DxfLayout? ActiveLayout { get; set; }
@@ -59,6 +55,5 @@ namespace WW.Cad.Model.Objects
 {
     public class DxfLayout
     {
-        public string Name { get; set; } = "Layout1";
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the entity classes of the commercial CAD library WW.Cad (not served): LINE, CIRCLE, ARC,
-// (LW)POLYLINE with bulges, TEXT/MTEXT and block references (INSERT, and DIMENSION through its block). Each entity
+// (LW)POLYLINE (straight segments), TEXT/MTEXT and block references (INSERT, and DIMENSION through its block). Each entity
 // turns itself into polylines and text for a graphics factory, under a transform.
 using WW.Cad.Base;
 using WW.Cad.Drawing;
@@ -68,49 +68,14 @@ public class DxfArc : DxfCircle
 
 public class DxfLwPolyline : DxfEntity
 {
-    public readonly record struct Vertex(Point2D Position, double Bulge);
-
-    public List<Vertex> Vertices { get; } = new();
+    public List<Point2D> Vertices { get; } = new();
 
     public bool Closed { get; set; }
 
     public double Elevation { get; set; }
 
-    internal override void DrawCore(DrawContext context, Matrix4D transform, ArgbColor color)
-    {
-        if (Vertices.Count == 0)
-            return;
-        var points = new List<Point3D>();
-        var count = Closed ? Vertices.Count : Vertices.Count - 1;
-        points.Add(new Point3D(Vertices[0].Position.X, Vertices[0].Position.Y, Elevation));
-        for (var i = 0; i < count; i++)
-        {
-            var from = Vertices[i];
-            var to = Vertices[(i + 1) % Vertices.Count];
-            if (from.Bulge != 0)
-                points.AddRange(BulgeArc(context, from.Position, to.Position, from.Bulge).Skip(1));
-            else
-                points.Add(new Point3D(to.Position.X, to.Position.Y, Elevation));
-        }
-        context.Polyline(color, points, transform, false);
-    }
-
-    /// <summary>The arc between two vertices; the bulge is the tangent of a quarter of the included angle.</summary>
-    private IEnumerable<Point3D> BulgeArc(DrawContext context, Point2D from, Point2D to, double bulge)
-    {
-        var chord = to - from;
-        var sweep = 4 * System.Math.Atan(bulge);
-        var radius = chord.Length / (2 * System.Math.Sin(System.Math.Abs(sweep) / 2));
-        // The centre lies on the chord's perpendicular bisector, on the left for a positive bulge.
-        var sagittaToCentre = radius * System.Math.Cos(System.Math.Abs(sweep) / 2) * System.Math.Sign(bulge);
-        var midX = (from.X + to.X) / 2;
-        var midY = (from.Y + to.Y) / 2;
-        var normalX = -chord.Y / chord.Length;
-        var normalY = chord.X / chord.Length;
-        var centre = new Point3D(midX + normalX * sagittaToCentre, midY + normalY * sagittaToCentre, Elevation);
-        var start = System.Math.Atan2(from.Y - centre.Y, from.X - centre.X);
-        return context.Arc(centre, radius, start, start + sweep);
-    }
+    internal override void DrawCore(DrawContext context, Matrix4D transform, ArgbColor color) =>
+        context.Polyline(color, Vertices.Select(v => new Point3D(v.X, v.Y, Elevation)), transform, Closed);
 }
 
 public class DxfText : DxfEntity

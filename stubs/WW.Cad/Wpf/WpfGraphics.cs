@@ -65,9 +65,9 @@ namespace WW.Cad.Drawing.Wpf
 
         public GraphicsConfig Config { get; set; } = new();
 
-        public bool DrawablesUpdateEnabled { get; private set; }
-
-        public void EnableDrawablesUpdate() => DrawablesUpdateEnabled = true;
+        public void EnableDrawablesUpdate()
+        {
+        }
 
         public void Clear()
         {

@@ -33,6 +33,22 @@ public class DrawingsTabTests
         Assert.Same(tab.DrawingFiles, parameters.GetValue<IEnumerable<FileModel>>("DrawingFiles"));
     }
 
+    [Fact]
+    public async Task Refresh_ListsADrawingAddedToTheJobFolder()
+    {
+        await using var rig = new DrawingsRig();
+        Cad.Write(rig.JobFolder, "E1.dxf", LineDxf);
+        await rig.StartAsync();
+        var tab = rig.NewTab();
+        await rig.JobData.OpenJobAsync(rig.JobFolder);
+        Cad.Write(rig.JobFolder, "E2.dxf", LineDxf);
+
+        await ((IAsyncCommand)tab.RefreshFilesCommand).ExecuteAsync(null);
+
+        Assert.Contains("Files are refreshed.", rig.Notes.All);
+        Assert.Equal(["E1.dxf", "E2.dxf"], tab.DrawingFiles.Select(f => f.Name));
+    }
+
     /// <summary>
     /// The Approvals and Drawings buttons select by the whitelist's sheet rule (A and a number is
     /// an approval drawing) and set the header box: all, none or mixed (null).
