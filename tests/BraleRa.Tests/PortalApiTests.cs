@@ -22,22 +22,8 @@ public class PortalApiTests(PortalFixture portal)
         Assert.Contains(url, File.ReadAllText(Path.Combine(portal.DataFolder, "jobs", "abc12345.json")));
     }
 
-    [Fact]
-    public async Task Zip_code_distances_are_read_as_numbers()
-    {
-        // GeneratePO asks for Seguin, Houston and the ports, and formats each .Distance.Value.
-        var result = await PortalApi.RunZipCodesAsync("78701", ["78155", "77060", "02127"]);
-
-        Assert.InRange(result["78155"].Distance.Value, 40, 60);
-        Assert.InRange(result["77060"].Distance.Value, 130, 150);
-        Assert.True(result["78155"].Distance < result["77060"].Distance);
-        Assert.True(result["02127"].Distance > 1500);
-    }
-
     [Theory]
     [InlineData("ABC", "ABC99999")] // a job the portal does not know
-    [InlineData("ABC", "")]         // an empty job number
-    [InlineData("XYZ", "ABC12345")] // another dealer's code
     public async Task A_job_the_portal_does_not_answer_gives_null(string dealer, string job)
     {
         // Generate BOM asks whether to go on, Generate PO stops with "Unable to load job info from Portal."

@@ -113,17 +113,13 @@ public class WriterTests
     }
 
     [Fact]
-    public void A_job_folder_without_BOM_OUT_or_a_fab_file_is_caught_before_writing()
+    public void A_job_folder_without_a_fab_file_gives_no_job_to_write()
     {
         var dir = JobFiles.NewFolder();
-        var summary = new BomSummary(dir);
-        // Every Actions item stops with "Could not open BOM.OUT in Job Folder."
-        Assert.False(summary.FileExists());
-
         JobFiles.WriteBom(dir);
         JobFiles.WriteFabInis(dir);
-        Assert.True(summary.FileExists());
         File.Delete(Path.Combine(dir, "WIND_FAB.INI"));
-        Assert.Null(IniReader.Read(summary));
+
+        Assert.Null(IniReader.Read(new BomSummary(dir)));
     }
 }

@@ -1,8 +1,8 @@
 /*
  * Collects one piece's fields for a shipment dialog and writes every edit straight into a single
  * Piece held by the view model. When the dialog opens, OnDialogOpened stores the shipper category
- * it was given and copies it onto the piece. SheetingVisibility uses that category to decide
- * whether the sheeting group appears. Add returns the same Piece to the caller under the "Piece" key
+ * it was given and copies it onto the piece. The two visibility properties use that category to
+ * decide which field groups appear. Add returns the same Piece to the caller under the "Piece" key
  * with an OK result, while Cancel closes with no parameters.
  */
 using System;
@@ -196,24 +196,34 @@ namespace BraleRa.Wpf.ViewModels
         {
             get
             {
-                // The sheeting group is hidden for the panel categories and closures; any other
-                // value gives Visible.
+                // The sheeting group is hidden only for Sheeting and the three bundle categories;
+                // any other value, such as Headwall, gives Visible.
                 return _shipperCategory
-                    is ShipperCategory.RoofPanel
-                        or ShipperCategory.WallPanel
-                        or ShipperCategory.RidgePanel
-                        or ShipperCategory.LinerPanel
-                        or ShipperCategory.Closures
+                    is ShipperCategory.Sheeting
+                        or ShipperCategory.CrippleBundle
+                        or ShipperCategory.ClosuresBundle
+                        or ShipperCategory.FillerBundle
                     ? Visibility.Collapsed
                     : Visibility.Visible;
             }
         }
 
-        /// <summary>
-        /// The secondary group belongs to headwall, railing, support-assembly and parapet pieces,
-        /// categories that CaltaNia's ShipperCategory does not hold, so it stays collapsed.
-        /// </summary>
-        public Visibility SecondaryVisibility => Visibility.Collapsed;
+        public Visibility SecondaryVisibility
+        {
+            get
+            {
+                // This works the other way round: only Headwall, Railing, SupportAssembly or
+                // Parapet show the secondary group. So Headwall shows both groups, while Sheeting
+                // shows neither.
+                return _shipperCategory
+                    is ShipperCategory.Headwall
+                        or ShipperCategory.Railing
+                        or ShipperCategory.SupportAssembly
+                        or ShipperCategory.Parapet
+                    ? Visibility.Visible
+                    : Visibility.Collapsed;
+            }
+        }
 
         public override void OnDialogOpened(IDialogParameters parameters)
         {

@@ -1,9 +1,6 @@
-using BraleRa.Wpf.Services.FileParser;
 using BraleRa.Wpf.Utilities;
 using CaltaNia.Models;
-using CaltaNia.Resolver;
 using CaltaNia.Services;
-using Microsoft.Extensions.Logging.Abstractions;
 
 namespace BraleRa.Wpf.Tests.Sheets;
 
@@ -15,88 +12,115 @@ public class SheetsErrorTests
 {
     /// <summary>
     /// The pieces come from ship.ini (this version reads no BOM.OUT), the punches and assemblies
-    /// from the *_FAB.INI files, the units from DT_METHD.SIZ: a missing one stops the job with a
-    /// message naming it. A missing DESCTRL.IN is a failed parse, and the PO keeps the portal's
-    /// strings.
+    /// from the *_FAB.INI files, the units from DT_METHD.SIZ: a missing one stops the job with an
+    /// error naming it, and no sheet link is saved.
     /// </summary>
     [Theory]
-    [InlineData("ship.ini")]
-    [InlineData("ASM_FAB.INI")]
-    [InlineData("DT_METHD.SIZ")]
-    [InlineData("DESCTRL.IN")]
-    public async Task MissingJobFile_FailsNamingIt(string file)
+    [InlineData(typeof(PurchaseOrderViewModel), "ship.ini")]        // the request fails
+    [InlineData(typeof(PurchaseOrderViewModel), "DT_METHD.SIZ")]    // the writing fails, after the template is copied
+    [InlineData(typeof(BillOfMaterialsViewModel), "ship.ini")]      // before the portal is asked
+    [InlineData(typeof(BillOfMaterialsViewModel), "ASM_FAB.INI")]   // after the spreadsheet is made
+    [InlineData(typeof(AssemblyViewModel), "ASM_FAB.INI")]
+    public async Task MissingJobFile_FailsNamingIt(Type job, string file)
     {
-        var dir = JobFolder.Create();
-        File.Delete(Path.Combine(dir, file));
-        var parser = new FileParserService(new FileParserResolver(), NullLogger<FileParserService>.Instance);
+        await using var rig = await SheetsRig.StartAsync(missingFile: file);
+        var viewModel = (JobBaseViewModel)rig.Container.Resolve(job);
 
-        var parsed = await parser.ParseFileAsync<DesCtrlSummary>(Path.Combine(dir, "DESCTRL.IN"));
-        var error = Record.Exception(() =>
-        {
-            ShipIniReader.Read(dir);
-            AssembliesReader.Read(dir, false);
-            DtMethodReader.ReadIsMetric(dir);
-        });
+        await CommandRun.RunAsync(viewModel.GenerateCommand);
 
-        Assert.Contains(file, file == "DESCTRL.IN" ? parsed.ErrorMessage : error?.Message);
-        Assert.Equal(file == "DESCTRL.IN", parsed.Data is null);
+        var errors = rig.Dialogs.Shown.Where(s => s.Name == "ErrorDialogView")
+            .Select(s => s.Parameters.GetValue<string>("UserFriendlyErrorMessage") + " " + s.Parameters.GetValue<Exception>("ErrorException")?.Message);
+        Assert.Contains(errors, e => e.Contains(file));
+        var data = rig.JobData.Data!;
+        Assert.Equal((null, null, null), (data.SheetsPoUrl, data.SheetsBomUrl, data.SheetsAsmUrl));
     }
 
-    [Theory]
-    [InlineData("info")]
-    [InlineData("strings")]
-    [InlineData("insulation")]
-    [InlineData("zip")]
-    [InlineData("bomurl")]
-    [InlineData("down")]
-    public async Task PortalAnsweringNothing_GivesNothing(string call)
+    /// <summary>A missing DESCTRL.IN fails the building and colour strings; the PO is written with the portal's strings.</summary>
+    [Fact]
+    public async Task GeneratePO_WithoutDesCtrl_ShowsTheError_KeepsThePortalStrings()
     {
-        var portal = await Portal.StartAsync();
-        var api = portal.Api;
-        if (call == "down")
-        {
-            await portal.DisposeAsync();
-            await Assert.ThrowsAsync<HttpRequestException>(() => api.RunAsync(JobFolder.Dealer, JobFolder.Number));
-            return;
-        }
+        await using var rig = await SheetsRig.StartAsync(missingFile: "DESCTRL.IN");
+        var po = rig.Get<PurchaseOrderViewModel>();
 
-        await using (portal)
-        {
-            switch (call)
-            {
-                case "info": Assert.Null(await api.RunAsync(JobFolder.Dealer, "99999")); break;
-                case "strings": Assert.Empty(ReplacementStringHelper.ConvertToEntries(await api.RunReplacementStringsAsync(JobFolder.Dealer, "99999"))); break;
-                case "insulation": Assert.Null(await api.RunInsulationAsync("XYZ", JobFolder.Number)); break;
-                // A destination the portal cannot place gives no distances (Generate PO then fails).
-                case "zip": Assert.All((await api.RunZipCodesAsync("00000", ["78155", "77060"])).Values, d => Assert.Null(d.Distance)); break;
-                case "bomurl": Assert.False(await portal.Http.PutAsync<bool>("folder/bomurl/" + Guid.NewGuid(), "file:///x.xlsx")); break;
-            }
-        }
+        await CommandRun.RunAsync(po.GenerateCommand);
+
+        Assert.Single(rig.Dialogs.Errors);
+        using var book = JobFolder.Open(po.SheetsBomUrl);
+        var strings = book.Worksheet("Strings").Rows().Skip(1).ToDictionary(r => r.Cell(1).GetString(), r => (r.Cell(2).GetString(), r.Cell(3).GetString()));
+        Assert.Equal(("40'", "DORVERIO"), strings["_Width"]);
+        Assert.DoesNotContain("_BuildingSummary", strings.Keys);
+    }
+
+    /// <summary>
+    /// A job the portal does not know, or a portal that is down: the job stops before any
+    /// spreadsheet is made.
+    /// </summary>
+    [Theory]
+    [InlineData(typeof(PurchaseOrderViewModel), false, "Unable to load job info from Portal.")]
+    [InlineData(typeof(PurchaseOrderViewModel), true, "Unable to generate purchase order. PO request failed.")] // the request's empty job info passes; the strings call fails
+    [InlineData(typeof(BillOfMaterialsViewModel), false, "Unable to load job info. Check dealer and job number.")]
+    [InlineData(typeof(BillOfMaterialsViewModel), true, "Failed to overwrite Assembly Sheet.")]
+    public async Task PortalAnsweringNothing_StopsTheJob(Type job, bool portalDown, string error)
+    {
+        await using var rig = await SheetsRig.StartAsync();
+        var viewModel = (JobBaseViewModel)rig.Container.Resolve(job);
+        if (portalDown)
+            await rig.StopPortalAsync();
+        else
+            File.Delete(rig.Store.PathOf("jobs", JobFolder.Number + ".json"));
+
+        await CommandRun.RunAsync(viewModel.GenerateCommand);
+
+        Assert.Contains(error, rig.Dialogs.Errors);
+        Assert.Equal(portalDown, rig.Dialogs.Shown.Any(s => s.Parameters.GetValue<Exception>("ErrorException") is HttpRequestException));
+        Assert.Equal([Path.Combine(rig.Drive, "PO-Template.xlsx")], Directory.GetFiles(rig.Drive, "*.xlsx", SearchOption.AllDirectories));
     }
 
     public enum StoredPo { None, Deleted, Present }
 
     /// <summary>
     /// Overwrite needs a PO id, taken from the stored PO link ("Must use template, no PO detected."
-    /// without one); Generate deletes the stored PO only while it still exists.
+    /// without one), and rewrites that PO in place, its tabs cleared; Generate deletes the stored PO
+    /// only while it still exists and copies the template afresh.
     /// </summary>
     [Theory]
-    [InlineData(StoredPo.None)]
-    [InlineData(StoredPo.Deleted)]
-    [InlineData(StoredPo.Present)]
-    public async Task PoToOverwrite_FoundByTheStoredLink(StoredPo stored)
+    [InlineData(StoredPo.None, false)]
+    [InlineData(StoredPo.Present, false)]
+    [InlineData(StoredPo.Deleted, true)]
+    [InlineData(StoredPo.Present, true)]
+    public async Task PoToReplace_FoundByTheStoredLink(StoredPo stored, bool generate)
     {
-        var root = Directory.CreateTempSubdirectory("sheets007-drive").FullName;
-        var sheets = await SpreadsheetUtil.Sheets.Create(root);
-        await sheets.CreateSpreadsheetAsync("PO-12345-AcmeSteel", "ABC Quote", "JobInfo");
-        await sheets.MoveSpreadsheet("Quotes", root);
-        var data = new JobDataModel { SheetsPoUrl = stored == StoredPo.None ? null : sheets.Url };
-        if (stored == StoredPo.Deleted) File.Delete(new Uri(sheets.Url).LocalPath);
+        await using var rig = await SheetsRig.StartAsync();
+        var po = rig.Get<PurchaseOrderViewModel>();
+        string? before = null;
+        if (stored != StoredPo.None)
+        {
+            await CommandRun.RunAsync(po.GenerateCommand);
+            before = new Uri(po.SheetsBomUrl).LocalPath;
+            using (var book = new ClosedXML.Excel.XLWorkbook(before))
+            {
+                book.Worksheet("BOM").Cell("Z99").Value = "old";
+                book.Save();
+            }
+            if (stored == StoredPo.Deleted) File.Delete(before);
+        }
 
-        var po = await SpreadsheetUtil.Sheets.Create(root);
+        await CommandRun.RunAsync(generate ? po.GenerateCommand : po.OverwriteCommand);
 
-        Assert.Equal(stored == StoredPo.None, string.IsNullOrEmpty(data.SheetsPoId));
-        Assert.Equal(stored == StoredPo.Present, await po.IsSpreadsheetExist(data.SheetsPoId, root));
+        Assert.Empty(rig.Dialogs.Errors);
+        Assert.Single(rig.Dialogs.Confirms);
+        Assert.Equal(stored == StoredPo.None, rig.Notes.Contains("Must use template, no PO detected."));
+        var files = rig.SheetFiles("GoogleDriveQuotesFolderId");
+        if (stored == StoredPo.None)
+        {
+            Assert.Empty(files);
+            return;
+        }
+        var after = Assert.Single(files);
+        Assert.Equal(after, new Uri(po.SheetsBomUrl).LocalPath);
+        Assert.Equal(!generate, after == before);
+        using var written = JobFolder.Open(po.SheetsBomUrl);
+        Assert.Equal(("", "RF1"), (written.Worksheet("BOM").Cell("Z99").GetString(), written.Worksheet("BOM").Cell("C5").GetString()));
     }
 
     [Theory]

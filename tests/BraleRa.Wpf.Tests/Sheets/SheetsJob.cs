@@ -5,15 +5,15 @@ namespace BraleRa.Wpf.Tests.Sheets;
 
 /// <summary>
 /// A small job folder in the design program's formats (ship.ini, the four *_FAB.INI files,
-/// DT_METHD.SIZ, DESCTRL.IN) for job ABC 12345, customer "Acme Steel".
+/// DT_METHD.SIZ, DESCTRL.IN) for job ABC12345, customer "Acme Steel".
 /// </summary>
 static class JobFolder
 {
-    public const string Dealer = "ABC", Number = "12345", Customer = "Acme Steel";
+    public const string Dealer = "ABC", Number = "ABC12345", Customer = "Acme Steel", Name = Number + "_" + Customer;
 
-    public static string Create(bool metric = false)
+    public static void Create(string dir, bool metric = false)
     {
-        var dir = Directory.CreateTempSubdirectory("sheets007-job").FullName;
+        Directory.CreateDirectory(dir);
         Write(dir, "ship.ini",
             "[JOB]", "Id=12345",
             "[PIECE:RECORD1]", "$Class=FRAME", "$Mark=RF1", "$Quantity=2", "$Part=W12X26", "$Description=Rafter", "$PageBom=1", "$Weight=520", "$Length=240",
@@ -33,7 +33,6 @@ static class JobFolder
                 ["'PW - Polar White'", "'BK - Black'", "'BK - Black'", "'BK - Black'"]),
             Section(22, ["Roof"], ["Color"], ["'GL - Galvalume'"]),
             Gutters(100));
-        return dir;
     }
 
     /// <summary>Section 30 of DESCTRL.IN: gutter and downspout colours and the side-wall gutter lengths.</summary>
@@ -55,18 +54,40 @@ static class JobFolder
 }
 
 /// <summary>
-/// The portal replacement over a data folder holding job ABC 12345 and its cloud folder, with the
-/// program's portal clients (HttpService, PortalApi) joined and pointed at it.
+/// The program as the spreadsheet jobs see it: job ABC12345 on the portal replacement (job info,
+/// replacement strings, insulation) with its cloud folder; the program's services, with the three
+/// sheet view models, joined over it; the job folder (Root/ABC12345_Acme Steel) opened through the
+/// job data service; the spreadsheets kept under <see cref="Drive"/> (the empty Credentials resource
+/// leaves the folder to SPREADSHEETUTIL_FOLDER), holding the PO template the settings name.
 /// </summary>
-sealed class Portal() : ProgramRig("sheets")
+sealed class SheetsRig : ProgramRig
 {
     public static readonly Guid JobLogicalId = Guid.Parse("0b5b3c1e-4a39-4b8e-9d3f-3c7d1f0a1111");
     public static readonly Guid FolderId = Guid.Parse("0b5b3c1e-4a39-4b8e-9d3f-3c7d1f0a2222");
+    private readonly string? _previousDrive = Environment.GetEnvironmentVariable(SpreadsheetUtil.Sheets.FolderVariable);
 
-    public static async Task<Portal> StartAsync()
+    private SheetsRig() : base("sheets")
     {
-        var portal = new Portal();
-        portal.AddJob(JobFolder.Dealer, JobFolder.Number, JsonNode.Parse($$"""
+        Environment.SetEnvironmentVariable(SpreadsheetUtil.Sheets.FolderVariable, Drive);
+    }
+
+    public string Drive => Path.Combine(Root, "drive");
+
+    public string JobPath => Path.Combine(Root, JobFolder.Name);
+
+    /// <param name="missingFile">A job file to leave out of the job folder.</param>
+    public static async Task<SheetsRig> StartAsync(bool metric = false, string? missingFile = null)
+    {
+        var rig = new SheetsRig();
+        JobFolder.Create(rig.JobPath, metric);
+        if (missingFile != null) File.Delete(Path.Combine(rig.JobPath, missingFile));
+        Directory.CreateDirectory(rig.Drive);
+        using (var template = new XLWorkbook())
+        {
+            foreach (var tab in new[] { "JobInfo", "Strings", "ShipData", "BOM", "Summary" }) template.Worksheets.Add(tab);
+            template.SaveAs(Path.Combine(rig.Drive, ConfigurationManager.AppSettings["DefaultSheetsTemplatePoUrl"] + ".xlsx"));
+        }
+        rig.AddJob(JobFolder.Dealer, JobFolder.Number, JsonNode.Parse($$"""
         {
           "JobLogicalId": "{{JobLogicalId}}",
           "Info": {
@@ -78,15 +99,83 @@ sealed class Portal() : ProgramRig("sheets")
           "InsulationShipping": { "Roof": "4in VR" }
         }
         """)!.AsObject());
-        portal.SaveFolder(FolderId, "ABC12345", JobLogicalId, null, []);
-        await portal.StartPortalAsync();
-        portal.JoinServices();
-        return portal;
+        rig.SaveFolder(FolderId, JobFolder.Name, JobLogicalId, null, []);
+        await rig.StartPortalAsync();
+        rig.JoinServices(registry =>
+        {
+            foreach (var type in new[] { typeof(PurchaseOrderViewModel), typeof(BillOfMaterialsViewModel), typeof(AssemblyViewModel) })
+                registry.Register(type, type);
+        });
+        await rig.JobData.OpenJobAsync(rig.JobPath);
+        return rig;
     }
-
-    public IPortalApi Api => Get<IPortalApi>();
 
     public JsonNode Job => Store.FindJob(JobLogicalId)!.Job;
 
     public JsonNode Folder => Store.Folder(FolderId)!;
+
+    public IEnumerable<string> Notes => Get<INotificationService>().LiveToasts.Select(t => t.Message);
+
+    /// <summary>The spreadsheets made in the folder the setting names.</summary>
+    public string[] SheetFiles(string settingKey)
+    {
+        var folder = Path.Combine(Drive, ConfigurationManager.AppSettings[settingKey]!);
+        return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.xlsx") : [];
+    }
+
+    public override async ValueTask DisposeAsync()
+    {
+        Environment.SetEnvironmentVariable(SpreadsheetUtil.Sheets.FolderVariable, _previousDrive);
+        await base.DisposeAsync();
+    }
+}
+
+/// <summary>
+/// Runs a command whose handler is async void (the view models' Generate and Overwrite) and waits
+/// until it has finished: the handler starts under this context, which the async void method tells
+/// when it starts and completes; its continuations run on the thread pool under the same context.
+/// </summary>
+sealed class CommandRun : SynchronizationContext
+{
+    private int _running;
+    private readonly TaskCompletionSource _done = new(TaskCreationOptions.RunContinuationsAsynchronously);
+
+    public static Task RunAsync(ICommand command)
+    {
+        var run = new CommandRun();
+        var previous = Current;
+        SetSynchronizationContext(run);
+        try
+        {
+            command.Execute(null);
+        }
+        finally
+        {
+            SetSynchronizationContext(previous);
+        }
+        return run._done.Task.WaitAsync(TimeSpan.FromSeconds(60));
+    }
+
+    public override void OperationStarted() => Interlocked.Increment(ref _running);
+
+    public override void OperationCompleted()
+    {
+        if (Interlocked.Decrement(ref _running) == 0) _done.TrySetResult();
+    }
+
+    public override void Post(SendOrPostCallback callback, object? state) =>
+        ThreadPool.QueueUserWorkItem(_ =>
+        {
+            SetSynchronizationContext(this);
+            try
+            {
+                callback(state);
+            }
+            catch (Exception ex)
+            {
+                _done.TrySetException(ex);
+            }
+        });
+
+    public override SynchronizationContext CreateCopy() => this;
 }

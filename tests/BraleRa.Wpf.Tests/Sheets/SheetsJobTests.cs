@@ -1,70 +1,30 @@
-using ALTENOR.Common.Services;
-using BraleRa.Wpf.Services.FileParser;
-using BraleRa.Wpf.Utilities;
-using CaltaNia.Models;
-using CaltaNia.Resolver;
-using Microsoft.Extensions.Logging.Abstractions;
-
 namespace BraleRa.Wpf.Tests.Sheets;
 
 /// <summary>
-/// The PO, BOM and assembly (PLTBOM) spreadsheet jobs, each as its view model runs it (the view
-/// models themselves touch WPF): the job files and the portal build the request, the 007 writers
-/// fill the .xlsx that the SpreadsheetUtil replacement keeps, and the sheet's URL goes to the portal.
+/// The PO, BOM and assembly (PLTBOM) spreadsheet jobs, each run through its view model's Generate
+/// or Overwrite command on the opened job: the job files and the portal build the request, the
+/// writers fill the .xlsx that the SpreadsheetUtil replacement keeps, and the sheet's URL goes to
+/// the job data and the portal.
 /// </summary>
 public class SheetsJobTests
 {
     [Fact]
-    public async Task GeneratePO_CopiesTemplate_WritesRequest_SavesQuoteUrl()
+    public async Task GeneratePO_CopiesTemplateIntoQuotes_WritesTabs_SavesQuoteUrl()
     {
-        var dir = JobFolder.Create();
-        var root = Directory.CreateTempSubdirectory("sheets007-drive").FullName;
-        await using var portal = await Portal.StartAsync();
-        var template = await SpreadsheetUtil.Sheets.Create(root);
-        template.CreateSpreadsheet("PO-Template", "ABC Quote", "JobInfo", "Strings", "ShipData", "BOM", "Summary");
-        var api = portal.Api;
-        var data = new JobDataModel { DealerCode = JobFolder.Dealer, JobNumber = JobFolder.Number, CustomerName = JobFolder.Customer };
+        await using var rig = await SheetsRig.StartAsync();
+        var po = rig.Get<PurchaseOrderViewModel>();
 
-        // GeneratePORequestMethodAsync
-        var request = new GeneratePORequest { JobData = data, Shipper = ShipIniReader.Read(dir) };
-        request.Punches = new BomGeneratePunches(AssembliesReader.Read(dir, false).AssembliesJob);
-        request.JobInfo = await api.RunAsync(data.DealerCode, data.JobNumber);
-        request.ReplacementStrings = ReplacementStringHelper.ConvertToEntries(await api.RunReplacementStringsAsync(data.DealerCode, data.JobNumber));
-        var parser = new FileParserService(new FileParserResolver(), NullLogger<FileParserService>.Instance);
-        var descCtrl = (await parser.ParseFileAsync<DesCtrlSummary>(Path.Combine(dir, "DESCTRL.IN"))).Data;
-        request.ReplacementStrings = ReplacementStringHelper.ApplyBuildingModelValues(new BuildingModel(descCtrl), request.ReplacementStrings);
-        request.ReplacementStrings = ReplacementStringHelper.ApplyDesCtrlColorValues(descCtrl, request.ReplacementStrings, new MbsColorService());
-        request.ReplacementStrings = ReplacementStringHelper.ApplyColorChoiceValues(descCtrl, request.ReplacementStrings);
-        request.ShippingInsulation = await api.RunInsulationAsync(data.DealerCode, data.JobNumber);
-        request.Destination = request.ReplacementStrings["_ShipToStreetCityZip"].Value;
-        var zipCodes = await api.RunZipCodesAsync(request.ReplacementStrings["_ShipToZip"].Value, ["78155", "77060", "77029", "98121"]);
-        request.ShippingBuilding.Add("SeguinMiles", zipCodes["78155"].Distance!.Value.ToString("0.0"));
-        foreach (var item in zipCodes.Where(x => x.Key is "77029" or "98121").OrderBy(x => x.Value.Distance))
-        {
-            request.ShippingPortPrime.Add(item.Key, item.Value.Distance!.Value.ToString("0.0"));
-        }
+        await CommandRun.RunAsync(po.GenerateCommand);
 
-        // CreateAsync: the template copied into the quotes folder, the four writers, the URL saved
-        var sheets = await SpreadsheetUtil.Sheets.Create(root);
-        await sheets.DuplicateSpreadsheet(Util.GetIdFromUrl(template.Url), "PO-12345-AcmeSteel", root, "Quotes");
-        var writer = new SheetsPOWriter(sheets, request);
-        writer.WriteJobInfo();
-        writer.WriteReplacementStrings();
-        writer.WriteShipping();
-        writer.WriteBom(true, DtMethodReader.ReadIsMetric(dir));
-        data.SheetsPoUrl = sheets.Url;
-
-        // SaveQuoteUrlToPortalAsync: the dealer's tab opens from the saved link
-        var title = sheets.GetSheetTitles().FirstOrDefault(t => t.StartsWith(data.DealerCode)) ?? sheets.GetSheetTitles().First();
-        var link = new UriBuilder(data.SheetsPoUrl) { Query = string.Empty, Fragment = $"gid={sheets.GetSheetId(title)}" };
-        await portal.Http.PutAsync<string>("jobinfo/quoteurl/" + Portal.JobLogicalId, link.Uri.AbsoluteUri);
-
-        Assert.Equal(Path.Combine(root, "Quotes"), Path.GetDirectoryName(new Uri(sheets.Url).LocalPath));
-        Assert.StartsWith("PO-12345-AcmeSteel", data.SheetsPoId);
-        Assert.Equal(sheets.Url + "#gid=0", (string?)portal.Job["JobSheetQuoteUrl"]);
-        using var book = JobFolder.Open(sheets.Url);
+        Assert.Empty(rig.Dialogs.Names());
+        Assert.Contains("PO Sheet created.", rig.Notes);
+        var url = po.SheetsBomUrl;
+        Assert.Equal([new Uri(url).LocalPath], rig.SheetFiles("GoogleDriveQuotesFolderId"));
+        Assert.StartsWith("PO-ABC12345-AcmeSteel", po.SheetsId);
+        Assert.Equal(url + "#gid=0", (string?)rig.Job["JobSheetQuoteUrl"]);
+        using var book = JobFolder.Open(url);
         var info = book.Worksheet("JobInfo");
-        Assert.Equal(("JobNumber", "12345", "2024-01-15"), (info.Cell("A1").GetString(), info.Cell("B1").GetString(), info.Cell("B4").GetString()));
+        Assert.Equal(("JobNumber", "ABC12345", "2024-01-15"), (info.Cell("A1").GetString(), info.Cell("B1").GetString(), info.Cell("B4").GetString()));
         Assert.Equal(("Accessories1", 2.0, "Walk Door 3070"), (info.Cell("A52").GetString(), info.Cell("B52").GetDouble(), info.Cell("C52").GetString()));
         var strings = book.Worksheet("Strings").Rows().Skip(1).ToDictionary(r => r.Cell(1).GetString(), r => (r.Cell(2).GetString(), r.Cell(3).GetString()));
         Assert.Equal(("40'", "DORVERIO/MBS"), strings["_Width"]);
@@ -74,9 +34,11 @@ public class SheetsJobTests
         Assert.Equal(("78701", "DORVERIO"), strings["_ShipToZip"]);
         var ship = book.Worksheet("ShipData");
         Assert.Equal(("Roof", "4in VR"), (ship.Cell("A2").GetString(), ship.Cell("B2").GetString()));
-        Assert.Equal(("SeguinMiles", "Miles to 1 Main St, Austin, TX 78701"), (ship.Cell("C2").GetString(), ship.Cell("D1").GetString()));
+        Assert.Equal(("SeguinMiles", "HoustonMiles", "Miles to 1 Main St, Austin, TX 78701"), (ship.Cell("C2").GetString(), ship.Cell("C3").GetString(), ship.Cell("D1").GetString()));
         Assert.InRange(double.Parse(ship.Cell("D2").GetString()), 40, 60);
-        Assert.Equal(["77029", "98121"], [ship.Cell("E2").GetString(), ship.Cell("E3").GetString()]);
+        // The prime ports nearest first, the secondary ones beside them.
+        Assert.Equal(("HOUSTON (USHOU) - Texas (TX)", 10), (ship.Cell("E2").GetString(), ship.Column("E").CellsUsed().Count() - 1));
+        Assert.Equal(15, ship.Column("G").CellsUsed().Count() - 1);
         var bom = book.Worksheet("BOM");
         // One blank line after each category, the empty built-up one too: the hot-rolled rafter is line 2, on row 5.
         Assert.Equal((2.0, "RF1", 2.0, "Rafter", "W12X26", 520.0, 240.0), (bom.Cell("A5").GetDouble(), bom.Cell("C5").GetString(),
@@ -89,47 +51,30 @@ public class SheetsJobTests
     [Theory]
     [InlineData(true, false, "25 2540 3708 6223", 6248.0)] // imperial input: the web punches mirrored from the far end, in mm
     [InlineData(false, true, "1 100", 246.0)]              // metric input: as read, not mirrored
-    public async Task GenerateBom_WritesJobDetailsAndTracker_SavesBomUrl_OverwriteDeletesOld(bool mirror, bool metric, string punches, double length)
+    public async Task GenerateBom_WritesJobDetailsAndTracker_SavesBomUrl_OverwriteReplacesIt(bool mirror, bool metric, string punches, double length)
     {
-        var dir = JobFolder.Create(metric);
-        var root = Directory.CreateTempSubdirectory("sheets007-drive").FullName;
-        await using var portal = await Portal.StartAsync();
-        var data = new JobDataModel { DealerCode = JobFolder.Dealer, JobNumber = JobFolder.Number, CustomerName = JobFolder.Customer, FolderId = Portal.FolderId.ToString() };
-        ISheetsFactory factory = new SheetsFactory();
+        await using var rig = await SheetsRig.StartAsync(metric);
+        var bom = rig.Get<BillOfMaterialsViewModel>();
+        bom.MirrorPunches = mirror;
 
-        // CreateOrOverwriteAsync / CreateAsync
-        async Task<ISheetsService> GenerateAsync()
-        {
-            var request = new GenerateBomRequest { JobData = data, Shipper = ShipIniReader.Read(dir) };
-            var jobInfo = await portal.Api.RunAsync(data.DealerCode, data.JobNumber);
-            var sheets = await factory.CreateAsync(root);
-            await sheets.CreateSpreadsheetAsync("BOM-12345-AcmeSteel", "Job Details", "BOM Tracker", "Summary");
-            await sheets.MoveSpreadsheet("Bom", root);
-            request.Punches = new BomGeneratePunches(AssembliesReader.Read(dir, false).AssembliesJob);
-            var writer = new SheetsBomWriter(sheets, request.Shipper, request.Punches);
-            writer.WriteJobInfo(jobInfo);
-            writer.WriteBom(jobInfo, mirror, DtMethodReader.ReadIsMetric(dir));
-            Assert.True(await portal.Http.PutAsync<bool>("folder/bomurl/" + data.FolderId, sheets.Url));
-            data.SheetsBomUrl = sheets.Url;
-            return sheets;
-        }
+        await CommandRun.RunAsync(bom.GenerateCommand);
+        var first = new Uri(bom.SheetsBomUrl).LocalPath;
+        await CommandRun.RunAsync(bom.OverwriteCommand);
 
-        var first = await GenerateAsync();
-        var firstFile = new Uri(first.Url).LocalPath;
-        await (await factory.CreateAsync(root)).DeleteSpreadsheet(data.SheetsId, root);
-        var sheets = await GenerateAsync();
-
-        Assert.False(File.Exists(firstFile));
-        Assert.Equal(sheets.Url, (string?)portal.Folder["BomUrl"]);
-        Assert.Equal(Path.Combine(root, "Bom"), Path.GetDirectoryName(new Uri(sheets.Url).LocalPath));
-        using var book = JobFolder.Open(sheets.Url);
+        Assert.Equal(["ConfirmationDialogView"], rig.Dialogs.Names());
+        var url = bom.SheetsBomUrl;
+        Assert.NotEqual(first, new Uri(url).LocalPath);
+        Assert.Equal([new Uri(url).LocalPath], rig.SheetFiles("GoogleDriveBomFolderId"));
+        Assert.Equal(url, (string?)rig.Folder["BomUrl"]);
+        Assert.StartsWith("BOM-ABC12345-AcmeSteel", bom.SheetsId);
+        using var book = JobFolder.Open(url);
         var details = book.Worksheet("Job Details");
         Assert.Equal(("SOLD JOB", "2024-01-15", "B"), (details.Cell("A1").GetString(), details.Cell("B1").GetString(), details.Cell("E3").GetString()));
         // A blank delivery line 2 takes line 3.
         Assert.Equal(("1 Main St", "Austin TX 78701", ""), (details.Cell("A7").GetString(), details.Cell("A8").GetString(), details.Cell("A9").GetString()));
         Assert.Equal((2.0, "Walk Door 3070"), (details.Cell("A58").GetDouble(), details.Cell("B58").GetString()));
         var tracker = book.Worksheet("BOM Tracker");
-        Assert.Equal(("Customer: Acme Steel", "Job Number: 12345"), (tracker.Cell("D1").GetString(), tracker.Cell("I1").GetString()));
+        Assert.Equal(("Customer: Acme Steel", "Job Number: ABC12345"), (tracker.Cell("D1").GetString(), tracker.Cell("I1").GetString()));
         Assert.Equal(6, tracker.SheetView.SplitRow);
         int RowAfter(string category) => tracker.Column("D").CellsUsed().First(c => !c.HasFormula && c.GetString() == category).Address.RowNumber + 1;
         var g1 = RowAfter("CZE14");
@@ -145,22 +90,17 @@ public class SheetsJobTests
     [Fact]
     public async Task GenerateAssemblySheet_WritesOneTabPerFabFile_SavesAsmUrl()
     {
-        var dir = JobFolder.Create();
-        var root = Directory.CreateTempSubdirectory("sheets007-drive").FullName;
-        await using var portal = await Portal.StartAsync();
-        var data = new JobDataModel { DealerCode = JobFolder.Dealer, JobNumber = JobFolder.Number, CustomerName = JobFolder.Customer, FolderId = Portal.FolderId.ToString() };
+        await using var rig = await SheetsRig.StartAsync();
+        var assembly = rig.Get<AssemblyViewModel>();
 
-        // AssemblyViewModel.CreateAsync
-        var sheets = await SpreadsheetUtil.Sheets.Create(root);
-        await sheets.CreateSpreadsheetAsync("PLTBOM-12345-AcmeSteel", ["ASMFAB", "CZEFAB", "INTFAB", "WINDFAB"]);
-        await sheets.MoveSpreadsheet("Asm", root);
-        await new SheetsAsmWriter(sheets).WriteJob(AssembliesReader.Read(dir, false).AssembliesJob);
-        data.SheetsAsmUrl = sheets.Url;
-        Assert.True(await portal.Http.PutAsync<bool>("folder/asmurl/" + data.FolderId, sheets.Url));
+        await CommandRun.RunAsync(assembly.GenerateCommand);
 
-        Assert.Equal(sheets.Url, (string?)portal.Folder["AssemblyUrl"]);
-        Assert.StartsWith("PLTBOM-12345-AcmeSteel", data.SheetsAsmId);
-        using var book = JobFolder.Open(sheets.Url);
+        Assert.Empty(rig.Dialogs.Names());
+        var url = assembly.SheetsBomUrl!;
+        Assert.Equal([new Uri(url).LocalPath], rig.SheetFiles("GoogleDriveAsmFolderId"));
+        Assert.Equal(url, (string?)rig.Folder["AssemblyUrl"]);
+        Assert.StartsWith("PLTBOM-ABC12345-AcmeSteel", assembly.SheetsId);
+        using var book = JobFolder.Open(url);
         Assert.Equal(["ASMFAB", "CZEFAB", "INTFAB", "WINDFAB"], book.Worksheets.Select(w => w.Name));
         var asm = book.Worksheet("ASMFAB");
         Assert.Equal(("Job Number", "12345"), (asm.Cell("A1").GetString(), asm.Cell("B1").GetString()));

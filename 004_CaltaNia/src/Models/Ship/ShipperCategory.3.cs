@@ -46,6 +46,16 @@ public enum ShipperCategory
     [PerQuantity]
     Fasteners = 180, // Faa
 
+    Sheeting = 190,
+    CrippleBundle = 200,
+    ClosuresBundle = 210,
+    FillerBundle = 220,
+
+    Headwall = 230,
+    Railing = 240,
+    SupportAssembly = 250,
+    Parapet = 260,
+
     Accessories = 500, // Acc
 
     NotApplicable = 999, // XXX
