@@ -55,18 +55,11 @@ public class AsyncDelegateCommand : DelegateCommandBase, IAsyncCommand
 public class AsyncDelegateCommand<T> : DelegateCommandBase, IAsyncCommand
 {
     private readonly Func<T, Task> _executeMethod;
-    private readonly Func<T, bool> _canExecuteMethod;
     private bool _isExecuting;
 
     public AsyncDelegateCommand(Func<T, Task> executeMethod)
-        : this(executeMethod, _ => true)
-    {
-    }
-
-    public AsyncDelegateCommand(Func<T, Task> executeMethod, Func<T, bool> canExecuteMethod)
     {
         _executeMethod = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
-        _canExecuteMethod = canExecuteMethod ?? throw new ArgumentNullException(nameof(canExecuteMethod));
     }
 
     public bool IsExecuting
@@ -78,8 +71,6 @@ public class AsyncDelegateCommand<T> : DelegateCommandBase, IAsyncCommand
             RaiseCanExecuteChanged();
         }
     }
-
-    public bool CanExecute(T parameter) => !IsExecuting && _canExecuteMethod(parameter);
 
     public async Task Execute(T parameter)
     {
@@ -98,5 +89,5 @@ public class AsyncDelegateCommand<T> : DelegateCommandBase, IAsyncCommand
 
     protected override async void Execute(object? parameter) => await ExecuteAsync(parameter);
 
-    protected override bool CanExecute(object? parameter) => CanExecute(parameter is null ? default! : (T)parameter);
+    protected override bool CanExecute(object? parameter) => !IsExecuting;
 }

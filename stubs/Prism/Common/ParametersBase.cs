@@ -10,12 +10,6 @@ public abstract class ParametersBase : IEnumerable<KeyValuePair<string, object>>
 {
     private readonly List<KeyValuePair<string, object>> _entries = new();
 
-    public int Count => _entries.Count;
-
-    public IEnumerable<string> Keys => _entries.Select(x => x.Key);
-
-    public object this[string key] => _entries.FirstOrDefault(x => string.Equals(x.Key, key, StringComparison.Ordinal)).Value;
-
     public void Add(string key, object value) => _entries.Add(new KeyValuePair<string, object>(key, value));
 
     public bool ContainsKey(string key) => _entries.Any(x => string.Equals(x.Key, key, StringComparison.Ordinal));
@@ -29,9 +23,6 @@ public abstract class ParametersBase : IEnumerable<KeyValuePair<string, object>>
         }
         return default!;
     }
-
-    public IEnumerable<T> GetValues<T>(string key) =>
-        _entries.Where(x => string.Equals(x.Key, key, StringComparison.Ordinal)).Select(x => (T)ConvertValue(x.Value, typeof(T))!).ToList();
 
     public bool TryGetValue<T>(string key, out T value)
     {

@@ -19,12 +19,9 @@ public enum ButtonResult
 
 public interface IDialogParameters : IEnumerable<KeyValuePair<string, object>>
 {
-    int Count { get; }
-    IEnumerable<string> Keys { get; }
     void Add(string key, object value);
     bool ContainsKey(string key);
     T GetValue<T>(string key);
-    IEnumerable<T> GetValues<T>(string key);
     bool TryGetValue<T>(string key, out T value);
 }
 
@@ -67,8 +64,6 @@ public class DialogCloseListener
 {
     internal Action<IDialogResult>? Callback { get; set; }
 
-    public bool IsListenerSet => Callback != null;
-
     public void Invoke() => Invoke(ButtonResult.None);
 
     public void Invoke(ButtonResult result) => Invoke(new DialogResult(result));
@@ -97,14 +92,8 @@ public interface IDialogService
 
 public static class IDialogServiceExtensions
 {
-    public static void ShowDialog(this IDialogService dialogService, string name) =>
-        dialogService.ShowDialog(name, new DialogParameters(), _ => { });
-
     public static void ShowDialog(this IDialogService dialogService, string name, IDialogParameters parameters) =>
         dialogService.ShowDialog(name, parameters, _ => { });
-
-    public static void ShowDialog(this IDialogService dialogService, string name, Action<IDialogResult> callback) =>
-        dialogService.ShowDialog(name, new DialogParameters(), callback);
 
     /// <summary>Completes when the dialog has closed, with its result.</summary>
     public static Task<IDialogResult> ShowDialogAsync(this IDialogService dialogService, string name, IDialogParameters? parameters = null)

@@ -1,8 +1,5 @@
-// Stands in for Prism.Events (IEventAggregator, EventAggregator, EventBase, PubSubEvent<T>, SubscriptionToken) of the
-// Prism library, not served: one event object per event type; Publish calls the subscribers on the publisher's thread.
-// As in Prism, a subscription holds its subscriber weakly, so a collected subscriber stops receiving.
-using System.Reflection;
-
+// Stands in for Prism.Events (IEventAggregator, EventAggregator, EventBase, PubSubEvent<T>) of the Prism library, not
+// served: one event object per event type; Publish calls the subscribers on the publisher's thread.
 namespace Prism.Events;
 
 public interface IEventAggregator
@@ -32,66 +29,25 @@ public abstract class EventBase
 {
 }
 
-public sealed class SubscriptionToken
-{
-}
-
 public class PubSubEvent<TPayload> : EventBase
 {
-    private sealed class Subscription
-    {
-        // A static method has no target; an instance method's target is held weakly.
-        private readonly WeakReference? _target;
-        public MethodInfo Method { get; }
-        public SubscriptionToken Token { get; } = new();
+    private readonly List<Action<TPayload>> _subscriptions = new();
 
-        public Subscription(Action<TPayload> action)
-        {
-            _target = action.Target == null ? null : new WeakReference(action.Target);
-            Method = action.Method;
-        }
-
-        public object? Target => _target?.Target;
-
-        public bool IsAlive => _target == null || _target.IsAlive;
-
-        public Action<TPayload>? GetAction()
-        {
-            if (_target == null)
-                return (Action<TPayload>)Method.CreateDelegate(typeof(Action<TPayload>));
-            var target = _target.Target;
-            return target == null ? null : (Action<TPayload>)Method.CreateDelegate(typeof(Action<TPayload>), target);
-        }
-    }
-
-    private readonly List<Subscription> _subscriptions = new();
-
-    public SubscriptionToken Subscribe(Action<TPayload> action)
+    public void Subscribe(Action<TPayload> action)
     {
         ArgumentNullException.ThrowIfNull(action);
-        var subscription = new Subscription(action);
         lock (_subscriptions)
         {
-            _subscriptions.Add(subscription);
+            _subscriptions.Add(action);
         }
-        return subscription.Token;
     }
 
+    /// <summary>Removes the subscription of the same method on the same object.</summary>
     public void Unsubscribe(Action<TPayload> subscriber)
     {
         lock (_subscriptions)
         {
-            var match = _subscriptions.FirstOrDefault(s => s.Method == subscriber.Method && ReferenceEquals(s.Target, subscriber.Target));
-            if (match != null)
-                _subscriptions.Remove(match);
-        }
-    }
-
-    public void Unsubscribe(SubscriptionToken token)
-    {
-        lock (_subscriptions)
-        {
-            _subscriptions.RemoveAll(s => s.Token == token);
+            _subscriptions.Remove(subscriber);
         }
     }
 
@@ -100,8 +56,7 @@ public class PubSubEvent<TPayload> : EventBase
         List<Action<TPayload>> actions;
         lock (_subscriptions)
         {
-            _subscriptions.RemoveAll(s => !s.IsAlive);
-            actions = _subscriptions.Select(s => s.GetAction()).OfType<Action<TPayload>>().ToList();
+            actions = _subscriptions.ToList();
         }
         foreach (var action in actions)
             action(payload);

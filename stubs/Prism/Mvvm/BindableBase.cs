@@ -19,17 +19,6 @@ public abstract class BindableBase : INotifyPropertyChanged
         return true;
     }
 
-    protected virtual bool SetProperty<T>(ref T storage, T value, Action onChanged, [CallerMemberName] string? propertyName = null)
-    {
-        if (EqualityComparer<T>.Default.Equals(storage, value))
-            return false;
-
-        storage = value;
-        onChanged?.Invoke();
-        RaisePropertyChanged(propertyName);
-        return true;
-    }
-
     protected void RaisePropertyChanged([CallerMemberName] string? propertyName = null)
     {
         OnPropertyChanged(new PropertyChangedEventArgs(propertyName));

@@ -45,23 +45,11 @@ public class DialogService : IDialogService
         var view = _container.Resolve(registration.ViewType);
         var element = view as FrameworkElement;
         if (element != null && element.DataContext == null)
-        {
-            var viewModelType = registration.ViewModelType ?? FindViewModelType(registration.ViewType);
-            if (viewModelType != null)
-                element.DataContext = _container.Resolve(viewModelType);
-        }
+            element.DataContext = _container.Resolve(registration.ViewModelType);
 
         viewModel = (element?.DataContext ?? view) as IDialogAware
             ?? throw new InvalidOperationException($"The view model of dialog '{name}' must implement IDialogAware.");
         return view;
-    }
-
-    /// <summary>Prism's naming rule: Xxx.Views.AbcView gives Xxx.ViewModels.AbcViewModel.</summary>
-    private static Type? FindViewModelType(Type viewType)
-    {
-        var viewName = viewType.FullName!.Replace(".Views.", ".ViewModels.");
-        var suffix = viewName.EndsWith("View") ? "Model" : "ViewModel";
-        return viewType.Assembly.GetType(viewName + suffix);
     }
 
     private static void ConfigureDialogWindowEvents(IDialogWindow dialogWindow, IDialogAware viewModel, Action<IDialogResult> callback)

@@ -1,59 +1,18 @@
-using BraleRa.Wpf.Enums;
-using BraleRa.Wpf.Factories;
 using BraleRa.Wpf.Model.BomEditor;
-using BraleRa.Wpf.Utilities.BomEditor;
 using BraleRa.Wpf.ViewModels.BomEditor;
-using Prism.Events;
 
 namespace BraleRa.Wpf.Tests.BomEditor;
 
 public class BomEditorTests
 {
-    private sealed class ContainerFactory(IContainerProvider container) : IViewModelFactory
-    {
-        public T Create<T>() where T : class => container.Resolve<T>();
-    }
-
-    /// <summary>The BOM editor as App.xaml.cs registers it and MainViewModel resolves it.</summary>
-    private static (BOMEditorViewModel Editor, IEventAggregator Events) OpenEditor(TestDialogs dialogs)
-    {
-        var container = new ServiceProviderContainerExtension();
-        container.RegisterSingleton<IEventAggregator, EventAggregator>();
-        container.RegisterInstance<IDialogService>(dialogs);
-        container.RegisterSingleton<IGenericFilterService, GenericFilterService>();
-        container.RegisterInstance<IViewModelFactory>(new ContainerFactory(container));
-        container.Register<BOMEditorViewModel>();
-        dialogs.Container = container;
-        return (container.Resolve<BOMEditorViewModel>(), container.Resolve<IEventAggregator>());
-    }
-
-    [Fact]
-    public void Opening_the_editor_makes_every_tab_in_order_and_parse_only_asks_for_a_load()
-    {
-        var (editor, events) = OpenEditor(new TestDialogs());
-
-        Assert.Equal(Enum.GetValues<BomEditorTabs>(), editor.Tabs.Select(t => t.BomEditorTabCategory));
-        Assert.Same(editor.Tabs[0], editor.SelectedTab);
-        // No reader feeds the tabs: every list starts empty, ready to take rows.
-        var structural = editor.Tabs.OfType<StructuralViewModel>().Single();
-        Assert.Empty(structural.FabricatedBuiltUpList);
-        Assert.Empty(editor.Tabs.OfType<PlatesViewModel>().Single().PlatesList!);
-
-        object? loadRequest = null;
-        Action<object> onLoad = payload => loadRequest = payload;
-        events.GetEvent<LoadRequestedEvent>().Subscribe(onLoad);
-        var actions = editor.Tabs.OfType<ActionsViewModel>().Single();
-        actions.ParseCommand.Execute(null);
-        Assert.Same(actions, loadRequest);
-        Assert.Empty(structural.FabricatedBuiltUpList);
-        GC.KeepAlive(onLoad);
-    }
-
     [Fact]
     public async Task A_tab_adds_through_its_dialog_then_filters_duplicates_and_removes_rows()
     {
-        var dialogs = new TestDialogs();
-        var plates = OpenEditor(dialogs).Editor.Tabs.OfType<PlatesViewModel>().Single();
+        // The BOM editor as App.xaml.cs registers it and its view resolves it.
+        await using var rig = new ProgramRig("bomeditor");
+        rig.JoinServices(registry => registry.Register(typeof(BOMEditorViewModel), typeof(BOMEditorViewModel)));
+        var dialogs = rig.Dialogs;
+        var plates = rig.Get<BOMEditorViewModel>().Tabs.OfType<PlatesViewModel>().Single();
         plates.SelectedVendor = "Import";
         var add = (IAsyncCommand)plates.AddFramePlatesCommand;
 

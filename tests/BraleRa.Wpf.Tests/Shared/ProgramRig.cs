@@ -142,14 +142,14 @@ public class ProgramRig : IAsyncDisposable
     /// <summary>Disposes what the container made (the sync service, the folder watchers), stops the portal, deletes Root.</summary>
     public virtual async ValueTask DisposeAsync()
     {
+        // The built provider resolves itself as IServiceProvider; disposing it disposes what it made.
         if (_joined)
-            await ((IAsyncDisposable)Container.Instance).DisposeAsync();
+            await ((IAsyncDisposable)Get<IServiceProvider>()).DisposeAsync();
         if (_portal != null)
         {
             await _portal.StopAsync();
             await _portal.DisposeAsync();
         }
-        ContainerLocator.ResetContainer();
         foreach (var file in Directory.EnumerateFiles(Root, "*", SearchOption.AllDirectories))
             File.SetAttributes(file, FileAttributes.Normal);
         try { Directory.Delete(Root, recursive: true); } catch (IOException) { }
