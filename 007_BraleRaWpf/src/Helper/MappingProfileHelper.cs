@@ -2,13 +2,17 @@ using AutoMapper;
 using BraleRa.Wpf.Model.SizLibrary;
 using ALTENOR.Common.Dto;
 using BraleRa.Wpf.Model;
+using BraleRa.Wpf.Model.BomEditor;
+using BraleRa.Wpf.Converters;
+using CaltaNia.Models.Assemblies;
+using CaltaNia.Models.Ship;
 
 namespace BraleRa.Wpf.Helper
 {
     /// <summary>
-    /// AutoMapper profile for converting server DTOs to client models and back. Members with
-    /// matching names map by convention, so renaming a property on only one side silently leaves it
-    /// unmapped.
+    /// AutoMapper profile for converting server DTOs to client models and back, and parsed job
+    /// files to BOM editor rows. Members with matching names map by convention, so renaming a
+    /// property on only one side silently leaves it unmapped.
     /// </summary>
     public class MappingProfileHelper : Profile
     {
@@ -52,6 +56,48 @@ namespace BraleRa.Wpf.Helper
             // server's last modification time.
             CreateMap<FolderDto, FolderModel>()
                 .ForMember(dest => dest.LastSync, opt => opt.MapFrom(src => src.LastModifiedOn));
+
+            // BOM editor rows from ship.ini pieces whose Length and Weight are already metric, and
+            // frame components from ASM_FAB: the feet-inch and pound text comes through the
+            // editor's converters, as the Add dialogs fill it.
+            var feetInches = new MmToFtInConverter();
+            var pounds = new KgToLbConverter();
+            CreateMap<Piece, StructuralModel>()
+                .ForMember(dest => dest.LengthMm, opt => opt.MapFrom(src => src.Length))
+                .ForMember(dest => dest.UnitWeightKg, opt => opt.MapFrom(src => src.Weight))
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.Weight));
+            CreateMap<Piece, SecondaryModel>()
+                .ForMember(dest => dest.Punch, opt => opt.ConvertUsing(new StringToListOfDoubleConverter(), src => src.Punch))
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.Weight));
+            CreateMap<Piece, SheetingModel>()
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.Weight));
+            CreateMap<Piece, PlatesModel>()
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.Weight));
+            CreateMap<Piece, FabricatedAnglesModel>()
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.Weight));
+            CreateMap<Piece, ColdFormAnglesModel>()
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.Weight));
+            CreateMap<Piece, TrimModel>()
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.Weight));
+            CreateMap<Piece, CablesModel>()
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.Weight));
+            CreateMap<Piece, SealantsClosuresModel>()
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length));
+            CreateMap<Piece, BoltsFastenersModel>()
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.Weight));
+            CreateMap<ComponentPart, FramesComponentsModel>()
+                .ForMember(dest => dest.Part, opt => opt.MapFrom(src => src.Type))
+                .ForMember(dest => dest.LengthFt, opt => opt.ConvertUsing(feetInches, src => src.Length))
+                .ForMember(dest => dest.UnitWeightLb, opt => opt.ConvertUsing(pounds, src => src.WeightKg));
         }
     }
 
