@@ -140,13 +140,21 @@ namespace BraleRa.Wpf.Services
                 || Instance.Session.ExpirationTime < DateTime.UtcNow.AddSeconds(-10))
             {
                 Login(
-                    x =>
+                    async x =>
                     {
                         if (x)
                         {
-                            // After a login the action runs on the thread pool and is not awaited,
-                            // because this method has already returned.
-                            Task.Run(action);
+                            // After a login the action is awaited on the calling thread and its errors
+                            // are reported here, because this method has already returned.
+                            try
+                            {
+                                await action();
+                            }
+                            catch (Exception ex)
+                            {
+                                NotificationService.ShowError(ex.ToString());
+                                Serilog.Log.Error(ex.Message);
+                            }
                             Serilog.Log.Information(action.Method.Name + " was executed when already logged in.");
                         }
                     });

@@ -125,7 +125,7 @@ namespace BraleRa.Wpf.ViewModel
                     Serilog.Log.Information("Tasks initially loading.");
 
                     // When no valid session exists, this returns as soon as the login dialog is
-                    // shown, and RefreshTasks runs later in the background, so TaskList can still
+                    // shown, and RefreshTasks runs later, after the login, so TaskList can still
                     // be null here; the null-conditional on Refresh covers that case.
                     await AuthService.ContinueIfLoggedIn(RefreshTasks);
 

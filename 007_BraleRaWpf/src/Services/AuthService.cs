@@ -108,16 +108,14 @@ public class AuthService : BaseService, IAuthService
         // 12:00:00 UTC, 12:00:05 runs the action directly and 12:00:11 asks for login.
         if (Instance.Session is null || Instance.Session.ExpirationTime < DateTime.UtcNow.AddSeconds(-10))
         {
-            await LoginAsync(x =>
+            var loggedIn = false;
+            await LoginAsync(x => loggedIn = x);
+            if (loggedIn)
             {
-                if (x)
-                {
-                    // Started on the thread pool and not awaited, so the returned task completes
-                    // without waiting for the action.
-                    Task.Run(action);
-                    _logger.LogInformation($"{action.Method.Name} was executed when already logged in.");
-                }
-            });
+                // Awaited on the calling thread, as on the valid-session path below.
+                await action();
+                _logger.LogInformation($"{action.Method.Name} was executed when already logged in.");
+            }
         }
         else
         {
