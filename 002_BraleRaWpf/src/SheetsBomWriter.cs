@@ -378,13 +378,13 @@ public class SheetsBomWriter
 
             foreach (var bomPart in bomPage.Parts)
             {
-                tableBomRow = runningBomRow + prependedTrackerHeaderRows;
-                currentRow = tableBomRow.ToString();
+                var partRow = runningBomRow + prependedTrackerHeaderRows;
+                currentRow = partRow.ToString();
 
                 var unitConvert = new UnitConverter(summary.InputIsMetric, true);
                 var unitWeight = unitConvert.ConvertWeight(bomPart.Weight);
 
-                var writeRow = tableBomRow.ToString();
+                var writeRow = partRow.ToString();
                 var isLengthSheet = !string.IsNullOrEmpty(bomPart.Length);
                 var length = isLengthSheet
                     ? Convert.ToDouble(unitConvert.ConvertDistance(bomPart.Length))
@@ -409,7 +409,7 @@ public class SheetsBomWriter
 
                 if (isLengthSheet)
                 {
-                    requests.Formula($"BOM Tracker!K{writeRow}:K{writeRow}", new object[] { $"=L{writeRow}*{unitWeightAdjusted}" });
+                    requests.Formula($"BOM Tracker!K{writeRow}:K{writeRow}", new object[] { $"=L{writeRow}*{unitWeightAdjusted.ToString(System.Globalization.CultureInfo.InvariantCulture)}" });
                     requests.Add($"BOM Tracker!L{writeRow}:L{writeRow}", new object[] { length });
                 }
                 else

@@ -382,7 +382,7 @@ namespace BraleRa
 					if (isProfiled)
 					{
 						reqBomTracker.Formula(string.Format("BOM Tracker!K{0}:K{0}", rowIndex), new object[] {
-							string.Format("=L{0}*{1}", rowIndex, inchPerKgWeight)
+							string.Format(System.Globalization.CultureInfo.InvariantCulture, "=L{0}*{1}", rowIndex, inchPerKgWeight)
 						});
 
 						reqBomTracker.Add(string.Format("BOM Tracker!L{0}:L{0}", rowIndex), new object[] {

@@ -297,7 +297,7 @@ public class SheetsBomWriter
                     // K is rebuilt from the length in L times the per-unit weight, so editing L in
                     // the sheet updates the piece weight. Here shippingUnit is converted weight
                     // divided by converted length.
-                    batchRequest.Formula($"BOM Tracker!K{row}:K{row}", $"=L{row}*{shippingUnit}");
+                    batchRequest.Formula($"BOM Tracker!K{row}:K{row}", $"=L{row}*{shippingUnit?.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
                     batchRequest.Add($"BOM Tracker!L{row}:L{row}", new object[] { length });
                 }
                 else
