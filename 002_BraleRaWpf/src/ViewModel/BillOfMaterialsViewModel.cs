@@ -60,6 +60,7 @@ public class BillOfMaterialsViewModel : JobBaseViewModel
                 {
                     NotificationService.ShowError(ex.ToString());
                     Log.Error(ex.Message);
+                    return;
                 }
 
                 if (jobInfo == null)
