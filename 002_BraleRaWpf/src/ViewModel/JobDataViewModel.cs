@@ -84,7 +84,7 @@ namespace BraleRa.Wpf.ViewModel
                 };
             }
 
-            var jobNumberMatch = Regex.Match(FolderPath, @"(?<DealerCode>[a-zA-Z]*)(?<JobNumber>\d+)_?(?<ProjectName>\S*)");
+            var jobNumberMatch = Regex.Match(Path.GetFileName(FolderPath), @"(?<DealerCode>[a-zA-Z]*)(?<JobNumber>\d+)_?(?<ProjectName>\S*)");
             if (jobNumberMatch.Success)
             {
                 var dealerCode = jobNumberMatch.Groups["DealerCode"].Value;
@@ -272,7 +272,7 @@ namespace BraleRa.Wpf.ViewModel
             {
                 if (FileSyncWhitelist.IsFileWhitelisted(file.Path))
                 {
-                    if (!filePaths.Contains(file.Path))
+                    if (!filePaths.Contains(file.Path, StringComparer.InvariantCultureIgnoreCase))
                     {
                         if (file.Dto != null)
                         {
@@ -285,7 +285,7 @@ namespace BraleRa.Wpf.ViewModel
                 }
                 else
                 {
-                    if (!filePaths.Contains(file.Path))
+                    if (!filePaths.Contains(file.Path, StringComparer.InvariantCultureIgnoreCase))
                     {
                         localOnly.Add(file);
                     }
