@@ -40,13 +40,15 @@ namespace BraleRa.Wpf.ViewModel
             AboutApplicationCommand = new RelayCommand(AboutApplication);
         }
 
+        private Task _folderLoad = Task.CompletedTask;
+
         private async void OnFolderPathChange(object sender, PropertyChangedEventArgs e)
         {
              if (e.PropertyName == nameof(JobDataViewModel.FolderPath))
              {
                  if (Directory.Exists(JobData.FolderPath))
                  {
-                     await JobData.Load();
+                     await (_folderLoad = JobData.Load());
                      SelectedTabIndex = 0;
                      Synchronization.LastSyncTime = null;
                      if (!string.IsNullOrEmpty(JobData.FolderId))
@@ -122,6 +124,7 @@ namespace BraleRa.Wpf.ViewModel
                 await vm.DownloadSelectedFolder(destination);
 
                 JobData.FolderPath = vm.Destination;
+                await _folderLoad;
 
                 foreach (FileDto fileDto in vm.SelectedFolder.Files) {
                     var file = JobData.Files?.FirstOrDefault(x => x.Name == fileDto.Name);
