@@ -137,9 +137,9 @@ namespace BraleRa.Wpf.ViewModel
             var jobToFilter = item as FolderDto;
             if (jobToFilter != null)
             {
-                SearchText = FilterFolders.ToLower();
+                var searchText = FilterFolders.ToLower();
 
-                return (jobToFilter.Name.ToLower().Contains(SearchText));
+                return (jobToFilter.Name.ToLower().Contains(searchText));
             }
             return false;
         }
@@ -164,6 +164,7 @@ namespace BraleRa.Wpf.ViewModel
             {
                 if (SetProperty(ref _filterFolders, value))
                 {
+                    SearchText = value;
                     FolderChoicesView.Refresh();
                 }
             }
