@@ -375,7 +375,6 @@ public class SynchronizationViewModel : BaseViewModel
                     );
 
         }
-        LastSyncTime = DateTime.UtcNow.ToString();
     }
 
     private async Task PerformFolderUpload(Guid? jobLogicalId)
@@ -612,21 +611,29 @@ public class SynchronizationViewModel : BaseViewModel
         {
             _ = Task.Run(async () =>
             {
-                if (await UpdateFolder(lockFolder: value))
+                try
                 {
-                    SetProperty(ref _isLocked, value);
-                    if (value)
+                    if (await UpdateFolder(lockFolder: value))
                     {
-                        NotificationService.ShowMessage("Folder is locked.");
-                        Log.Information($"Folder is locked.");
-                        LockedByFullName = $"Locked by {AuthService.Instance.Session.UserName}";
+                        SetProperty(ref _isLocked, value);
+                        if (value)
+                        {
+                            NotificationService.ShowMessage("Folder is locked.");
+                            Log.Information($"Folder is locked.");
+                            LockedByFullName = $"Locked by {AuthService.Instance.Session.UserName}";
+                        }
+                        else
+                        {
+                            NotificationService.ShowMessage("Folder is unlocked.");
+                            Log.Information($"Folder is unlocked.");
+                            LockedByFullName = string.Empty;
+                        }
                     }
-                    else
-                    {
-                        NotificationService.ShowMessage("Folder is unlocked.");
-                        Log.Information($"Folder is unlocked.");
-                        LockedByFullName = string.Empty;
-                    }
+                }
+                catch (Exception ex)
+                {
+                    NotificationService.ShowError(ex.Message);
+                    Log.Error(ex.Message);
                 }
             });
         }
