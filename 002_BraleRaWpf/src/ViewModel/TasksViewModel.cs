@@ -149,7 +149,8 @@ namespace BraleRa.Wpf.ViewModel
 
                 if (_jobId.HasValue)
                 {
-                    TaskList = await HttpService.Get<ObservableCollection<TaskDto>>("tasks?jobId={jobId}".Replace("{jobId}", _jobId.ToString()));
+                    TaskList = await HttpService.Get<ObservableCollection<TaskDto>>("tasks?jobId={jobId}".Replace("{jobId}", _jobId.ToString()))
+                        ?? new ObservableCollection<TaskDto>();
 
                     // ToList takes a snapshot so that removing items does not change the sequence
                     // being enumerated. Tasks with no TargetLogicalId are dropped, so only
@@ -290,23 +291,29 @@ namespace BraleRa.Wpf.ViewModel
         /// </summary>
         private async void UpdateCompletedTask(object objectCompletedCheckBox)
         {
-            if (TaskList.FirstOrDefault(x => x.Id == SelectedTask.Id) != null && objectCompletedCheckBox is CheckBox completedCheckBox)
+            var clickedTask = (objectCompletedCheckBox as CheckBox)?.DataContext as TaskDto ?? SelectedTask;
+            if (clickedTask == null)
+            {
+                return;
+            }
+
+            if (TaskList.FirstOrDefault(x => x.Id == clickedTask.Id) != null && objectCompletedCheckBox is CheckBox completedCheckBox)
             {
                 if (completedCheckBox.IsChecked.Value)
                 {
-                    TaskList.FirstOrDefault(x => x.Id == SelectedTask.Id).Completed = true;
-                    TaskList.FirstOrDefault(x => x.Id == SelectedTask.Id).CompletedDate = DateTime.UtcNow;
+                    TaskList.FirstOrDefault(x => x.Id == clickedTask.Id).Completed = true;
+                    TaskList.FirstOrDefault(x => x.Id == clickedTask.Id).CompletedDate = DateTime.UtcNow;
                 }
                 else
                 {
-                    TaskList.FirstOrDefault(x => x.Id == SelectedTask.Id).Completed = false;
-                    TaskList.FirstOrDefault(x => x.Id == SelectedTask.Id).CompletedDate = null;
+                    TaskList.FirstOrDefault(x => x.Id == clickedTask.Id).Completed = false;
+                    TaskList.FirstOrDefault(x => x.Id == clickedTask.Id).CompletedDate = null;
                 }
             }
 
             // The copy is taken after the completion fields were changed, so the PUT carries the
             // new state.
-            if (!GetViewModelUpdateEditTask(TaskList.FirstOrDefault(x => x.Id == SelectedTask.Id), out TaskEditViewModel viewModel))
+            if (!GetViewModelUpdateEditTask(TaskList.FirstOrDefault(x => x.Id == clickedTask.Id), out TaskEditViewModel viewModel))
             {
                 return;
             }
@@ -319,7 +326,7 @@ namespace BraleRa.Wpf.ViewModel
 
                 if (response != null)
                 {
-                    RefreshTasks();
+                    await RefreshTasks();
 
                     Serilog.Log.Information("Task completed successfully.");
                 }
