@@ -24,7 +24,7 @@ public class JobCommit
             Author = author
         };
 
-        string[] files = Directory.GetFiles(path, "*", searchOption: SearchOption.AllDirectories);
+        string[] files = Directory.GetFiles(Path.GetFullPath(path), "*", searchOption: SearchOption.AllDirectories);
         string fullDirectoryPath = Path.GetFullPath(path);
         foreach (var file in files)
         {
