@@ -204,9 +204,9 @@ namespace CaltaNia.Core.Factories
 
             // Pure geometry calculations - no extensions
             var length = CalculatePureGeometryLength(edge);
-            // The description reads edge.Length, which is still 0 on the edge built above; Gable
-            // and the fallback Base text therefore print 0.00, not the computed length.
-            var lengthCalculation = GetPureGeometryDescription(edge);
+            // The description is given a copy of the edge that already carries the computed
+            // length, so Gable and the fallback Base text print it.
+            var lengthCalculation = GetPureGeometryDescription(edge with { Length = length });
 
             // Records are immutable, so Length and LengthCalculation are attached through a copy
             // with the with expression.
@@ -231,11 +231,17 @@ namespace CaltaNia.Core.Factories
         }
 
         /// <summary>
-        /// Calculate pure gable length from building width and left roof slope
+        /// Calculate pure gable length from building width and roof slopes
         /// No extensions applied
         /// </summary>
         private double CalculatePureGableLength()
         {
+            if (_model.RoofType == RoofKind.AsymGable)
+            {
+                return _model.PeakOffset / Math.Cos(Math.Atan(_model.LeftRoofSlope / 12.0))
+                    + (_model.BuildingWidth - _model.PeakOffset) / Math.Cos(Math.Atan(_model.RightRoofSlope / 12.0));
+            }
+
             // BuildingWidth / Cos(Atan(slope/12))
             return _model.BuildingWidth / Math.Cos(Math.Atan((double)_model.LeftRoofSlope / 12.0));
         }
