@@ -214,13 +214,12 @@ namespace CaltaNia.Core.Services
         }
 
         /// <summary>
-        /// This multiplies a length by the building width, so the result is an area-like value
-        /// rather than a length.
+        /// Returns the combined extension as the soffit edge length.
         /// </summary>
         private double CalculateSoffitExtensionLength(double extension)
         {
             // Soffit extensions are perpendicular to main surface
-            return extension * _model.BuildingWidth; // Extension × perpendicular dimension
+            return extension; // Edge length equals the extension
         }
 
         private double CalculateCanopyLength(CanopyEdge edge)
