@@ -221,8 +221,8 @@ namespace CaltaNia.Factories
             var frontBackWidth = 2 * component.Width;
             var frontBackSurfaceArea = frontBackWidth * component.Thickness;
 
-            // RevisedLength is only set for base and splice plates; for other non-web parts it is
-            // null and .Value throws.
+            // RevisedLength is only set for base and splice plates; for other parts its getter
+            // falls back to Length.
             var sidesWidth = 2 * component.RevisedLength!.Value;
             var sidesSurfaceArea = sidesWidth * component.Thickness;
 
@@ -301,6 +301,7 @@ namespace CaltaNia.Factories
                     { "500SP", 685 },
                     { "550SP", 735 },
                     { "600SP", 785 },
+                    { "650SP", 835 },
                     { "700SP", 885 },
                     { "750SP", 935 },
                     { "800SP", 985 },
