@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace CaltaNia.Ini
@@ -46,7 +47,7 @@ namespace CaltaNia.Ini
                         foreach(string locKey in locKeys)
                         {
                             double x;
-                            if(double.TryParse(props[locKey], out x))
+                            if(double.TryParse(props[locKey], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
                             {
                                 punches.Add(x);
                             }
@@ -54,7 +55,12 @@ namespace CaltaNia.Ini
                     }
 
                     if(punches.Count > 0)
-                        dict.Add(member, punches);
+                    {
+                        if (dict.ContainsKey(member))
+                            dict[member].AddRange(punches);
+                        else
+                            dict.Add(member, punches);
+                    }
                 }
             }
 
