@@ -466,14 +466,21 @@ namespace CaltaNia.Models.Bom
             // Splitting on spaces with empty entries removed tolerates runs of padding between
             // values.
             string[] parts = line.Replace("Web=", string.Empty).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            // Web values are kept only for metric input. Imperial lines are ignored, so Remarks
-            // and PunchValue return an empty string for imperial jamb and header parts.
+            // Metric web values are kept as read. Imperial values are stored as decimal inches,
+            // so Web always holds plain numbers whatever the input units.
             if (summary.InputIsMetric)
             {
                 // Add the words to the list 
                 foreach (string part in parts)
                 {
                     Web.Add(Convert.ToDouble(part));
+                }
+            }
+            else
+            {
+                foreach (string part in parts)
+                {
+                    Web.Add(UnitConversion.ImperialDistanceToDecimalInch(part));
                 }
             }
         }
