@@ -10,7 +10,7 @@ namespace CaltaNia.Models.Bom
     {
 
         /// <summary>Gets a value indicating whether this <see cref="FilteredSummary"/> is metric.</summary>
-        public bool IsMetric => this.Categories.FirstOrDefault().IsMetric;
+        public bool IsMetric => this.Categories.FirstOrDefault()?.IsMetric ?? false;
 
 
         /// <summary>Gets or sets the categories.</summary>
