@@ -81,7 +81,7 @@ namespace CaltaNia.Models.Bom {
                     // 800.
                     var newPunch = Length - item;
                     // New punch cannot be outside the member.
-                    if (newPunch < 0) {
+                    if (newPunch < 0 || newPunch > Length) {
                         ErrorMessages.Add($"Punch \"{item}\" is outside of member length.");
                         Valid = false;
                         // Returns at once and leaves CombinedPunches partly filled, but GetOutput
