@@ -183,8 +183,8 @@ public class BuildingModel
     private double CalculateSymGablePeakHeight()
     {
         // For symmetrical gable: rise = run * (slope / 12)
-        // The run is the peak offset from the left
-        var rise = PeakOffset * (LeftRoofSlope / 12.0);
+        // The run is half the building width
+        var rise = (BuildingWidth / 2.0) * (LeftRoofSlope / 12.0);
         return LeftEaveHeight + rise;
     }
 
@@ -214,10 +214,10 @@ public class BuildingModel
         switch (RoofType)
         {
             case RoofKind.SymGable:
-                var symGableRise = PeakOffset * (LeftRoofSlope / 12.0);
+                var symGableRise = (BuildingWidth / 2.0) * (LeftRoofSlope / 12.0);
                 details += $"SYMMETRICAL GABLE CALCULATION:\n";
-                details += $"Rise = Peak Offset * (L_Roof Slope / 12)\n";
-                details += $"Rise = {PeakOffset:F4} * ({LeftRoofSlope:F4} / 12) = {symGableRise:F4} ft\n";
+                details += $"Rise = Building Width / 2 * (L_Roof Slope / 12)\n";
+                details += $"Rise = {BuildingWidth / 2.0:F4} * ({LeftRoofSlope:F4} / 12) = {symGableRise:F4} ft\n";
                 details += $"Peak Height = Eave Height + Rise\n";
                 details += $"Peak Height = {LeftEaveHeight:F4} + {symGableRise:F4} = {PeakHeight:F4} ft\n";
                 break;
@@ -303,8 +303,8 @@ public class BuildingModel
             validation += $"Peak Offset: {PeakOffset:F4} ft\n";
             validation += $"L_Roof Slope: {LeftRoofSlope:F4}:12\n";
             
-            var calculatedRise = PeakOffset * (LeftRoofSlope / 12.0);
-            validation += $"Calculated Rise: {PeakOffset:F4} * ({LeftRoofSlope:F4} / 12) = {calculatedRise:F4} ft\n";
+            var calculatedRise = (BuildingWidth / 2.0) * (LeftRoofSlope / 12.0);
+            validation += $"Calculated Rise: {BuildingWidth / 2.0:F4} * ({LeftRoofSlope:F4} / 12) = {calculatedRise:F4} ft\n";
             validation += $"Peak Height: {LeftEaveHeight:F4} + {calculatedRise:F4} = {PeakHeight:F4} ft\n";
         }
         

@@ -163,7 +163,7 @@ namespace CaltaNia.Core.Factories
             return _model.RoofType switch
             {
                 RoofKind.SymGable =>
-                    $"SymGable rake: run {_model.PeakOffset:F2} ft, slope {_model.LeftRoofSlope}:12 = {rakeRun:F2} ft",
+                    $"SymGable rake: run {_model.BuildingWidth / 2:F2} ft, slope {_model.LeftRoofSlope}:12 = {rakeRun:F2} ft",
                 RoofKind.AsymGable when rakeInfo.SurfaceId == 2 =>
                     $"AsymGable Surface 2 rake: run {_model.PeakOffset:F2} ft, slope {_model.LeftRoofSlope}:12 = {rakeRun:F2} ft",
                 RoofKind.AsymGable when rakeInfo.SurfaceId == 3 =>

@@ -149,13 +149,13 @@ namespace CaltaNia.Core.Services
 
         /// <summary>
         /// Symmetric gable roof: both rakes have the same run.
-        /// Rake run uses Pythagorean: sqrt(peakOffset^2 + (peakOffset * slope/12)^2)
+        /// Rake run uses Pythagorean: sqrt(halfWidth^2 + (halfWidth * slope/12)^2)
         /// </summary>
         private double CalculateSymGableRakeRun()
         {
-            // For symmetric gable: eave offset from peak = peakOffset (both sides)
-            // Rake run = sqrt(peakOffset^2 + rise^2) where rise = peakOffset * (slope/12)
-            var eaveOffset = (double)_model.PeakOffset;
+            // For symmetric gable: eave offset from peak = half the width (both sides)
+            // Rake run = sqrt(halfWidth^2 + rise^2) where rise = halfWidth * (slope/12)
+            var eaveOffset = _model.BuildingWidth / 2.0;
             var slope = _model.LeftRoofSlope;
             var rise = eaveOffset * (slope / 12.0);
             return Math.Sqrt((eaveOffset * eaveOffset) + (rise * rise));
