@@ -200,10 +200,9 @@ public class DesCtrlSummary
         if (meaningfulHeaderLines.Count == 1)
         {
             // Single line - these are the complete headers
-            var combinedHeader = string.Join(" ", meaningfulHeaderLines[0].Select(h => h.Value.Trim().TrimStart('*').Trim('-')));
-            // A single header line collapses into one joined header, so only the first value gets
-            // a header and the rest are appended to it.
-            return new List<string> { combinedHeader };
+            var singleLineHeaders = meaningfulHeaderLines[0].Select(h => h.Value.Trim().TrimStart('*').Trim('-')).ToList();
+            // Each header on a single header line is kept separate and matched to a value by index.
+            return singleLineHeaders;
         }
 
         // Multiple lines - need to combine headers from different lines at each ordinal position
