@@ -63,12 +63,12 @@ namespace CaltaNia.Models.React
         }
 
         /// <summary>
-        /// Hashes the exact doubles, so two loads that count as equal within tolerance can still
-        /// hash differently.
+        /// Hashes only Id and Type, so loads that count as equal within tolerance
+        /// hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return HashCode.Combine(Id, Horizontal, Vertical, Type);
+            return HashCode.Combine(Id, Type);
         }
     }
 }
