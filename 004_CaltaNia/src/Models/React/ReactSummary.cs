@@ -18,7 +18,7 @@ public class ReactSummary
     {
         FilePath = filePath;
         FoundationLoadEntries = new List<FoundationLoadEntry>();
-        Footnotes = new Dictionary<string, string>();
+        Footnotes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         RigidFrameColumnReactions = new List<RigidFrameColumnReaction>();
         EndwallColumnReactions = new List<EndwallColumnReaction>();
         RigidFrameColumnReactionFootnotes = new Dictionary<string, string>();
