@@ -32,7 +32,8 @@ public class AssembliesDataParser : IniDataParser
 
         // A section is marked identical when first seen repeated; key conflicts found later may
         // clear that mark.
-        if (currentIniData.Sections.Any(c => c.SectionName.Equals(sectionName, StringComparison.OrdinalIgnoreCase)))
+        if (currentIniData.Sections.Any(c => c.SectionName.Equals(sectionName, StringComparison.OrdinalIgnoreCase))
+            && !_duplicateSections.Any(c => c.SectionName.Equals(sectionName, StringComparison.OrdinalIgnoreCase)))
         {
             // Duplicate section detected.
             _duplicateSections.Add(new DuplicateSection(sectionName, true));
@@ -46,6 +47,9 @@ public class AssembliesDataParser : IniDataParser
         // Handling QUAN differently to others
         if (ConfigurationExt.AllowQuantityCombined && key.Equals(Quantity, StringComparison.OrdinalIgnoreCase))
         {
+            if (_quantityKeyValuePairs.TryGetValue(sectionName, out var previous)
+                && int.TryParse(previous.Value, out var previousQuan) && int.TryParse(value, out var currentQuan))
+                value = (previousQuan + currentQuan).ToString();
             _quantityKeyValuePairs[sectionName] = new KeyValuePair<string, string>(key, value);
             return;
         }
