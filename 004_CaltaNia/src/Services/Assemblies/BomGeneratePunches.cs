@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CaltaNia.Models.Assemblies;
 using System.Linq;
 
@@ -73,7 +74,7 @@ namespace CaltaNia.Services.Assemblies
 						foreach (var loctaion in memberLoctaionProperties)
 						{
 							// Values that do not parse as numbers are skipped without any error.
-							if (double.TryParse(properties[loctaion], out var lctn))
+							if (double.TryParse(properties[loctaion], NumberStyles.Float, CultureInfo.InvariantCulture, out var lctn))
 							{
 								memberLocations.Add(lctn);
 							}
@@ -82,9 +83,16 @@ namespace CaltaNia.Services.Assemblies
 
 					if (memberLocations.Count > 0)
 					{
-						// Add throws if a second component under the same CZE_FAB key also has web
-						// punches.
-						punches.Add(czeFabs, memberLocations);
+						// A second component under the same CZE_FAB key adds its web punches to the
+						// same list.
+						if (punches.TryGetValue(czeFabs, out var existing))
+						{
+							existing.AddRange(memberLocations);
+						}
+						else
+						{
+							punches.Add(czeFabs, memberLocations);
+						}
 					}
 				}
 			}
