@@ -106,7 +106,7 @@ namespace CaltaNia.Services
                     else if (inQuote && ch == ')')
                     {
                         buf += ch;
-                        row.Add(new SizHead(buf, (int)start, index));
+                        row.Add(new SizHead(buf, (int)start, index + 1));
                         inWord = false;
                         inQuote = false;
                         buf = string.Empty;
@@ -165,7 +165,7 @@ namespace CaltaNia.Services
                     else if (inQuote && (ch == '\''))
                     {
                         buf += ch;
-                        row.Add(new SizValue(buf, (int)start, index));
+                        row.Add(new SizValue(buf, (int)start, index + 1));
                         inWord = false;
                         inQuote = false;
                         buf = string.Empty;
