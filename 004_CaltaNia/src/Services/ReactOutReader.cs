@@ -203,7 +203,7 @@ namespace CaltaNia.Services
                 if (parts.Length >= 3)
                 {
                     // Parse second row data
-                    if (int.TryParse(parts[0], out int row) &&
+                    if (int.TryParse(parts[0].Replace("*", ""), out int row) &&
                         double.TryParse(parts[1], out double col1Value) &&
                         double.TryParse(parts[2], out double col2Value))
                     {
@@ -232,7 +232,7 @@ namespace CaltaNia.Services
                 if (parts.Length >= 6)
                 {
                     // Parse fourth and fifth columns
-                    if (int.TryParse(parts[3], out int row) &&
+                    if (int.TryParse(parts[3].Replace("*", ""), out int row) &&
                         double.TryParse(parts[4], out double col3Value) &&
                         double.TryParse(parts[5], out double col4Value))
                     {
@@ -365,9 +365,9 @@ namespace CaltaNia.Services
                 // Column 11 (Base Plate Length): positions 66-72 (6 chars wide) - e.g. "9.50" at 67-71
                 // Column 12 (Base Plate Thickness): positions 72-78 (6 chars wide) - e.g. "0.500" at 73-78
                 string boltNumStr = ExtractField(line, 48, 4).Trim();       // Anchor bolt number 
-                // The widths here differ slightly from the position table above: 6, 6, 5 and 6
+                // The widths here differ slightly from the position table above: 7, 6, 5 and 6
                 // characters rather than 7, 7, 6 and 6.
-                string boltDiaStr = ExtractField(line, 52, 6).Trim();       // Anchor bolt diameter  
+                string boltDiaStr = ExtractField(line, 52, 7).Trim();       // Anchor bolt diameter  
                 string plateWidthStr = ExtractField(line, 59, 6).Trim();     // Base plate width
                 string plateLengthStr = ExtractField(line, 66, 5).Trim();    // Base plate length
                 string plateThickStr = ExtractField(line, 72, 6).Trim();     // Base plate thickness
