@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using CaltaNia.Models;
@@ -280,9 +281,9 @@ public class SeismicInReader
     
     private double GetDoubleValue(Dictionary<string, string> dict, string key, double defaultValue = 0.0)
     {
-        // Uses TryParse with the current culture, so "0,5" or "0.5" parses differently depending
-        // on the machine's locale; text that does not parse falls back to the default.
-        if (dict.ContainsKey(key) && double.TryParse(dict[key], out var value))
+        // Uses TryParse with the invariant culture, so a dot is always the decimal separator
+        // whatever the machine's locale; text that does not parse falls back to the default.
+        if (dict.ContainsKey(key) && double.TryParse(dict[key], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var value))
             return value;
         return defaultValue;
     }
