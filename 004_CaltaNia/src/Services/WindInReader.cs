@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using CaltaNia.Models;
@@ -351,9 +352,9 @@ namespace CaltaNia.Services
         private double GetDoubleValue(Dictionary<string, string> dict, string key, double defaultValue = 0.0)
         {
             // A key that is missing or whose value does not parse as a number gives the default of
-            // 0.0, so a zero may mean absent. TryParse uses the current culture, so a comma
-            // decimal separator can change the result.
-            return dict.ContainsKey(key) && double.TryParse(dict[key], out var result) ? result : defaultValue;
+            // 0.0, so a zero may mean absent. TryParse uses the invariant culture, so the point is
+            // always the decimal separator whatever the machine's culture.
+            return dict.ContainsKey(key) && double.TryParse(dict[key], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result) ? result : defaultValue;
         }
 
         private int GetIntValue(Dictionary<string, string> dict, string key, int defaultValue = 0)
