@@ -27,13 +27,16 @@ namespace System {
             if (!int.TryParse(oEnumValue.ToString(), out intEnumValue))
                 enumName = oEnumValue.ToString();
             else
-                enumName = Enum.GetName(enumType, intEnumValue);
+                enumName = Enum.GetName(enumType, intEnumValue) ?? oEnumValue.ToString();
             var gg = (Enum)Enum.Parse(enumType, enumName);
             return NameLookup(enumName, enumType);
         }
 
         static string NameLookup(string enumName, Type type) {
-			var attribute = (DescriptionAttribute)Attribute.GetCustomAttribute(type.GetField(enumName), typeof(DescriptionAttribute));
+			var field = type.GetField(enumName);
+            if (field == null)
+                return enumName;
+			var attribute = (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
             return attribute == null || string.IsNullOrEmpty(attribute.Description) ? enumName.ToSeparatedWords() : attribute.Description;
         }
 

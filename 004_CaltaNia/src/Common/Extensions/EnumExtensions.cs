@@ -64,8 +64,7 @@ namespace CaltaNia.Common.Extensions
             if (!int.TryParse(oEnumValue.ToString(), out var iEnumValue))
                 sEnumName = oEnumValue.ToString()!;
             else
-                sEnumName = Enum.GetName(type, iEnumValue)!;
-            // Throws for a value that has no matching member, before any lookup is done.
+                sEnumName = Enum.GetName(type, iEnumValue) ?? oEnumValue.ToString()!;
             var enumName = (Enum)Enum.Parse(type, sEnumName);
             return NameLookup(sEnumName, type);
         }
