@@ -15,6 +15,7 @@ namespace BraleRa
         private readonly BindingSource bindingSourceBom = new BindingSource(); // binding source for BOM.out datagrid
         private readonly BindingSource bindingSourceFiltered = new BindingSource(); // binding source for filtered datagrid
         private readonly ConcurrentQueue<String> bomUpdate = new ConcurrentQueue<String>(); // work queue, new raw BOM.out lines to be parsed
+        private volatile bool disposed; // set when this instance is disposed, ends the queue handler
 
         public FileWatcher(Config config, DataGridView dgBom, DataGridView dgFiltered)
         {
@@ -43,7 +44,7 @@ namespace BraleRa
                 run = false;
                 bomUpdate.Enqueue("stop");
             };
-            while (run)
+            while (run && !disposed)
             {
                 if (bomUpdate.TryDequeue(out var f) && run)
                 {
@@ -115,6 +116,7 @@ namespace BraleRa
 
         public void Dispose()
         {
+            disposed = true;
             DisposeWatcher();
         }
     }
