@@ -66,7 +66,9 @@ namespace BraleRa {
                 tbProjectName.Text = projectNameValue;
             }
             else {
+                tbDealerCode.Text = string.Empty;
                 tbJobNumber.Text = string.Empty;
+                tbProjectName.Text = string.Empty;
             }
 
             DesCtrlSummary summary = new DesCtrlSummary(folder);
