@@ -71,6 +71,7 @@ namespace BraleRa
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.ToString());
+                    jobInfo = null;
                 }
 
                 if (jobInfo == null)
