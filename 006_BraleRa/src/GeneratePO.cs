@@ -138,6 +138,10 @@ namespace BraleRa
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.ToString());
+                    this.btnGenerate.Enabled = true;
+                    this.btnGenerate.Visible = true;
+                    this.progressBar1.Visible = false;
+                    return;
                 }
 
                 try
@@ -152,34 +156,44 @@ namespace BraleRa
                 }
             }
 
-            var destinationZip = this.request.ReplacementStrings["_ShipToZip"];
-            this.request.Destination = this.request.ReplacementStrings["_ShipToStreetCityZip"];
-
             var zipCodes = new List<string> { "78155", "77060" };
             zipCodes.AddRange(this.portsPrime.Keys);
             zipCodes.AddRange(this.portsSecondary.Keys);
 
-            var zipCodeResults = await PortalApi.RunZipCodesAsync(destinationZip, zipCodes);
-
-            this.request.ShippingBuilding.Add("SeguinMiles", zipCodeResults["78155"].Distance.Value.ToString("0.0"));
-            this.request.ShippingBuilding.Add("HoustonMiles", zipCodeResults["77060"].Distance.Value.ToString("0.0"));
-
-            var portsPrimeSorted = zipCodeResults
-                .Where(x => this.portsPrime.Keys.Contains(x.Key))
-                .OrderBy(x => x.Value.Distance);
-
-            foreach (var portPrime in portsPrimeSorted)
+            try
             {
-                this.request.ShippingPortPrime.Add(this.portsPrime[portPrime.Key], portPrime.Value.Distance.Value.ToString("0.0"));
+                var destinationZip = this.request.ReplacementStrings["_ShipToZip"];
+                this.request.Destination = this.request.ReplacementStrings["_ShipToStreetCityZip"];
+                var zipCodeResults = await PortalApi.RunZipCodesAsync(destinationZip, zipCodes);
+
+                this.request.ShippingBuilding.Add("SeguinMiles", zipCodeResults["78155"].Distance.Value.ToString("0.0"));
+                this.request.ShippingBuilding.Add("HoustonMiles", zipCodeResults["77060"].Distance.Value.ToString("0.0"));
+
+                var portsPrimeSorted = zipCodeResults
+                    .Where(x => this.portsPrime.Keys.Contains(x.Key))
+                    .OrderBy(x => x.Value.Distance);
+
+                foreach (var portPrime in portsPrimeSorted)
+                {
+                    this.request.ShippingPortPrime.Add(this.portsPrime[portPrime.Key], portPrime.Value.Distance.Value.ToString("0.0"));
+                }
+
+                var portsSecondarySorted = zipCodeResults
+                    .Where(x => this.portsSecondary.Keys.Contains(x.Key))
+                    .OrderBy(x => x.Value.Distance);
+
+                foreach (var portSecondary in portsSecondarySorted)
+                {
+                    this.request.ShippingPortSecondary.Add(this.portsSecondary[portSecondary.Key], portSecondary.Value.Distance.Value.ToString("0.0"));
+                }
             }
-
-            var portsSecondarySorted = zipCodeResults
-                .Where(x => this.portsSecondary.Keys.Contains(x.Key))
-                .OrderBy(x => x.Value.Distance);
-
-            foreach (var portSecondary in portsSecondarySorted)
+            catch (Exception ex)
             {
-                this.request.ShippingPortSecondary.Add(this.portsSecondary[portSecondary.Key], portSecondary.Value.Distance.Value.ToString("0.0"));
+                MessageBox.Show(ex.ToString());
+                this.btnGenerate.Enabled = true;
+                this.btnGenerate.Visible = true;
+                this.progressBar1.Visible = false;
+                return;
             }
 
             var sheets = await Sheets.Create(Properties.Resources.Credentials);
@@ -192,6 +206,7 @@ namespace BraleRa
                 if (string.IsNullOrEmpty(this.tbTemplateUrl.Text))
                 {
                     MessageBox.Show("Copy and Paste the URL from a Google Sheet.");
+                    this.btnGenerate.Enabled = true;
                     this.btnGenerate.Visible = true;
                     this.progressBar1.Visible = false;
                     return;
@@ -208,6 +223,7 @@ namespace BraleRa
                 if (string.IsNullOrEmpty(this.SheetsPOId))
                 {
                     MessageBox.Show("Must use template, no PO detected.");
+                    this.btnGenerate.Enabled = true;
                     this.btnGenerate.Visible = true;
                     this.progressBar1.Visible = false;
                     return;
