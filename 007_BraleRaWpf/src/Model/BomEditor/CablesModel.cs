@@ -80,7 +80,7 @@ namespace BraleRa.Wpf.Model.BomEditor
             }
         }
 
-        [Display(Name = "Mark")]
+        [Display(Name = "Quantity")]
         public double Quantity
         {
             get { return _quantity; }
@@ -118,7 +118,7 @@ namespace BraleRa.Wpf.Model.BomEditor
             }
         }
 
-        [Display(Name = "Description")]
+        [Display(Name = "Mark")]
         public string Mark
         {
             get { return _mark; }
