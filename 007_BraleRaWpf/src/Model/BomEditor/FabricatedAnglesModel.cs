@@ -105,7 +105,7 @@ namespace BraleRa.Wpf.Model.BomEditor
         /// <summary>
         /// Kept separate from Part below, and starts null until assigned.
         /// </summary>
-        [Display(Name = "Part")]
+        [Display(Name = "Mark")]
         public string Mark
         {
             get { return _mark; }
