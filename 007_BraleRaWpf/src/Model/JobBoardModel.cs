@@ -211,7 +211,7 @@ namespace BraleRa.Wpf.Model
 
         public JobBoardModel Instance()
         {
-            // Builds a new model from the ten values that FromJobBoardDto maps, going through the
+            // Builds a new model from the ten values that FromJobBoardDto maps plus SoldType, going through the
             // setters so the Status and StatusEntered side effects recompute on the copy.
             return new JobBoardModel
             {
@@ -224,7 +224,8 @@ namespace BraleRa.Wpf.Model
                 AssignedTo = AssignedTo,
                 ProjectDue = ProjectDue,
                 StatusDue = StatusDue,
-                StatusEntered = StatusEntered
+                StatusEntered = StatusEntered,
+                SoldType = SoldType
             };
         }
 
