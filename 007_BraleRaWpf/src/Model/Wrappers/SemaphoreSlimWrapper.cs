@@ -22,7 +22,7 @@ namespace BraleRa.Wpf.Model.Wrappers
             // Pair this with each successful wait; every call raises the count by one.
             _semaphoreSlim.Release();
         }  
-        public Task WaitAsync(int millisecondsTimeout, CancellationToken cancellationToken)
+        public Task<bool> WaitAsync(int millisecondsTimeout, CancellationToken cancellationToken)
         {
             return _semaphoreSlim.WaitAsync(millisecondsTimeout, cancellationToken);
         }
