@@ -84,13 +84,15 @@ namespace BraleRa.Wpf.Services
 
                 FileDirectoryHelper.GrantFullControlToFolder(parentFolderPath, System.Environment.UserName);
 
+                string backupPath = null;
+
                 // An existing destination is renamed aside rather than deleted, so its contents
                 // are kept.
                 if (Directory.Exists(destination))
                 {
                     // For "D:\Store" gives "D:\Store_conflict", then "D:\Store_conflict_1", "_2"
                     // and so on if those exist.
-                    string backupPath = GetUniqueBackupPath($"{destination}_conflict");
+                    backupPath = GetUniqueBackupPath($"{destination}_conflict");
 
                     FileDirectoryHelper.GrantFullControlToFolder(destination, System.Environment.UserName);
 
@@ -118,6 +120,10 @@ namespace BraleRa.Wpf.Services
                         // Handle file locking or other specific errors
                         if (!await HandleFileLockingAsync())
                         {
+                            if (backupPath != null && !Directory.Exists(destination))
+                            {
+                                Directory.Move(backupPath, destination);
+                            }
                             await _dialogService.ShowErrorDialogAsync("Move folder canceled due to file lock problem.", ex);
                             return false;
                         }
