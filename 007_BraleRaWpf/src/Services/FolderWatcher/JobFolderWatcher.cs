@@ -163,14 +163,19 @@ public class JobFolderWatcher : IJobFolderWatcher, IDisposable
             }
 
             // Create new timer
-            var timer = new System.Threading.Timer(state =>
+            System.Threading.Timer? timer = null;
+            timer = new System.Threading.Timer(state =>
             {
                 try
                 {
-                    // Remove timer since it's about to fire
-                    if (_debounceTimers.TryRemove(key, out var timer))
+                    lock (_lock)
                     {
-                        timer.Dispose();
+                        // Remove timer since it's about to fire, unless a newer event has replaced it
+                        if (_debounceTimers.TryGetValue(key, out var current) && ReferenceEquals(current, timer))
+                        {
+                            _debounceTimers.TryRemove(key, out _);
+                            current.Dispose();
+                        }
                     }
 
                     // Execute the event action
