@@ -2,7 +2,8 @@
  * Keeps one folder watcher in step with the open job. Each job-load event stops the current
  * watcher, and if the settings flag allows it and the job has a folder path, reconfigures the
  * watcher for that folder and starts it. A job-close event only stops it. Watcher errors are
- * logged and followed by a stop, then a restart one second later on a pool thread. The constructor
+ * logged and followed by a stop, then a restart one second later on a pool thread, unless the job
+ * loads or closes or the manager is disposed first. The constructor
  * subscribes to the job data service and the watcher's error event, and Dispose removes both
  * subscriptions and disposes the watcher.
  */
@@ -27,6 +28,7 @@ namespace BraleRa.Wpf.Services.FolderWatcher
         /// Its EnableFileWatcher flag is read on every job-load event rather than cached here.
         /// </summary>
         private readonly ISolrifenSettingService _solrifenSettingService;
+        private int _restartGeneration;
         #endregion
 
         #region Properties
@@ -82,10 +84,13 @@ namespace BraleRa.Wpf.Services.FolderWatcher
                     _jobFolderWatcher.StopWatching();
 
                     // Small delay before restart to avoid immediate re-occurrence
+                    var generation = Volatile.Read(ref _restartGeneration);
                     Task.Delay(1000).ContinueWith(_ =>
                     {
                         try
                         {
+                            if (Volatile.Read(ref _restartGeneration) != generation)
+                                return;
                             // No Configure call is made here, so StartWatching runs on whatever
                             // configuration the watcher has at that moment.
                             _jobFolderWatcher.StartWatching();
@@ -120,6 +125,7 @@ namespace BraleRa.Wpf.Services.FolderWatcher
                 var folderId = _jobDataService.Data?.FolderId;
 
                 // Stop any existing watcher first
+                Interlocked.Increment(ref _restartGeneration);
                 _jobFolderWatcher.StopWatching();
 
                 // Check if file watcher is enabled in settings
@@ -155,6 +161,7 @@ namespace BraleRa.Wpf.Services.FolderWatcher
             else if (e.ChangeType == JobDataChangeType.JobClosed)
             {
                 // Stop watching when job is closed
+                Interlocked.Increment(ref _restartGeneration);
                 try
                 {
                     _jobFolderWatcher.StopWatching();
@@ -184,6 +191,7 @@ namespace BraleRa.Wpf.Services.FolderWatcher
             // not schedule a restart. Any exception is logged, not rethrown.
             try
             {
+                Interlocked.Increment(ref _restartGeneration);
                 // Unsubscribe from job data events
                 _jobDataService.UnSubscribe(this);
 
