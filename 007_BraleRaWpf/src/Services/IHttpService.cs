@@ -44,7 +44,7 @@ namespace BraleRa.Wpf.Services
         Task<bool> HeadExistsAsync(string uri);
 
         // With Response Resault
-        protected Task<IResponse<T>> GetWithResponseAsync<T>(string uri);
+        Task<IResponse<T>> GetWithResponseAsync<T>(string uri);
 
         Task<IResponse<T>> PostWithResponseAsync<T>(string uri, object data);
 
