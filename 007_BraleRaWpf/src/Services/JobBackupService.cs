@@ -108,7 +108,7 @@ public class JobBackupService(
 							errorMessages.Add(msg);
 							_logger.LogWarning(ex, msg);
 
-							// Files not copied due to permissions are reported back to the caller.
+							// Files not copied are reported back to the caller.
 							errorFiles.Add(fileName);
 						}
 						catch (Exception ex)
@@ -116,6 +116,8 @@ public class JobBackupService(
 							string msg = $"Failed to copy file: {fileName}";
 							errorMessages.Add(msg);
 							_logger.LogWarning(ex, msg);
+
+							errorFiles.Add(fileName);
 						}
 					}
 
