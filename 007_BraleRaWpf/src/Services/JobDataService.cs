@@ -201,6 +201,7 @@ public class JobDataService(
 		// code and number for the id lookup, and the id is needed to look for an existing folder.
 		PopulateFolderPath(folderPath);
 		InitializeJobDataFromFolder();
+		_jobLogicalId = null;
 		await GetJobLogicalIdAsync();
 		await TrySetExistingFolderIdAsync();
 	}
@@ -247,7 +248,7 @@ public class JobDataService(
 	/// <exception cref="InvalidOperationException">Thrown if job not found on server. It usually means that the folder named has the wrong jobNumber</exception>
 	private async Task GetJobLogicalIdAsync()
 	{
-		// No request is made when an id is already held; ClearJobData is what resets it.
+		// No request is made when an id is already held; loading a job or ClearJobData resets it.
 		if (_jobLogicalId.HasValue)
 		{
 			return;
@@ -308,6 +309,7 @@ public class JobDataService(
 			_logger.LogWarning(ex,
 				$"Failed to check for existing folder for job {_data.JobNumber}"
 			);
+			throw;
 		}
 	}
 
