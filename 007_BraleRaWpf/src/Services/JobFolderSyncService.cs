@@ -250,9 +250,9 @@ namespace BraleRa.Wpf.Services
         /// </summary>
         public void NotifySyncCompleted()
         {
-            // This loop goes over the live list, so a listener that changes subscriptions during
-            // the callback ends the loop with an exception that is not caught.
-            foreach (var subscriber in _listeners)
+            // This loop goes over a copy of the list, so a listener may change subscriptions
+            // during the callback.
+            foreach (var subscriber in _listeners.ToList())
             {
                 try
                 {
@@ -366,7 +366,7 @@ namespace BraleRa.Wpf.Services
                 }
             }
 
-            if (_jobDataService.Data.FolderId == null)
+            if (string.IsNullOrEmpty(_jobDataService.Data.FolderId))
             {
                 _logger.LogWarning("FolderId is null, cannot perform folder sync. This may indicate the job was not opened via online folder selection or the folder does not exist on the server.");
                 return;
@@ -434,10 +434,10 @@ namespace BraleRa.Wpf.Services
 
             // update UI on main thread (collection already populated by downloads)
             ReplaceFilesCollection(updatedFolder.Files);
-            // These values come from the folder read before the transfers, not from updatedFolder,
-            // so they do not include changes made by this sync's uploads.
-            LastModifiedOn = serverFolder.LastModifiedOn;
-            LastModifiedBy = serverFolder.LastModifiedBy;
+            // These values come from updatedFolder, read after the transfers, so they include
+            // changes made by this sync's uploads.
+            LastModifiedOn = updatedFolder.LastModifiedOn;
+            LastModifiedBy = updatedFolder.LastModifiedBy;
 
             // update job urls
             if (serverFolder.AssemblyUrl != null)
@@ -712,9 +712,8 @@ namespace BraleRa.Wpf.Services
             var success = await LockFolderActionAsync(true);
             if (success)
             {
-                // OwnedByDate is stored in UTC here, but in local time when the folder was already
-                // owned, so the two paths show different values for the same moment.
-                OwnedByDate = DateTime.UtcNow;
+                // OwnedByDate is stored in local time here, as when the folder was already owned.
+                OwnedByDate = DateTime.UtcNow.ToLocalTime();
                 IsLocked = true;
                 LockedByFullName = $"{DateTime.UtcNow.ToLocalTime()} by {AuthService.Instance.Session.UserName}";
             }
