@@ -29,6 +29,8 @@ public class AboutViewModel : DialogViewModelBase
         CloseCommand = new DelegateCommand(OnCloseExecute);
         OpenLogCommand = new DelegateCommand(OpenLogExecute);
         TestErrorDialogCommand = new DelegateCommand(ShowTestErrorDialog);
+        ApplicationVersion = GetApplicationVersion();
+        PortalApiEndpoint = GetPortalApiEndpoint();
     }
 
     private void OpenLogExecute()
@@ -58,6 +60,7 @@ public class AboutViewModel : DialogViewModelBase
 
     public override void OnDialogOpened(IDialogParameters parameters)
     {
+        base.OnDialogOpened(parameters);
         ApplicationVersion = GetApplicationVersion();
         PortalApiEndpoint = GetPortalApiEndpoint();
     }
