@@ -75,7 +75,20 @@ public class AssemblyViewModel : JobBaseViewModel, IJobDataListener
         var credentials = Resources.ResourceManager.GetString("Credentials");
         // The sheets client is created before the confirmation is shown, so it is built even when
         // the user then says No.
-        var sheets = await SpreadsheetUtil.Sheets.Create(credentials);
+        SpreadsheetUtil.Sheets sheets;
+        try
+        {
+            sheets = await SpreadsheetUtil.Sheets.Create(credentials);
+        }
+        catch (Exception exception)
+        {
+            await _dialogService.ShowErrorDialogAsync(
+                isOverwrite ? "Failed to overwrite Assembly Sheet." : "Failed to create Assembly Sheet.",
+                exception);
+            _logger.LogError(exception,
+                "Error in creating sheets client for the job: " + _jobDataService.Data?.JobNumber);
+            return;
+        }
 
         if (isOverwrite)
         {
