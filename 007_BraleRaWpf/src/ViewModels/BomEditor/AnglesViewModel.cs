@@ -23,7 +23,7 @@ public class AnglesViewModel : TabItemBaseViewModel
     _dialogService = dialogService ?? throw new ArgumentNullException(nameof(dialogService));
     _filterService = filterService ?? throw new ArgumentNullException(nameof(filterService));
     // Remove and Duplicate share a can-execute that needs at least one checked row; it is only
-    // re-evaluated when the items-check command raises CanExecuteChanged.
+    // re-evaluated when the items-check or header command raises CanExecuteChanged.
     RemoveFabricatedAnglesCommand = new DelegateCommand<object>(RemoveFrameFabricatedMethod, CanExecuteFabricatedCommand);
     DuplicateFabricatedAnglesCommand = new DelegateCommand<object>(DuplicateFrameFabricatedMethod, CanExecuteFabricatedCommand);
     RemoveColdFormAnglesCommand = new DelegateCommand<object>(RemoveFrameColdFormMethod, CanExecuteColdFormCommand);
@@ -282,6 +282,7 @@ public class AnglesViewModel : TabItemBaseViewModel
         item.IsChecked = isChecked.Value;
       }
     }
+    ColdFormItemsCheckCommandMethod(null);
   }
   #endregion
 
@@ -341,7 +342,7 @@ public class AnglesViewModel : TabItemBaseViewModel
     var parameters = await _dialogService.ShowDialogAsync("AddFrameFabricatedView",
                           new DialogParameters
                           {
-            {"Title", nameof(FabricatedAnglesModel) }
+            {"Title", "Add Frame" }
                           });
     parameters.Parameters.TryGetValue(nameof(FabricatedAnglesModel), out FabricatedAnglesModel resultAngles);
     if (resultAngles != null)
@@ -388,6 +389,7 @@ public class AnglesViewModel : TabItemBaseViewModel
         item.IsChecked = isChecked.Value;
       }
     }
+    FabricatedItemsCheckCommandMethod(null);
   }
   #endregion
 
