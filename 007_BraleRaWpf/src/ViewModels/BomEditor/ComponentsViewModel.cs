@@ -132,6 +132,8 @@ public class ComponentsViewModel : TabItemBaseViewModel
                 item.IsChecked = isChecked.Value;
             }
         }
+        ((DelegateCommand<object>)RemoveComponentCommand).RaiseCanExecuteChanged();
+        ((DelegateCommand<object>)DuplicateComponentCommand).RaiseCanExecuteChanged();
     }
 
     /// <summary>
@@ -165,7 +167,7 @@ public class ComponentsViewModel : TabItemBaseViewModel
         var dialogResult = await _dialogService.ShowDialogAsync("AddComponentView",
                                                                 new DialogParameters
                                                                 {
-                                                                    { "Title", nameof(FramesComponentsModel) }
+                                                                    { "Title", "Add Frame" }
                                                                 });
         // A cancelled or closed dialog returns no model, and then nothing is added.
         if (dialogResult.Parameters.TryGetValue(nameof(FramesComponentsModel), out FramesComponentsModel? frameModel))
