@@ -474,7 +474,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
         public async Task AddFrameCablesMethod(object obj)
         {
             var addFrameCable = await _dialogService.ShowDialogAsync("AddFrameCableView",
-                new DialogParameters { { "Title", nameof(CablesModel) } });
+                new DialogParameters { { "Title", "Add Frame" } });
             addFrameCable.Parameters.TryGetValue(nameof(CablesModel), out CablesModel? displayAddFrameCableInfo);
 
             if (displayAddFrameCableInfo is not null)
@@ -519,6 +519,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
             if (isChecked.HasValue && CablesList != null)
                 foreach (var cables in CablesList)
                     cables.IsChecked = (bool)isChecked;
+            CablesItemsCheckCommandMethod(this);
         }
 
         /// <summary>
@@ -550,6 +551,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
             if (isChecked.HasValue && CableHardWareList != null)
                 foreach (var cableHardWareList in CableHardWareList)
                     cableHardWareList.IsChecked = (bool)isChecked;
+            CableHardWareItemsCheckCommandMethod(this);
         }
 
 
@@ -668,6 +670,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
             if (isChecked.HasValue && ClosuresList != null)
                 foreach (var closuresList in ClosuresList)
                     closuresList.IsChecked = (bool)isChecked;
+            ClosuresHardWareItemsCheckCommandMethod(this);
         }
 
         private void FilterClosuresListMethod(object obj)
@@ -773,6 +776,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
             if (isChecked.HasValue && SealantsList != null)
                 foreach (var sealantsList in SealantsList)
                     sealantsList.IsChecked = (bool)isChecked;
+            SealantsHardWareItemsCheckCommandMethod(this);
         }
 
         private void SealantsHardWareItemsCheckCommandMethod(object obj)
@@ -831,6 +835,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
             if (isChecked.HasValue && BoltsList != null)
                 foreach (var item in BoltsList)
                     item.IsChecked = (bool)isChecked;
+            BoltsHardWareItemsCheckCommandMethod(this);
         }
 
         private void DuplicateFrameBoltsMethod(object obj)
@@ -913,6 +918,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
             if (isChecked.HasValue && FastenersList != null)
                 foreach (var item in FastenersList)
                     item.IsChecked = (bool)isChecked;
+            FastenersHardWareItemsCheckCommandMethod(this);
         }
 
         private void FilterFastenersListMethod(object obj)
@@ -979,8 +985,8 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
         #endregion
 
         /// <summary>
-        /// Loads the six lists. A null argument leaves that list empty and its backing list
-        /// unchanged, so a later filter can refill the grid with rows from an earlier load.
+        /// Loads the six lists. A null argument leaves that list and its backing list empty, so a
+        /// later filter cannot refill the grid with rows from an earlier load.
         /// </summary>
         public void SetPieces(IList<CablesModel>? cablesList, IList<CablesModel>? cableHardware,
             IList<SealantsClosuresModel>? closures, IList<SealantsClosuresModel>? sealants,
@@ -1020,39 +1026,39 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
             // The backing field keeps the caller's list itself, so adds and removes made in this
             // tab also change the caller's list. The visible collection is a new copy, replacing
             // the one just cleared.
+            _getListOfCablesList = cablesList ?? [];
             if (cablesList is not null)
             {
-                _getListOfCablesList = cablesList;
                 CablesList = new ObservableCollection<CablesModel>(cablesList);
             }
 
+            _getListOfCableHardWareList = cableHardware ?? [];
             if (cableHardware is not null)
             {
-                _getListOfCableHardWareList = cableHardware;
                 CableHardWareList = new ObservableCollection<CablesModel>(cableHardware);
             }
 
+            _getListOfClosuresList = closures ?? [];
             if (closures is not null)
             {
-                _getListOfClosuresList = closures;
                 ClosuresList = new ObservableCollection<SealantsClosuresModel>(closures);
             }
 
+            _getListOfSealantsList = sealants ?? [];
             if (sealants is not null)
             {
-                _getListOfSealantsList = sealants;
                 SealantsList = new ObservableCollection<SealantsClosuresModel>(sealants);
             }
 
+            _getListOfBoltsList = bolts ?? [];
             if (bolts is not null)
             {
-                _getListOfBoltsList = bolts;
                 BoltsList = new ObservableCollection<BoltsFastenersModel>(bolts);
             }
 
+            _getListOfFastenersList = fasteners ?? [];
             if (fasteners is not null)
             {
-                _getListOfFastenersList = fasteners;
                 FastenersList = new ObservableCollection<BoltsFastenersModel>(fasteners);
             }
         }
