@@ -202,6 +202,8 @@ public class PlatesViewModel : TabItemBaseViewModel
         {
             item.IsChecked = isChecked.Value;
         }
+        ((DelegateCommand<object>)RemoveFramePlatesCommand).RaiseCanExecuteChanged();
+        ((DelegateCommand<object>)DuplicateFramePlatesCommand).RaiseCanExecuteChanged();
     }
 
     /// <summary>
@@ -278,9 +280,9 @@ public class PlatesViewModel : TabItemBaseViewModel
             PlatesList = new ObservableCollection<PlatesModel>();
         }
 
+        _getListOfPlatesList = platesList ?? [];
         if (platesList is not null)
         {
-            _getListOfPlatesList = platesList;
             // A new collection replaces the one cleared above, and setting the property raises
             // change notification so the grid rebinds.
             PlatesList = new ObservableCollection<PlatesModel>(platesList);
