@@ -154,7 +154,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor {
 		#region public method
 		public void SetPieces(IList<SecondaryModel>? piecesMembers,
 			IList<SecondaryModel>? piecesEndWall) {
-			// When a list is null, the previous backing list is kept, so a later filter can bring
+			// When a list is null, its backing list is emptied too, so a later filter cannot bring
 			// back earlier pieces.
 			if (SecondaryMembersList != null)
 				SecondaryMembersList.Clear();
@@ -174,11 +174,15 @@ namespace BraleRa.Wpf.ViewModels.BomEditor {
 				// change rather than item changes; the cleared instance is then dropped.
 				SecondaryMembersList = new ObservableCollection<SecondaryModel>(piecesMembers);
 			}
+			else
+				_getListOfSecondaryMembersList = [];
 
 			if (piecesEndWall != null) {
 				_getListOfSecondaryEndWallList = piecesEndWall;
 				SecondaryEndWallList = new ObservableCollection<SecondaryModel>(piecesEndWall);
 			}
+			else
+				_getListOfSecondaryEndWallList = [];
 		}
 		#endregion
 
@@ -208,7 +212,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor {
 
 		/// <summary>
 		/// A null value from a three-state header changes nothing. Only visible rows are set, and
-		/// the buttons are not refreshed here.
+		/// the buttons are refreshed afterwards.
 		/// </summary>
 		private void EndWallHeaderCheckedMethod(bool? isChecked) {
 			if (isChecked.HasValue &&
@@ -216,6 +220,8 @@ namespace BraleRa.Wpf.ViewModels.BomEditor {
 				foreach (SecondaryModel item in SecondaryEndWallList)
 					item.IsChecked = isChecked.Value;
 			}
+			((DelegateCommand<object>)RemoveFrameEndWallCommand).RaiseCanExecuteChanged();
+			((DelegateCommand<object>)DuplicateFrameEndWallCommand).RaiseCanExecuteChanged();
 		}
 
 		private void DuplicateFrameEndWallMethod(object obj) {
@@ -374,6 +380,8 @@ namespace BraleRa.Wpf.ViewModels.BomEditor {
 					item.IsChecked = isChecked.Value;
 				}
 			}
+			((DelegateCommand<object>)RemoveFrameMembersCommand).RaiseCanExecuteChanged();
+			((DelegateCommand<object>)DuplicateFrameMembersCommand).RaiseCanExecuteChanged();
 		}
 
 		/// <summary>
