@@ -214,11 +214,13 @@ public class StructuralViewModel : TabItemBaseViewModel
             // anything from the master list.
             FabricatedBuiltUpList = new ObservableCollection<StructuralModel>(piecesBuiltUp);
         }
+        else _getListOfFabricatedBuiltUp = new List<StructuralModel>();
         if (piecesRolledUp != null)
         {
             _getListOfFabricatedRolledList = piecesRolledUp;
             FabricatedHotRolledList = new ObservableCollection<StructuralModel>(piecesRolledUp);
         }
+        else _getListOfFabricatedRolledList = new List<StructuralModel>();
     }
 
     /// <summary>
@@ -363,6 +365,7 @@ public class StructuralViewModel : TabItemBaseViewModel
                 item.IsChecked = (bool)isChecked;
             }
         }
+        BuiltUpItemsCheckCommandMethod(null);
     }
     public void RolledCheckedCommandMethod(bool? isChecked)
     {
@@ -373,6 +376,7 @@ public class StructuralViewModel : TabItemBaseViewModel
                 item.IsChecked = (bool)isChecked;
             }
         }
+        RolledItemsCheckCommandMethod(null);
     }
     
     /// <summary>
