@@ -198,6 +198,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
             {
                 item.IsChecked = isChecked.Value;
             }
+            TrimItemsCheckCommandMethod(isChecked);
         }
 
         /// <summary>
