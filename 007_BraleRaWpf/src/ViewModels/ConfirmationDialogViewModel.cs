@@ -69,9 +69,10 @@ public class ConfirmationDialogViewModel : DialogViewModelBase
                 new("Cancel", ButtonResult.Cancel),
             };
         }
-        // This overwrites the Confirmation default with whatever the Title parameter holds, and
+        // This overwrites the Confirmation default with the Title parameter when one is given, and
         // DefaultTitle then returns that value.
-        _title = parameters.GetValue<string>("Title");
+        _title = parameters.GetValue<string>("Title") ?? "Confirmation";
+        base.OnDialogOpened(parameters);
     }
     
     protected override string DefaultTitle => _title;
