@@ -52,16 +52,21 @@ public class DxfViewModel : DialogViewModelBase
         get => _selectedFile;
         set
         {
+            var previousFile = _selectedFile;
             if (SetProperty(ref _selectedFile, value))
             {
+                if (previousFile != null)
+                {
+                    previousFile.PropertyChanged -= SelectedFileOnPropertyChanged;
+                }
+
                 // Notify subscribers that the selected file has changed
                 OnFileSelected?.Invoke(this, value!);
 
                 if (_selectedFile != null)
                 {
-                    // Handlers are added on every selection and never removed from the previous
-                    // file, so a file chosen several times raises this handler once for each time
-                    // it was chosen.
+                    // The handler is removed from the previously selected file above, so only the
+                    // current selection raises it.
                     _selectedFile.PropertyChanged += SelectedFileOnPropertyChanged;
                     DxfFileViewerViewModel.FilePath = _selectedFile.Path;
                 }
