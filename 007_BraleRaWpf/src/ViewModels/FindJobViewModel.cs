@@ -100,8 +100,8 @@ public class FindJobViewModel : DialogViewModelBase
         {
             // Define the API endpoint and parameters
             const string url = "jobfolders/search?searchTerm={searchTerm}";
-            // The term is substituted into the query string as typed, with no URL encoding.
-            var endpoint = url.Replace("{searchTerm}", SearchTerm);
+            // The term is URL-encoded before it is substituted into the query string.
+            var endpoint = url.Replace("{searchTerm}", Uri.EscapeDataString(SearchTerm ?? string.Empty));
 
             // Clearing first means a failed request leaves an empty list rather than stale
             // results.
