@@ -87,8 +87,8 @@ namespace BraleRa.Wpf.ViewModels
         }
 
         /// <summary>
-        /// This is async void, so exceptions are swallowed here to keep them from reaching the
-        /// dispatcher. If loading throws, IsBusy stays true because the reset is skipped.
+        /// This is async void, so exceptions are caught, logged and shown here to keep them from
+        /// reaching the dispatcher.
         /// </summary>
         public override async void OnDialogOpened(IDialogParameters parameters)
         {
@@ -99,8 +99,10 @@ namespace BraleRa.Wpf.ViewModels
                 await LoadFoldersAsync();
                 IsBusy = false;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _logger.LogError(ex, "Unable to retrieve folders.");
+                await _dialogService.ShowErrorDialogAsync("Unable to retrieve folders.", ex);
             }
         }
 
@@ -139,12 +141,10 @@ namespace BraleRa.Wpf.ViewModels
                         FileIds = files.Select(f => f.Id).ToList()
                     };
 
-                    // The batch download runs even when no DXF files matched, with an empty id
-                    // list.
-                    await _httpServiceInstance.DownloadFilesBatchAsync(filesToDownload, folderPath);
-
+                    // The batch download runs only when at least one DXF file matched.
                     if (files.Any())
                     {
+                        await _httpServiceInstance.DownloadFilesBatchAsync(filesToDownload, folderPath);
                         foreach (var f in files)
                         {
                             string tmpFilePath = CombineWithinBase(folderPath, f.Name);
@@ -298,10 +298,8 @@ namespace BraleRa.Wpf.ViewModels
             }
             if (item is FolderModel folder)
             {
-                // This writes the lowercased filter back into SearchText for each item the filter
-                // tests. Matching is case-insensitive only because both sides are lowercased.
-                SearchText = FilterFolders.ToLower(); //for UI
-                return folder.Name.ToLower().Contains(SearchText);
+                // Matching is case-insensitive.
+                return folder.Name.Contains(FilterFolders, StringComparison.CurrentCultureIgnoreCase);
             }
             return false; // Exclude items that are not folders
         }
@@ -321,6 +319,7 @@ namespace BraleRa.Wpf.ViewModels
                 // needless re-filtering.
                 if (SetProperty(ref _filterFolders, value))
                 {
+                    SearchText = value; //for UI
                     FolderChoicesView?.Refresh();
                 }
             }
