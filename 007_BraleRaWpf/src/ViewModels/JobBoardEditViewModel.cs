@@ -72,6 +72,9 @@ public class JobBoardEditViewModel : DialogViewModelBase
             _projectDue = jobBoard.ProjectDue;
             _statusDue = jobBoard.StatusDue;
             _people = AuthService.Instance?.Employees ?? [];
+            RaisePropertyChanged(nameof(ProjectDue));
+            RaisePropertyChanged(nameof(StatusDue));
+            RaisePropertyChanged(nameof(People));
             JobBoardStatuses = new ObservableCollection<JobBoardStatus>(Enum.GetValues(typeof(JobBoardStatus)).Cast<JobBoardStatus>());
             FilterStatuses(categoryStatus);
             // Assigned last because its setter writes Status back into JobBoardEdit; the first
