@@ -98,14 +98,15 @@ public class JobStatusViewModel : BaseViewModel
             // Returns null when the transition is refused, after the error dialog has already been
             // shown.
             var updatedJobBoard = await UpdateJobBoardByStatusAsync(newStatusOutput);
+            if (updatedJobBoard is null) return;
 
             var result = await _httpServiceInstance.PutAsync<JobBoardDto>(
                 "jobboard/{id}".Replace("{id}", CurrentJobBoardStatus.Id.ToString()),
                 updatedJobBoard.Instance());
             updatedJobBoard = _mapper.Map<JobBoardModel>(result);
 
-            // The server result is mapped before this check, so a refused transition or an empty
-            // server reply both end here with a second, general error dialog.
+            // The server result is mapped before this check, so an empty server reply ends here
+            // with a general error dialog.
             if (updatedJobBoard is null)
             {
                 await _dialogService.ShowErrorDialogAsync(
@@ -252,6 +253,7 @@ public class JobStatusViewModel : BaseViewModel
                 CurrentJobBoardStatus.Status != JobBoardStatus.None)
             {
                 jobBoardStatus = await UpdateJobBoardByStatusAsync(newStatusOutput);
+                if (jobBoardStatus is null) return;
                 result = await _httpServiceInstance.PutAsync<JobBoardDto>(
                     "jobboard/{id}".Replace("{id}",
                         CurrentJobBoardStatus.Id.ToString()), jobBoardStatus);
@@ -265,8 +267,8 @@ public class JobStatusViewModel : BaseViewModel
                 jobBoardStatus = _mapper.Map<JobBoardModel>(result);
             }
 
-            // The PUT or POST result is checked rather than the mapped model, because a refused
-            // transition still sends a null body to the server.
+            // The PUT or POST result is checked rather than the mapped model, so an empty server
+            // reply ends here with a general error dialog.
             if (result is null)
             {
                 await _dialogService.ShowErrorDialogAsync(
