@@ -65,6 +65,12 @@ namespace BraleRa.Wpf.ViewModels
         /// </summary>
         private HashSet<string> _originalTags = [];
 
+        // Pending INI restore, shared by every job (there is one INI file), so a later launch reuses
+        // the saved text and replaces the timer
+        private static readonly object _iniRestoreLock = new();
+        private static System.Timers.Timer _iniRestoreTimer;
+        private static string _iniOriginalContent;
+
         #endregion Backing Fields
 
         public JobViewModel(
@@ -451,8 +457,12 @@ namespace BraleRa.Wpf.ViewModels
             try
             {
                 // The full text is read before rewriting, so the restore can write back exactly
-                // what was there.
-                string originalContent = File.ReadAllText(iniFilePath);
+                // what was there. While an earlier restore is pending, its saved text is reused.
+                string originalContent;
+                lock (_iniRestoreLock)
+                {
+                    originalContent = _iniRestoreTimer != null ? _iniOriginalContent : File.ReadAllText(iniFilePath);
+                }
 
                 UpdateLaunchMbsIniFile(iniFilePath, jobPath);
                 // This also copies the job folder name to the clipboard and shows its own
@@ -521,7 +531,14 @@ namespace BraleRa.Wpf.ViewModels
             {
                 try
                 {
-                    File.WriteAllText(iniFilePath, originalContent);
+                    lock (_iniRestoreLock)
+                    {
+                        // A later launch replaces this timer and takes over the restore.
+                        if (_iniRestoreTimer != timer)
+                            return;
+                        File.WriteAllText(iniFilePath, originalContent);
+                        _iniRestoreTimer = null;
+                    }
                     _ = _notificationServiceInstance.ShowMessageAsync("INI file restored to original state.");
                 }
                 catch (Exception ex)
@@ -535,6 +552,12 @@ namespace BraleRa.Wpf.ViewModels
                     timer.Dispose();
                 }
             };
+            lock (_iniRestoreLock)
+            {
+                _iniRestoreTimer?.Dispose();
+                _iniRestoreTimer = timer;
+                _iniOriginalContent = originalContent;
+            }
             timer.Start();
         }
 
