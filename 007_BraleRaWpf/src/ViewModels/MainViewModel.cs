@@ -110,7 +110,7 @@ public class MainViewModel : BaseViewModel, IJobDataListener
 	{
 		// Services
 		_dialogService = dialogService ?? throw new ArgumentNullException(nameof(dialogService));
-		_authServiceInstance = authService ?? throw new AbandonedMutexException(nameof(authService));
+		_authServiceInstance = authService ?? throw new ArgumentNullException(nameof(authService));
 		_notificationServiceInstance = notificationService ?? throw new ArgumentNullException(nameof(notificationService));
 		_httpServiceInstance = httpService ?? throw new ArgumentNullException(nameof(httpService));
 		_spinnerServiceInstance = spinnerService ?? throw new ArgumentNullException(nameof(spinnerService));
@@ -669,7 +669,7 @@ public class MainViewModel : BaseViewModel, IJobDataListener
 		{
 			// The restore runs through the dispatcher so the spinner and dialogs are driven from
 			// the UI thread.
-			await Application.Current.Dispatcher.InvokeAsync(async () =>
+			await await Application.Current.Dispatcher.InvokeAsync(async () =>
 			{
 				await _spinnerServiceInstance.Engage();
 
