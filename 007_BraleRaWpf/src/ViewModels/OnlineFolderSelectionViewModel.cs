@@ -85,7 +85,8 @@ public class OnlineFolderSelectionViewModel : BaseViewModel
             {
                 FileIds = dxfFiles.Select(f => f.Id).ToList()
             };
-            await _httpServiceInstance.DownloadFilesBatchAsync(downloadFilesDto, folderPath);
+            if (dxfFiles.Any())
+                await _httpServiceInstance.DownloadFilesBatchAsync(downloadFilesDto, folderPath);
 
             foreach (var file in dxfFiles)
             {
@@ -97,6 +98,7 @@ public class OnlineFolderSelectionViewModel : BaseViewModel
                     File.SetAttributes(filename, FileAttributes.Normal);
                 }
                 file.Path = filename;
+                file.RefreshLocalFileMetadata();
             }
 
             var dxfViewModel = App.Services.GetRequiredService<DxfViewModel>();
@@ -183,10 +185,8 @@ public class OnlineFolderSelectionViewModel : BaseViewModel
 
         if (item is FolderModel model)
         {
-            // Assigning SearchText raises change events for the search and clear icons on every
-            // filtered item.
-            SearchText = FilterFolders.ToLower();
-            return model.Name.ToLower().Contains(SearchText);
+            var searchText = FilterFolders.ToLower();
+            return model.Name.ToLower().Contains(searchText);
         }
 
         return false;
@@ -220,6 +220,7 @@ public class OnlineFolderSelectionViewModel : BaseViewModel
             // The view is refreshed only when the value actually changes.
             if (SetProperty(ref _filterFolders, value, nameof(FilterFolders)))
             {
+                SearchText = value;
                 FolderChoicesView?.Refresh();
             }
         }
@@ -297,7 +298,8 @@ public class OnlineFolderSelectionViewModel : BaseViewModel
             {
                 FileIds = SelectedFolder.Files.Select(f => f.Id).ToList()
             };
-            await _httpServiceInstance.DownloadFilesBatchAsync(downloadFilesDto, Destination);
+            if (SelectedFolder.Files.Any())
+                await _httpServiceInstance.DownloadFilesBatchAsync(downloadFilesDto, Destination);
 
             // Restore the original LastWriteTime on any downloaded file that already exists locally.
             foreach (var (file, localFile) in localFiles)
