@@ -148,8 +148,10 @@ public class SharedFilesViewModel : BaseViewModel
         }
         catch (Exception ex)
         {
-            // Failures are only logged at information level and the user gets no message.
-            _logger?.LogInformation("Something went wrong, please contact support. " + ex.Message);
+            // Failures are logged and reported to the user on the UI thread.
+            _logger?.LogError(ex, "Error loading shared files.");
+            await System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                _dialogService.ShowErrorDialogAsync("Something went wrong, please contact support.", ex));
         }
         finally
         {
@@ -244,9 +246,18 @@ public class SharedFilesViewModel : BaseViewModel
             return;
         }
 
-        // Windows Forms clipboard access needs an STA thread, which the UI thread provides.
-        Clipboard.SetText(sharedFileDto.Url);
-        await _notificationService.ShowMessageAsync("Copied URL for " + sharedFileDto.Name + " file.");
+        try
+        {
+            // Windows Forms clipboard access needs an STA thread, which the UI thread provides.
+            Clipboard.SetText(sharedFileDto.Url);
+            await _notificationService.ShowMessageAsync("Copied URL for " + sharedFileDto.Name + " file.");
+        }
+        catch (Exception ex)
+        {
+            _logger?.LogError(ex, "Error copying URL to the clipboard.");
+            await _dialogService.ShowErrorDialogAsync("An error occurred while trying to copy the URL. Please contact support.",
+                ex);
+        }
     }
 
     private async Task OpenFileUrlAsync(SharedFileModel commandParameter)
