@@ -56,8 +56,8 @@ namespace BraleRa.Wpf.ViewModels.SizLibrary
 
         /// <summary>
         /// Clears the list before fetching, so on failure the list stays empty rather than stale;
-        /// the error is logged here and not rethrown, so the error dialog in OnDialogOpened is not
-        /// reached from a failed fetch.
+        /// the error is logged here and rethrown, so the error dialog in OnDialogOpened is shown
+        /// for a failed fetch.
         /// </summary>
         private async Task LoadLibrariesAsync()
         {
@@ -82,6 +82,7 @@ namespace BraleRa.Wpf.ViewModels.SizLibrary
             catch (Exception ex)
             {
                 _logger.LogError(ex, "Failed to load libraries.");
+                throw;
             }
             finally
             {
