@@ -107,7 +107,7 @@ public class TaskEditViewModel : DialogViewModelBase
         }
         catch (Exception e)
         {
-            _logger.LogError("Error in saving task.", e);
+            _logger.LogError(e, "Error in saving task.");
             await _notificationService.ShowMessageAsync("c");
         }
         finally
@@ -129,9 +129,9 @@ public class TaskEditViewModel : DialogViewModelBase
     {
         base.OnDialogOpened(parameters);
 
-        // The fields are assigned directly, without raising change notifications, so the values
-        // are in place before the view binds. The employee list is loaded only when a task is
-        // passed in.
+        // The fields are assigned directly so the setters do not write back into the task; change
+        // notifications are raised after, because the view is already bound. The employee list is
+        // loaded only when a task is passed in.
         if (parameters.TryGetValue("CurrentTask", out TaskModel? task) && task is not null)
         {
             _taskEdit = task;
@@ -142,6 +142,10 @@ public class TaskEditViewModel : DialogViewModelBase
             // The assignee is matched by full name, not by id, so a missing or duplicate name
             // picks no one or the first match.
             _assignedTo = _people.FirstOrDefault(p => p.FullName == _taskEdit.TargetFullName);
+            RaisePropertyChanged(nameof(Content));
+            RaisePropertyChanged(nameof(DueDate));
+            RaisePropertyChanged(nameof(People));
+            RaisePropertyChanged(nameof(AssignedTo));
         }
     }
 
