@@ -173,9 +173,15 @@ namespace BraleRa.Wpf.ViewModels
             // Add new task to list.
             if (newTask != null)
             {
-                // TaskList is null until GetDataAsync has completed once; the new task is only
-                // added locally and nothing here sends it to the service.
-                TaskList!.Add(newTask);
+                // TaskList is null until GetDataAsync has completed once, so an empty list is
+                // started here; the new task is only added locally and nothing here sends it to
+                // the service.
+                if (TaskList == null)
+                {
+                    TaskList = new ObservableCollection<TaskModel>();
+                    RefreshTasksDataGridSource();
+                }
+                TaskList.Add(newTask);
             }
 
             await _notificationServiceInstance.ShowMessageAsync("Task created successfully.");
