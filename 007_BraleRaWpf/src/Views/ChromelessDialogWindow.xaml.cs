@@ -161,17 +161,22 @@ namespace BraleRa.Wpf.Views
             _restoreTop = Top;
             _restoreLeft = Left;
             _restoreWidth = ActualWidth;
-            _restoreHeight = Height;
+            _restoreHeight = ActualHeight;
 
             // Picks the monitor holding the window. WorkingArea excludes the taskbar; for example,
             // a 1920×1080 screen with a 40-pixel bottom taskbar gives Top 0, Left 0, Width 1920,
             // Height 1040.
             var screen = System.Windows.Forms.Screen.FromHandle(new WindowInteropHelper(this).Handle);
 
-            Top = screen.WorkingArea.Top;
-            Left = screen.WorkingArea.Left;
-            Width = screen.WorkingArea.Width;
-            Height = screen.WorkingArea.Height;
+            var fromDevice = PresentationSource.FromVisual(this)?.CompositionTarget?.TransformFromDevice
+                ?? System.Windows.Media.Matrix.Identity;
+            var topLeft = fromDevice.Transform(new Point(screen.WorkingArea.Left, screen.WorkingArea.Top));
+            var size = fromDevice.Transform(new Vector(screen.WorkingArea.Width, screen.WorkingArea.Height));
+
+            Top = topLeft.Y;
+            Left = topLeft.X;
+            Width = size.X;
+            Height = size.Y;
 
             // Set only after the bounds change, so a repeated call returns early and keeps the
             // saved restore bounds.
