@@ -368,6 +368,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
                     item.IsChecked = isChecked.Value;
                 }
             }
+            RoofItemsCheckCommandMethod(null);
         }
 
         /// <summary>
@@ -482,6 +483,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
                     item.IsChecked = isChecked.Value;
                 }
             }
+            WallItemsCheckCommandMethod(null);
         }
 
         /// <summary>
@@ -625,6 +627,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
                     item.IsChecked = isChecked.Value;
                 }
             }
+            RidgeItemsCheckCommandMethod(null);
         }
 
         /// <summary>
@@ -778,6 +781,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
                     item.IsChecked = isChecked.Value;
                 }
             }
+            LinerItemsCheckCommandMethod(null);
         }
         private void NeedReviewMethod(object obj)
         {
