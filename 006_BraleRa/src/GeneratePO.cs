@@ -213,9 +213,9 @@ namespace BraleRa
                 }
                 else
                 {
-                    var tempalteId = sheets.GetIdFromUrl(tbTemplateUrl.Text);
+                    var templateId = sheets.GetIdFromUrl(tbTemplateUrl.Text);
                     var credentials = Properties.Resources.Credentials;
-                    await sheets.DuplicateSpreadsheet(tempalteId, "PO" + jobNumberValue + projectNameValue, credentials, ConfigurationManager.AppSettings["GoogleDriveQuotesFolderId"].ToString());
+                    await sheets.DuplicateSpreadsheet(templateId, "PO" + jobNumberValue + projectNameValue, credentials, ConfigurationManager.AppSettings["GoogleDriveQuotesFolderId"].ToString());
                 }
             }
             else

@@ -93,11 +93,11 @@ public class ComponentPart : AssemblyPartBase
         foreach (var (index, rawX) in indices)
         {
             // Every CoordX index needs a matching CoordY; a lone CoordY is ignored.
-            var xKey = $"CoordY{index}";
-            if (!Properties.TryGetValue(xKey, out var rawY))
+            var yKey = $"CoordY{index}";
+            if (!Properties.TryGetValue(yKey, out var rawY))
             {
                 throw new InvalidOperationException(
-                $"Missing {xKey} for part {PartId}.");
+                $"Missing {yKey} for part {PartId}.");
             }
 
             // Source values are in inches; coordinates are stored in millimetres.

@@ -54,11 +54,11 @@ namespace CaltaNia.Services.Assemblies
 		{
 			var punches = new Dictionary<string, List<double>>();
 			// The result is keyed by the CZE_FAB entry key, not by each component's own key.
-			foreach (var czeFabs in iniJob.CZE_FAB.Keys)
+			foreach (var czeFabKey in iniJob.CZE_FAB.Keys)
 			{
-				foreach (var czeFab in iniJob.CZE_FAB[czeFabs].Components)
+				foreach (var component in iniJob.CZE_FAB[czeFabKey].Components)
 				{
-					var properties = czeFab.Value.Properties;
+					var properties = component.Value.Properties;
 					var memberLocations = new List<double>();
 					// Only hole groups whose type value is exactly "WB" are used; the comparison
 					// is case-sensitive.
@@ -70,13 +70,13 @@ namespace CaltaNia.Services.Assemblies
 
 						// The trailing underscore keeps index 1 from also picking up HoleLoc10_
 						// and similar keys.
-						var memberLoctaionProperties = properties.Keys.Where(k => k.StartsWith($"HoleLoc{index}_"));
-						foreach (var loctaion in memberLoctaionProperties)
+						var memberLocationProperties = properties.Keys.Where(k => k.StartsWith($"HoleLoc{index}_"));
+						foreach (var locationKey in memberLocationProperties)
 						{
 							// Values that do not parse as numbers are skipped without any error.
-							if (double.TryParse(properties[loctaion], NumberStyles.Float, CultureInfo.InvariantCulture, out var lctn))
+							if (double.TryParse(properties[locationKey], NumberStyles.Float, CultureInfo.InvariantCulture, out var location))
 							{
-								memberLocations.Add(lctn);
+								memberLocations.Add(location);
 							}
 						}
 					}
@@ -85,13 +85,13 @@ namespace CaltaNia.Services.Assemblies
 					{
 						// A second component under the same CZE_FAB key adds its web punches to the
 						// same list.
-						if (punches.TryGetValue(czeFabs, out var existing))
+						if (punches.TryGetValue(czeFabKey, out var existing))
 						{
 							existing.AddRange(memberLocations);
 						}
 						else
 						{
-							punches.Add(czeFabs, memberLocations);
+							punches.Add(czeFabKey, memberLocations);
 						}
 					}
 				}
