@@ -1,3 +1,4 @@
+using System.Globalization;
 using CaltaNia.Ini;
 using CaltaNia.Models.Bom;
 using CaltaNia.Services.Bom;
@@ -44,6 +45,25 @@ public class WriterTests
         Assert.Equal("SUM(M8:M9)", bom.Cell("M10").FormulaA1);
         Assert.Equal("Roof & Wall Sheeting", bom.Cell("D12").GetString());
         Assert.Equal("Galvalume", bom.Cell("R13").GetString());
+    }
+
+    [Fact]
+    public async Task Generate_BOM_writes_the_weight_formula_with_a_decimal_point_in_a_comma_culture()
+    {
+        var dir = JobFiles.NewFolder();
+        JobFiles.WriteBom(dir);
+        var summary = new BomSummary(dir);
+        BomReader.Read(summary);
+        var sheets = await Sheets.Create(SheetsFolder);
+        sheets.CreateSpreadsheet("BOM-ABC12345-Shop", "Job Details", "BOM Tracker", "Summary");
+
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { new SheetsBomWriter(sheets, summary).WriteBom(new JobInfo(), true); }
+        finally { CultureInfo.CurrentCulture = culture; }
+
+        using var book = Open(sheets);
+        Assert.Matches(@"^L8\*[0-9.E+-]+$", book.Worksheet("BOM Tracker").Cell("K8").FormulaA1);
     }
 
     [Fact]

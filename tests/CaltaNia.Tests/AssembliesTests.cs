@@ -65,6 +65,29 @@ public class AssembliesTests
     }
 
     [Fact]
+    public void AssembliesReader_SumsEveryCopyOfARepeatedIdenticalSection()
+    {
+        var copy = "[PIECE:E-1]\nShape=C\nQuan=1\n";
+        var parsed = AssembliesReader.Read(FabFolder(copy + copy + copy));
+
+        Assert.Equal(3, parsed.AssembliesJob.INT_FAB["E-1"].Quantity);
+        Assert.Empty(parsed.DuplicateFileSections);
+    }
+
+    [Fact]
+    public void Punches_WebPunchesOfTwoComponentsOfOneMemberAreJoined()
+    {
+        const string web = "Quan=1\nType=WB\nWidth=8\nThick=0.078\nLength=300\nWeight=40\nHoleType1=WB\n";
+        var folder = JobFolder.Create(("ASM_FAB.INI", Job), ("INT_FAB.INI", Job), ("WIND_FAB.INI", Job),
+            ("CZE_FAB.INI", Job + "[PIECE:P-1]\nShape=Z\nQuan=10\n"
+                + "[P-1:W1]\nMark=P-1\n" + web + "HoleLoc1_1=2.5\n"
+                + "[P-1:W2]\nMark=P-1\n" + web + "HoleLoc1_1=297.5\n"));
+
+        Assert.Equal([2.5, 297.5], new BomGeneratePunches(AssembliesReader.Read(folder).AssembliesJob).Web("P-1"));
+        Assert.Equal([2.5, 297.5], new BomPunches(IniReader.Read(new BomSummary(folder))!).Web("P-1"));
+    }
+
+    [Fact]
     public async Task IniReader_WritesTextAndSheets()
     {
         var folder = FabFolder();

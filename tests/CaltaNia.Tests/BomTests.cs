@@ -1,3 +1,4 @@
+using CaltaNia.Library;
 using CaltaNia.Models.Bom;
 using CaltaNia.Services.Bom;
 using CaltaNia.Services.Siz;
@@ -65,6 +66,24 @@ public class BomTests
         Assert.Equal([1, 5], summary.Pages.Select(p => p.Number));
         Assert.Equal(2, summary.Pages[0].Parts.Count);
         Assert.Equal("P1", Assert.Single(summary.Pages[1].Parts).Mark);
+    }
+
+    [Fact]
+    public void Read_ImperialJambWebPunchesGiveThePunchValue()
+    {
+        var bom = JobFolder.Lines(
+            "BILL OF MATERIALS",
+            " J1234  Test Building  2024-01-15 10:30",
+            " 2.JAMBS & HEADERS", "", "", "", "",
+            "     2 " + "J-1".PadRight(7) + "Jamb".PadRight(12) + "C8X2.5".PadRight(10) + "D1".PadRight(12) + "P1".PadRight(9) + "10'0\"".PadLeft(10) + "50.0".PadLeft(7) + "20.00".PadLeft(8),
+            "Web=".PadLeft(40) + " 12.000 24.000",
+            "----------------------------------------");
+        var summary = new BomSummary(JobFolder.Create(("BOM.OUT", bom), ("DT_METHD.SIZ", DtMethod("1"))));
+
+        BomReader.Read(summary);
+
+        var jamb = Assert.IsType<BomPartJambHeader>(Assert.Single(summary.Pages.Single().Parts));
+        Assert.Equal("12.000 24.000", jamb.PunchValue(new UnitConverter(false, false), false, summary));
     }
 
     [Fact]

@@ -80,6 +80,21 @@ public class DesCtrlTests
     }
 
     [Fact]
+    public void BuildingModel_GableWithZeroPeakOffset_RisesOverHalfTheWidth()
+    {
+        var summary = new DesCtrlSummary(DesCtrl(Section(9,
+            ["Build", "Build", "Build", "L_Eave", "R_Eave", "Peak", "L_Roof"],
+            ["Type", "Width", "Length", "Height", "Height", "Offset", "Slope"],
+            ["CL", "40.0", "100.0", "14.0", "14.0", "0", "1.0"]), Bays));
+        DesCtrlReader.Read(summary);
+
+        var model = new BuildingModel(summary);
+
+        Assert.Equal(RoofKind.SymGable, model.RoofType);
+        Assert.Equal(14 + 20 / 12.0, model.PeakHeight, 6);
+    }
+
+    [Fact]
     public async Task EdgeFactories_GeometryAndCsvExport()
     {
         var folder = DesCtrl(Geometry, Bays,

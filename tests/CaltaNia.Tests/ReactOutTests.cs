@@ -53,6 +53,22 @@ public class ReactOutTests
     }
 
     [Fact]
+    public void Read_ContinuationRowWithFootnoteStarKeepsItsLoad()
+    {
+        var path = Path.Combine(JobFolder.Create(("React.out", JobFolder.Lines(
+            "Foundation_Loads(k )",
+            "Frame  Column  Row  Horiz  Vert",
+            FoundationRow,
+            "                3*  0.50 -1.20",
+            End))), "React.out");
+
+        var entry = Assert.Single(ReactOutReader.Read(path).FoundationLoadEntries);
+
+        Assert.Equal([1, 2, 3], entry.FoundationLoads.Select(l => l.Id));
+        Assert.Equal((0.5, -1.2), (entry.FoundationLoads[2].Horizontal, entry.FoundationLoads[2].Vertical));
+    }
+
+    [Fact]
     public void Read_MissingFileThrows()
     {
         Assert.Throws<FileNotFoundException>(() => ReactOutReader.Read(Path.Combine(JobFolder.Create(), "React.out")));

@@ -137,6 +137,30 @@ public class BomEditorTests
     }
 
     [Fact]
+    public async Task Ticking_a_header_box_refreshes_and_enables_the_remove_button()
+    {
+        var (rig, editor) = ParsedJob();
+        await using var _ = rig;
+        var secondary = editor.Tabs.OfType<SecondaryViewModel>().Single();
+        var structural = editor.Tabs.OfType<StructuralViewModel>().Single();
+        var sheeting = editor.Tabs.OfType<SheetingViewModel>().Single();
+
+        foreach (var (header, remove) in new[]
+        {
+            (secondary.MembersHeaderCheckedCommand, secondary.RemoveFrameMembersCommand),
+            (structural.BuiltUpCheckedCommand, structural.RemoveFrameBuiltUpCommand),
+            (sheeting.RoofHeaderCheckedCommand, sheeting.RemoveFrameRoofCommand),
+        })
+        {
+            var refreshed = false;
+            remove.CanExecuteChanged += (_, _) => refreshed = true;
+            header.Execute(true);
+            Assert.True(refreshed);
+            Assert.True(remove.CanExecute(null));
+        }
+    }
+
+    [Fact]
     public async Task Parse_without_ship_ini_shows_the_error_and_leaves_the_tabs_empty()
     {
         var (rig, editor) = ParsedJob(withShipIni: false);

@@ -93,6 +93,18 @@ public class SignInTests
         Assert.True(host.Auth.Session.ExpirationTime > DateTime.UtcNow);
     }
 
+    [Fact]
+    public async Task ContinueIfLoggedIn_AfterSignIn_ReturnsOnlyOnceTheActionHasRun()
+    {
+        await using var host = await SignInHost.StartAsync();
+        host.UserEnters("D1", "jdoe", "pw1");
+        var ran = false;
+
+        await host.Auth.ContinueIfLoggedInAsync(async () => { await Task.Delay(200); ran = true; }).WaitAsync(Wait);
+
+        Assert.True(ran);
+    }
+
     /// <summary>GET session/keepalive answers the server time for the signed-in client only.</summary>
     [Fact]
     public async Task KeepSessionAlive_AnswersServerTime_OnlyAfterSignIn()
