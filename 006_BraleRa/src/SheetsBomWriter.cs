@@ -362,9 +362,9 @@ namespace BraleRa
 
 					var kgWeight = uc.ConvertWeight(p.Weight);
 					var isProfiled = !string.IsNullOrEmpty(p.Length);
-					var inchLength = isProfiled ? Convert.ToDouble(uc.ConvertDistance(p.Length)) : 1;
+					var lengthMm = isProfiled ? Convert.ToDouble(uc.ConvertDistance(p.Length)) : 1;
 					var kgEachWeight = kgWeight / Convert.ToDouble(p.Quantity);
-					var inchPerKgWeight = kgEachWeight / inchLength;
+					var kgPerMm = kgEachWeight / lengthMm;
 
 					reqBomTracker.Add(string.Format("BOM Tracker!A{0}:J{0}", rowIndex), new object[] {
 						"",
@@ -382,11 +382,11 @@ namespace BraleRa
 					if (isProfiled)
 					{
 						reqBomTracker.Formula(string.Format("BOM Tracker!K{0}:K{0}", rowIndex), new object[] {
-							string.Format(System.Globalization.CultureInfo.InvariantCulture, "=L{0}*{1}", rowIndex, inchPerKgWeight)
+							string.Format(System.Globalization.CultureInfo.InvariantCulture, "=L{0}*{1}", rowIndex, kgPerMm)
 						});
 
 						reqBomTracker.Add(string.Format("BOM Tracker!L{0}:L{0}", rowIndex), new object[] {
-							inchLength
+							lengthMm
 						});
 					}
 					else

@@ -11,8 +11,8 @@ namespace BraleRa.Wpf.Model
         public string? Description { get; set; }
         public string? Explanation { get; set; } 
         public string? RecommendedFix { get; set; }
-        public string? ApplicabiltyCondition { get; set; }
-        public string? ApplicabiltyLookup { get; set; } 
+        public string? ApplicabilityCondition { get; set; }
+        public string? ApplicabilityLookup { get; set; } 
         public string? ValidityCondition { get; set; }
         public string? ValidityLookup { get; set; }
 

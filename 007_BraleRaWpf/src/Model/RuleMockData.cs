@@ -24,15 +24,15 @@ namespace BraleRa.Wpf.Model
                 {
                     // Inch marks are escaped double quotes inside the literals, and foot marks use
                     // a typographic apostrophe. Two of the four rules leave RecommendedFix null
-                    // and ApplicabiltyLookup empty with an "Always" condition, so consumers see
+                    // and ApplicabilityLookup empty with an "Always" condition, so consumers see
                     // null and empty values there.
                     RuleSeverity = RuleSeverity.Error,
                     Id = "G1001",
                     Description = "Buildings 130’ wide must have flanges >5\".",
                     Explanation = "Example placeholder text... If a building is over 130’ wide, then it must have flanges that are over 5\". Either adjust the flange widths manually or remove the 5\" flange inventory from the files.",
                     RecommendedFix = "Remove 5\" flanges from inventory.",
-                    ApplicabiltyCondition = "Width >= 130’",
-                    ApplicabiltyLookup = "DESCTRL Page 6 Line 7",
+                    ApplicabilityCondition = "Width >= 130’",
+                    ApplicabilityLookup = "DESCTRL Page 6 Line 7",
                     ValidityCondition = "Flange <= 5\"",
                     ValidityLookup = "DESCTRL Page 2 Line 2",
                     Version = 1
@@ -44,8 +44,8 @@ namespace BraleRa.Wpf.Model
                     Description = "Domestic frames should be hot rolled.",
                     Explanation = "Example placeholder text... Example placeholder text... Example placeholder text...",
                     RecommendedFix = "Switch to hot rolled frames.",
-                    ApplicabiltyCondition = "Vendor is Domestic’",
-                    ApplicabiltyLookup = "JobCtrl Vendor",
+                    ApplicabilityCondition = "Vendor is Domestic’",
+                    ApplicabilityLookup = "JobCtrl Vendor",
                     ValidityCondition = "Frame Type is not Hot Rolled",
                     ValidityLookup = "DESCTRL Page 14 Line 1-4",
                     Version = 1
@@ -57,8 +57,8 @@ namespace BraleRa.Wpf.Model
                     Description = "Rerun job on DESCTRL change.",
                     Explanation = "Example placeholder text... Example placeholder text... Example placeholder text...",
                     RecommendedFix = null,
-                    ApplicabiltyCondition = "Always",
-                    ApplicabiltyLookup = string.Empty,
+                    ApplicabilityCondition = "Always",
+                    ApplicabilityLookup = string.Empty,
                     ValidityCondition = "JobCtrl.LastRun < DesCtrl.LastModified\"",
                     ValidityLookup = "JobCtrl and DesCtrl",
                     Version = 1
@@ -70,8 +70,8 @@ namespace BraleRa.Wpf.Model
                     Description = "Number of wall fasteners exceeds variance.",
                     Explanation = "Example placeholder text... Example placeholder text... Example placeholder text... Example placeholder text... Example placeholder text... Example placeholder text... Example placeholder text... Example placeholder text... Example placeholder text...",
                     RecommendedFix = null,
-                    ApplicabiltyCondition = "Always",
-                    ApplicabiltyLookup = string.Empty,
+                    ApplicabilityCondition = "Always",
+                    ApplicabilityLookup = string.Empty,
                     ValidityCondition = "Fastener Count > Calculated Fastener Count x 20%",
                     ValidityLookup = "BOM Fasteners Count Summation",
                     Version = 1

@@ -113,14 +113,12 @@ public class RuleDetailsViewModel : DialogViewModelBase
 
     public string? ApplicabilityCondition
     {
-        // The model member is spelled ApplicabiltyCondition; the view model exposes the corrected
-        // name, so bindings use this one.
-        get { return RuleDetailsSelected!.ApplicabiltyCondition; }
+        get { return RuleDetailsSelected!.ApplicabilityCondition; }
         set
         {
-            if (RuleDetailsSelected!.ApplicabiltyCondition != value)
+            if (RuleDetailsSelected!.ApplicabilityCondition != value)
             {
-                RuleDetailsSelected!.ApplicabiltyCondition = value;
+                RuleDetailsSelected!.ApplicabilityCondition = value;
                 RaisePropertyChanged();
             }
         }
@@ -128,12 +126,12 @@ public class RuleDetailsViewModel : DialogViewModelBase
 
     public string? ApplicabilityLookup
     {
-        get { return RuleDetailsSelected!.ApplicabiltyLookup; }
+        get { return RuleDetailsSelected!.ApplicabilityLookup; }
         set
         {
-            if (RuleDetailsSelected!.ApplicabiltyLookup != value)
+            if (RuleDetailsSelected!.ApplicabilityLookup != value)
             {
-                RuleDetailsSelected!.ApplicabiltyLookup = value;
+                RuleDetailsSelected!.ApplicabilityLookup = value;
                 RaisePropertyChanged();
             }
         }
