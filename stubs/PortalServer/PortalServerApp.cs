@@ -24,7 +24,7 @@ public static class PortalServerApp
         var app = builder.Build();
         var store = new DataStore(dataFolder);
 
-        Jobs006.Map(app, store);
+        DealerJobs.Map(app, store);
         Auth.Map(app, store);
         Folders.Map(app, store);
         SharedFiles.Map(app, store);

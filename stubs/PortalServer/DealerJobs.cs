@@ -6,7 +6,7 @@ using System.Text.Json.Nodes;
 
 namespace PortalServer;
 
-public static class Jobs006
+public static class DealerJobs
 {
     const double EarthRadiusMiles = 3958.8;
 
