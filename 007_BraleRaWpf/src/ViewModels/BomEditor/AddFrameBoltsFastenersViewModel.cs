@@ -84,7 +84,7 @@ public class AddFrameBoltsFastenersViewModel : BomEditorDialogViewModelBase
 	private void WeightLbConverterMethod()
 	{
 		// Convert must return a string or null, because any other type throws at this cast.
-		BoltsFastenersModelObj.UnitWeightLb = (string?)_kgToLbConvert.Convert(BoltsFastenersModelObj.Weight, null);
+		BoltsFastenersModelObj.UnitWeightLb = _kgToLbConvert.Convert(BoltsFastenersModelObj.Weight, null);
 	}
 
 	private void LengthMmConverterMethod()
@@ -97,6 +97,6 @@ public class AddFrameBoltsFastenersViewModel : BomEditorDialogViewModelBase
 
 	private void LengthFtConverterMethod()
 	{
-		BoltsFastenersModelObj.LengthFt = (string?)_mmToFtInConvert.Convert(BoltsFastenersModelObj.Length, null);
+		BoltsFastenersModelObj.LengthFt = _mmToFtInConvert.Convert(BoltsFastenersModelObj.Length, null);
 	}
 }

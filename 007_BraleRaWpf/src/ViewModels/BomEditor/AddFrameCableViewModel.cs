@@ -75,7 +75,7 @@ public class AddFrameCableViewModel : BomEditorDialogViewModelBase
 
 	private void WeightLbConverterMethod()
 	{
-		CablesModelObj.UnitWeightLb = (string?)_kgToLbConvert.Convert(CablesModelObj.Weight, null);
+		CablesModelObj.UnitWeightLb = _kgToLbConvert.Convert(CablesModelObj.Weight, null);
 	}
 
 	private void LengthMmConverterMethod()
@@ -88,13 +88,13 @@ public class AddFrameCableViewModel : BomEditorDialogViewModelBase
 
 	private void LengthFtConverterMethod()
 	{
-		CablesModelObj.LengthFt = (string?)_mmToFtInConvert.Convert(CablesModelObj.Length, null);
+		CablesModelObj.LengthFt = _mmToFtInConvert.Convert(CablesModelObj.Length, null);
 	}
 
 	private void CutLengthFtConverterMethod()
 	{
 		// Convert must return a string or null, because any other type throws at this cast.
-		CablesModelObj.CutLengthFt = (string?)_mmToFtInConvert.Convert(CablesModelObj.CutLengthMm, null);
+		CablesModelObj.CutLengthFt = _mmToFtInConvert.Convert(CablesModelObj.CutLengthMm, null);
 	}
 
 	private void CutLengthMmConverterMethod()

@@ -69,7 +69,7 @@ public class AddFrameFabricatedViewModel : BomEditorDialogViewModelBase
 
 	private void WeightLbConverterMethod()
 	{
-		FabricatedAnglesModelObj.UnitWeightLb = (string?)_kgToLbConvert.Convert(FabricatedAnglesModelObj.Weight, null);
+		FabricatedAnglesModelObj.UnitWeightLb = _kgToLbConvert.Convert(FabricatedAnglesModelObj.Weight, null);
 	}
 
 	private void LengthMmConverterMethod()
@@ -84,6 +84,6 @@ public class AddFrameFabricatedViewModel : BomEditorDialogViewModelBase
 
 	private void LengthFtConverterMethod()
 	{
-		FabricatedAnglesModelObj.LengthFt = (string?)_mmToFtInConvert.Convert(FabricatedAnglesModelObj.Length, null);
+		FabricatedAnglesModelObj.LengthFt = _mmToFtInConvert.Convert(FabricatedAnglesModelObj.Length, null);
 	}
 }

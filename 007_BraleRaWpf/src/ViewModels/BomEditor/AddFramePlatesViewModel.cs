@@ -86,7 +86,7 @@ public class AddFramePlatesViewModel : BomEditorDialogViewModelBase
 
 	private void WeightLbConverterMethod()
 	{
-		PlatesModelObj.UnitWeightLb = (string?)_kgToLbConvert.Convert(PlatesModelObj.Weight, null);
+		PlatesModelObj.UnitWeightLb = _kgToLbConvert.Convert(PlatesModelObj.Weight, null);
 	}
 
 	private void LengthMmConverterMethod()
@@ -99,6 +99,6 @@ public class AddFramePlatesViewModel : BomEditorDialogViewModelBase
 
 	private void LengthFtConverterMethod()
 	{
-		PlatesModelObj.LengthFt = (string?)_mmToFtInConvert.Convert(PlatesModelObj.Length, null);
+		PlatesModelObj.LengthFt = _mmToFtInConvert.Convert(PlatesModelObj.Length, null);
 	}
 }

@@ -65,6 +65,6 @@ public class AddFrameSealantsClosuresViewModel : BomEditorDialogViewModelBase
 
 	private void LengthFtConverterMethod()
 	{
-		SealantsClosuresModelObj.LengthFt = (string?)_mmToFtInConvert.Convert(SealantsClosuresModelObj.Length, null);
+		SealantsClosuresModelObj.LengthFt = _mmToFtInConvert.Convert(SealantsClosuresModelObj.Length, null);
 	}
 }

@@ -55,7 +55,7 @@ public class AddFrameSecondaryViewModel : BomEditorDialogViewModelBase
 
 	private void WeightLbConverterMethod()
 	{
-		SecondaryModelObj.UnitWeightLb = (string?)_kgToLbConvert.Convert(SecondaryModelObj.Weight, null);
+		SecondaryModelObj.UnitWeightLb = _kgToLbConvert.Convert(SecondaryModelObj.Weight, null);
 	}
 
 	private void LengthMmConverterMethod()
@@ -69,7 +69,7 @@ public class AddFrameSecondaryViewModel : BomEditorDialogViewModelBase
 	private void LengthFtConverterMethod()
 	{
 		// Convert must return a string or null, because any other type throws at this cast.
-		SecondaryModelObj.LengthFt = (string?)_mmToFtInConvert.Convert(SecondaryModelObj.Length, null);
+		SecondaryModelObj.LengthFt = _mmToFtInConvert.Convert(SecondaryModelObj.Length, null);
 	}
 
 	public override void OnDialogOpened(IDialogParameters parameters)

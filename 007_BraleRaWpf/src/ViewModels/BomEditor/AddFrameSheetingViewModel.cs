@@ -79,7 +79,7 @@ public class AddFrameSheetingViewModel : BomEditorDialogViewModelBase
 
 	private void WeightLbConverterMethod()
 	{
-		SheetingModelObj.UnitWeightLb = (string?)_kgToLbConvert.Convert(SheetingModelObj.Weight, null);
+		SheetingModelObj.UnitWeightLb = _kgToLbConvert.Convert(SheetingModelObj.Weight, null);
 	}
 
 	private void LengthMmConverterMethod()
@@ -94,6 +94,6 @@ public class AddFrameSheetingViewModel : BomEditorDialogViewModelBase
 	private void LengthFtConverterMethod()
 	{
 		// Convert must return a string or null, because other types throw at the cast.
-		SheetingModelObj.LengthFt = (string?)_mmToFtInConvert.Convert(SheetingModelObj.Length, null);
+		SheetingModelObj.LengthFt = _mmToFtInConvert.Convert(SheetingModelObj.Length, null);
 	}
 }
