@@ -243,7 +243,7 @@ namespace CaltaNia.Core.Factories
             }
 
             // BuildingWidth / Cos(Atan(slope/12))
-            return _model.BuildingWidth / Math.Cos(Math.Atan((double)_model.LeftRoofSlope / 12.0));
+            return _model.BuildingWidth / Math.Cos(Math.Atan(_model.LeftRoofSlope / 12.0));
         }
 
         /// <summary>

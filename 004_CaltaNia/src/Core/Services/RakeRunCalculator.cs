@@ -173,13 +173,13 @@ namespace CaltaNia.Core.Services
             if (surfaceId == 2)
             {
                 // Left rake: uses peakOffset as eave distance
-                eaveOffset = (double)_model.PeakOffset;
+                eaveOffset = _model.PeakOffset;
                 slope = _model.LeftRoofSlope;
             }
             else // surfaceId == 3
             {
                 // Right rake: uses (buildingWidth - peakOffset) as eave distance
-                eaveOffset = (double)_model.BuildingWidth - (double)_model.PeakOffset;
+                eaveOffset = _model.BuildingWidth - _model.PeakOffset;
                 slope = _model.RightRoofSlope;
             }
 
@@ -195,7 +195,7 @@ namespace CaltaNia.Core.Services
             // The rake runs the full building width, so the low eave sits one building width from
             // the high edge; slope is rise per 12 of run, e.g. width 240 at slope 1 gives rise 20
             // and run sqrt(240² + 20²) ≈ 240.83.
-            var offset = (double)_model.BuildingWidth;
+            var offset = _model.BuildingWidth;
             var slope = _model.RoofType == RoofKind.SingleSlopeLeft
                 ? _model.LeftRoofSlope
                 : _model.RightRoofSlope;
