@@ -1,6 +1,6 @@
 using BraleRa.Wpf.Infrastructure;
 using BraleRa.Wpf.Services.PrismDialogService;
-using BraleRa.Wpf.Test.Utilities;
+using BraleRa.Wpf.Utilities;
 using Microsoft.Extensions.Logging;
 using Prism.Dialogs;
 

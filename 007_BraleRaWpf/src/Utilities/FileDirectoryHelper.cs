@@ -6,7 +6,7 @@ using System;
 using System.IO;
 using System.Security.AccessControl;
 
-namespace BraleRa.Wpf.Test.Utilities
+namespace BraleRa.Wpf.Utilities
 {
     public static class FileDirectoryHelper
     {
