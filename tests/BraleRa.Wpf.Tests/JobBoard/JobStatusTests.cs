@@ -109,4 +109,23 @@ public class JobStatusTests
         Assert.Equal([message], h.Dialogs.Errors);
         Assert.Equal([board.Id], h.Read<JobBoardDto>("jobboard").Select(b => b.Id));
     }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public async Task A_refused_move_shows_one_error_and_leaves_the_board(bool asWorkflowStart)
+    {
+        var board = Seed.Board(JobBoardStatus.Estimating, Harness.Me);
+        await using var h = await Harness.StartAsync(seed => seed.Write("jobboard", new[] { board }));
+        await h.SignInAsync();
+        h.Job.Open(board.JobLogicalId, board.FolderId.ToString());
+        var status = h.Get<JobStatusViewModel>();
+        await status.GetDataAsync();
+
+        var command = asWorkflowStart ? status.StartWorkflowForStatusCommand! : status.SetJobStatusTransitionCommand!;
+        await command.RunAsync(nameof(JobBoardStatus.Detailing));
+
+        Assert.StartsWith("Status Detailing is not a valid transition for the current status Estimating.", Assert.Single(h.Dialogs.Errors));
+        Assert.Equal(JobBoardStatus.Estimating, h.Read<JobBoardDto>("jobboard").Single().Status);
+    }
 }

@@ -20,6 +20,24 @@ public class TasksTests
     }
 
     [Fact]
+    public async Task A_task_created_before_the_list_loads_is_listed()
+    {
+        var (h, tasks) = await OpenTasksAsync();
+        await using var _ = h;
+        h.Dialogs.Host<TaskEditViewModel>("TaskEditView", async edit =>
+        {
+            edit.Content = "order sheeting";
+            edit.DueDate = DateTime.Today.AddDays(3);
+            edit.AssignedTo = edit.People!.Single(p => p.FullName == "Mia Estimator");
+            await edit.SaveCommand.RunAsync();
+        });
+        await tasks.CreateTaskCommand.RunAsync();
+
+        Assert.Equal(["order sheeting"], tasks.TasksView!.Cast<TaskModel>().Select(t => t.Content));
+        Assert.Empty(h.Dialogs.Errors);
+    }
+
+    [Fact]
     public async Task Tasks_are_listed_created_edited_completed_and_deleted()
     {
         var (h, tasks) = await OpenTasksAsync(Task("check anchor bolts", ThisJob), Task("other job's task", Guid.NewGuid()));
