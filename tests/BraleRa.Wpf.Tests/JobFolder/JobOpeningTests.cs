@@ -27,6 +27,22 @@ public class JobOpeningTests
         Assert.Equal(["DESCTRL.IN"], portal.ServerFiles(folderId)); // the sync uploaded the unfinished work
     }
 
+    [Fact]
+    public async Task OpenFromPortal_WhileAnotherJobIsOpen_LoadsTheNewJob()
+    {
+        await using var portal = await Portal.StartAsync();
+        var firstFolder = portal.AddFolder(Name, portal.AddJob("ABC", "ABC1234", SoldType.Sold), null, ("DESCTRL.IN", DesCtrl));
+        var secondId = portal.AddJob("ABC", "ABC5678", SoldType.Sold);
+        var secondFolder = portal.AddFolder("ABC5678_Jones Shed", secondId, null, ("DESCTRL.IN", DesCtrl));
+        var opening = portal.Get<IJobOpeningService>();
+        Assert.True((await opening.OpenJobByFolderIdAsync(firstFolder)).Success);
+
+        var result = await opening.OpenJobByFolderIdAsync(secondFolder);
+
+        Assert.True(result.Success, result.ErrorMessage);
+        Assert.Equal((secondId, secondFolder.ToString()), (result.JobLogicalId, portal.JobData.Data.FolderId));
+    }
+
     [Theory]
     [InlineData(false)] // Open Job / job board: by folder id
     [InlineData(true)]  // Open Recent: by folder name

@@ -158,6 +158,21 @@ public class OpenJobTests
     }
 
     [Fact]
+    public async Task FindJob_SearchesForTheWholeTermWithAnAmpersand()
+    {
+        await using var portal = await Portal.StartAsync();
+        portal.Store.Save("jobfolderscans", new JsonArray(
+            new JsonObject { ["MachineName"] = "PC1", ["FolderName"] = "ABC1234_Smith & Sons", ["FolderPath"] = @"C:\MBS\ABC1234_Smith & Sons", ["LastModified"] = DateTime.UtcNow },
+            new JsonObject { ["MachineName"] = "PC2", ["FolderName"] = "ABC1235_Smith Barn", ["FolderPath"] = @"C:\MBS\ABC1235_Smith Barn", ["LastModified"] = DateTime.UtcNow }));
+        var find = portal.Get<FindJobViewModel>();
+
+        find.SearchTerm = "Smith & Sons";
+        await ((AsyncDelegateCommand)find.SearchCommand).Execute();
+
+        Assert.Equal(["PC1"], find.SearchResults.Select(r => r.MachineName));
+    }
+
+    [Fact]
     public async Task Watcher_ParsesADesCtrlFileChangedInTheOpenJobFolder()
     {
         await using var portal = await Portal.StartAsync();
