@@ -34,6 +34,12 @@ public class ResolverAndUnitsTests
         Assert.Equal(expected, new UnitConverter(sourceMetric, outputMetric).ConvertDistance(value));
     }
 
+    [Fact]
+    public void UnitConverter_ConvertSmallDistance_ReadsImperialFootInchText()
+    {
+        Assert.Equal("1.50", new UnitConverter(false, false).ConvertSmallDistance("0'1-8\""));
+    }
+
     [Theory]
     [InlineData(true, false, 10.0, 22.0)]
     [InlineData(false, true, 22.0, 10.0)]

@@ -24,6 +24,16 @@ public class SizTests
     }
 
     [Fact]
+    public void DefaultWShapeTables_AreasAgreeWithUnitWeights()
+    {
+        // Steel at 490 lb/ft³ weighs 3.40 lb per foot for each square inch of section.
+        var rows = DefaultDsRcol.Default().Select(r => (r.Size, Area: r.CrossSectionalArea, r.UnitWeight))
+            .Concat(DefaultDsRfrm.Default().Select(r => (r.Size, r.Area, r.UnitWeight)));
+
+        Assert.All(rows, r => Assert.InRange(r.UnitWeight / 3.4 / r.Area, 0.94, 1.06));
+    }
+
+    [Fact]
     public void DsCcol_StopsAtStopAndSkipsShortRows()
     {
         var row = "'C8' " + string.Join(" ", Enumerable.Range(1, 17));

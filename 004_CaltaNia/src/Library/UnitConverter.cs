@@ -71,7 +71,7 @@ namespace CaltaNia.Library
                 }
                 else
                 {
-                    return string.Format("{0:0.00}", Convert.ToDouble(value));
+                    return string.Format("{0:0.00}", UnitConversion.ImperialDistanceToDecimalInch(value));
                 }
             }
         }

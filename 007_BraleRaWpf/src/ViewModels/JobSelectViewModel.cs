@@ -13,7 +13,7 @@ namespace BraleRa.Wpf.ViewModels
     public class JobSelectViewModel : BaseViewModel
     {
         private List<JobModel> _availableJobs;
-        private JobDto? _selectedJob;
+        private JobModel? _selectedJob;
         private string _jobNumber;
 
         private readonly IHttpService _httpServiceInstance;
@@ -52,9 +52,9 @@ namespace BraleRa.Wpf.ViewModels
         }
 
         /// <summary>
-        /// Holds the raw DTO type, not the mapped JobModel used by AvailableJobs.
+        /// One of the mapped jobs of AvailableJobs.
         /// </summary>
-        public JobDto? SelectedJob
+        public JobModel? SelectedJob
         {
             get => _selectedJob;
             set => SetProperty(ref _selectedJob, value);

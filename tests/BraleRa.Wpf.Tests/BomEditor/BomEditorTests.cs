@@ -170,6 +170,22 @@ public class BomEditorTests
         Assert.Empty(editor.Tabs.OfType<StructuralViewModel>().Single().FabricatedBuiltUpList);
     }
 
+    [Fact]
+    public void The_add_dialogs_open_an_item_on_the_list_entry_of_its_colour_and_keep_it()
+    {
+        var plate = new PlatesModel { Color = "Grey" };
+        var plates = new AddFramePlatesViewModel();
+        plates.OnDialogOpened(new DialogParameters { { "VendorType", true }, { "PlatesModel", plate } });
+        Assert.Same(plates.ColorItems[1], plates.SelectedColorItem);
+        Assert.Equal(["Red Oxide", "Grey", "Galvanized"], plates.ColorItems.Select(c => c.Name));
+
+        var bolt = new BoltsFastenersModel { Color = "Black" };
+        var bolts = new AddFrameBoltsFastenersViewModel();
+        bolts.OnDialogOpened(new DialogParameters { { "VendorType", true }, { "BoltsFastenersModel", bolt } });
+        bolts.AddCommand.Execute(null);
+        Assert.Equal("Black", bolt.Color);
+    }
+
     [Theory]
     [InlineData("10'6\"", "2.2", 3200.4, 1.0)]
     [InlineData("126", "22", 3200.4, 10.0)]

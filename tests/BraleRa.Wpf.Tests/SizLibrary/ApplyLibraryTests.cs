@@ -58,6 +58,23 @@ public class ApplyLibraryTests
         Assert.Empty(host.Dialogs.Errors);
     }
 
+    [Fact]
+    public async Task Load_OvertakenByASecondPick_ShowsOnlyTheSecondLibrarysFiles()
+    {
+        await using var host = await StartAsync();
+        await host.AddLibraryAsync("A", ("A1.SIZ", "a"), ("A2.SIZ", "a"));
+        await host.AddLibraryAsync("B", ("B1.SIZ", "b"));
+        var vm = host.Container.Resolve<OpenApplyLibraryViewModel>();
+        vm.OnDialogOpened(new DialogParameters());
+        await Until(() => !vm.IsBusy);
+
+        vm.SelectedLibrary = vm.SizLibraries.Single(l => l.Name == "A");
+        vm.SelectedLibrary = vm.SizLibraries.Single(l => l.Name == "B");
+        await Until(() => !vm.IsBusy);
+
+        Assert.Equal(["B1.SIZ"], vm.LibraryFiles.Select(f => f.FileName));
+    }
+
     [Theory]
     [InlineData(null, "a\r\nb\r\n", SizLibraryFilesStatus.New)]
     [InlineData("a\nb\n", "a\r\nb\r\n", SizLibraryFilesStatus.Identical)]      // line endings do not count

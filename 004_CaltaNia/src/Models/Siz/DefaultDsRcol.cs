@@ -2375,7 +2375,7 @@ public static class DefaultDsRcol
             new()
             {
                 Size = "W30X173",
-                CrossSectionalArea = 62,
+                CrossSectionalArea = 50.8,
                 Depth = 28.31,
                 WebThickness = 0.655,
                 FlangeWidth = 14.985,
@@ -2528,7 +2528,7 @@ public static class DefaultDsRcol
             new()
             {
                 Size = "W30X211",
-                CrossSectionalArea = 50.8,
+                CrossSectionalArea = 62,
                 Depth = 28.31,
                 WebThickness = 0.775,
                 FlangeWidth = 15.105,

@@ -2409,7 +2409,7 @@ namespace CaltaNia.Models.Siz
             dsRfrm.Add(new DsRfrm
             {
                 Size = "W30X173",
-                Area = 62,
+                Area = 50.8,
                 Depth = 28.31,
                 WebThickness = 0.655,
                 FlangeWidth = 14.985,
@@ -2562,7 +2562,7 @@ namespace CaltaNia.Models.Siz
             dsRfrm.Add(new DsRfrm
             {
                 Size = "W30X211",
-                Area = 50.8,
+                Area = 62,
                 Depth = 28.31,
                 WebThickness = 0.775,
                 FlangeWidth = 15.105,

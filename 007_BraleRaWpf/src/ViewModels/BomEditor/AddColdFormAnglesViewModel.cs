@@ -1,7 +1,7 @@
 /*
  * Backs the dialog for adding or editing a cold-form angle item. On open it loads the colour list,
  * either for the vendor type passed in or the default list, and if an existing ColdFormAnglesModel
- * is supplied it edits that model and carries its colour name into the selection. Four commands
+ * is supplied it edits that model and selects the list entry of its colour. Four commands
  * convert the model's fields in one direction each: kilograms to pounds and back, and millimetres
  * to feet-inches and back. Add writes the selected colour into the model and returns it under
  * "ColdFormAnglesModel" with OK, while Cancel returns nothing.
@@ -67,9 +67,8 @@ public class AddColdFormAnglesViewModel : BomEditorDialogViewModelBase
 
 			if (coldFormAnglesModelObj.Color is not null)
 			{
-				// The existing colour is written into the Name of the current SelectedColorItem
-				// rather than picking a different item from the list.
-				SelectedColorItem.Name = coldFormAnglesModelObj.Color;
+				// The matching list entry is selected; a colour not in the list gets its own entry.
+				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == coldFormAnglesModelObj.Color) ?? new ColorItemModel { Name = coldFormAnglesModelObj.Color };
 				ColdFormAnglesModelObj.Color = coldFormAnglesModelObj.Color;
 			}
 		}

@@ -42,9 +42,8 @@ public class AddFrameBoltsFastenersViewModel : BomEditorDialogViewModelBase
 
 	private void OnAdd()
 	{
-		// SelectedColorItem must not be null when Add runs. Open never copies an incoming item's
-		// colour into the selection, so this line always replaces that colour with the current
-		// choice.
+		// SelectedColorItem must not be null when Add runs. Open selects an incoming item's
+		// colour, so the item keeps it unless another colour is picked.
 		BoltsFastenersModelObj.Color = SelectedColorItem.Name;
 		RequestClose.Invoke(new DialogParameters { { "BoltsFastenersModel", BoltsFastenersModelObj } }, ButtonResult.OK);
 	}
@@ -67,6 +66,8 @@ public class AddFrameBoltsFastenersViewModel : BomEditorDialogViewModelBase
 		if (parameters.TryGetValue("BoltsFastenersModel", out BoltsFastenersModel boltsFastenersModel) && boltsFastenersModel is not null)
 		{
 			BoltsFastenersModelObj = boltsFastenersModel;
+			if (boltsFastenersModel.Color is not null)
+				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == boltsFastenersModel.Color) ?? new ColorItemModel { Name = boltsFastenersModel.Color };
 		}
 	}
 

@@ -67,9 +67,8 @@ public class AddFramePlatesViewModel : BomEditorDialogViewModelBase
 			// A null Color skips this step and leaves SelectedColorItem untouched.
 			if (platesModel.Color != null)
 			{
-				// This renames the selected colour item in place rather than choosing another
-				// entry from the list.
-				SelectedColorItem.Name = platesModel.Color;
+				// The matching list entry is selected; a colour not in the list gets its own entry.
+				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == platesModel.Color) ?? new ColorItemModel { Name = platesModel.Color };
 				PlatesModelObj.Color = platesModel.Color;
 			}
 		}

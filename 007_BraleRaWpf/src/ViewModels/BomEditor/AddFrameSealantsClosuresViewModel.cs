@@ -45,13 +45,14 @@ public class AddFrameSealantsClosuresViewModel : BomEditorDialogViewModelBase
 	public override void OnDialogOpened(IDialogParameters parameters)
 	{
 		base.OnDialogOpened(parameters);
-		// Colours load before the item is applied, and an incoming item's colour is never carried
-		// into the selection, so Add overwrites it.
+		// Colours load before the item is applied, so an incoming item's colour can be selected.
 		LoadColors();
 
 		if (parameters.TryGetValue("SealantsClosuresModel", out SealantsClosuresModel sealantsClosuresModel) && sealantsClosuresModel is not null)
 		{
 			SealantsClosuresModelObj = sealantsClosuresModel;
+			if (sealantsClosuresModel.Color is not null)
+				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == sealantsClosuresModel.Color) ?? new ColorItemModel { Name = sealantsClosuresModel.Color };
 		}
 	}
 	private void LengthMmConverterMethod()

@@ -2,7 +2,7 @@
  * Edits one secondary-member item with colour, weight and length, and returns it through Prism's
  * dialog close. Opening fills the colour list from the item key and VendorType flag, or from
  * LoadColors when the flag is absent. It then applies the incoming item and, when that item has a
- * colour, writes the colour name into SelectedColorItem. The four unit commands copy values
+ * colour, selects the list entry of that name. The four unit commands copy values
  * between numbers and text fields through the two converter instances. Add reads SelectedColorItem
  * back into the item, so the colour returned is the selection at that moment.
  */
@@ -92,9 +92,8 @@ public class AddFrameSecondaryViewModel : BomEditorDialogViewModelBase
 			SecondaryModelObj = platesModel;
 			if (platesModel.Color != null)
 			{
-				// This renames the selected item in place instead of picking a matching entry from
-				// the list.
-				SelectedColorItem.Name = platesModel.Color;
+				// The matching list entry is selected; a colour not in the list gets its own entry.
+				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == platesModel.Color) ?? new ColorItemModel { Name = platesModel.Color };
 				SecondaryModelObj.Color = platesModel.Color;
 			}
 		}

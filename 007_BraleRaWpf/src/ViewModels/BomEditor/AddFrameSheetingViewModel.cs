@@ -2,9 +2,9 @@
  * Edits one sheeting item with weight, length and colour, and returns it through Prism's dialog
  * close under the key it was read from. Opening fills the colour list from the item key and
  * VendorType flag when present, or from LoadColors otherwise. It then replaces the blank default
- * with any item passed in. Unlike plates, the incoming item's colour is not copied into the
- * selection, so Add always overwrites it with SelectedColorItem's name. The commands convert
- * weight and length between the numbers and the other-unit text only when they run.
+ * with any item passed in and selects its colour, which Add writes back from SelectedColorItem's
+ * name. The commands convert weight and length between the numbers and the other-unit text only
+ * when they run.
  */
 using BraleRa.Wpf.Converters;
 using BraleRa.Wpf.Model.BomEditor;
@@ -56,6 +56,8 @@ public class AddFrameSheetingViewModel : BomEditorDialogViewModelBase
 		if (parameters.TryGetValue("SheetingModel", out SheetingModel sheetingModel) && sheetingModel is not null)
 		{
 			SheetingModelObj = sheetingModel;
+			if (sheetingModel.Color is not null)
+				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == sheetingModel.Color) ?? new ColorItemModel { Name = sheetingModel.Color };
 		}
 	}
 

@@ -58,13 +58,15 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
                 && structuralModel is not null)
             {
                 StructuralModelObj = structuralModel;
+                if (structuralModel.Color is not null)
+                    SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == structuralModel.Color) ?? new Model.BomEditor.ColorItemModel { Name = structuralModel.Color };
             }
         }
 
         private void OnAdd()
         {
-            // The colour comes from the selection, not from the model, so the model's own colour
-            // is always replaced by the selected item's name.
+            // The colour comes from the selection, which starts at the model's own colour, so
+            // picking another colour replaces it.
             StructuralModelObj.Color = SelectedColorItem.Name;
 
             RequestClose?.Invoke(new DialogParameters { { "StructuralModel", StructuralModelObj } },

@@ -2,7 +2,7 @@
  * Backs a dialog for a frame trim piece and works like the structural dialog, but on a TrimModel
  * whose Weight and Length fields hold the kg and mm values. On open it fills the colour list by
  * supplier type when a VendorType flag is passed, and with the default list otherwise. It then
- * takes any TrimModel passed in and carries that trim's colour onto the current selection. The
+ * takes any TrimModel passed in and selects the list entry of that trim's colour. The
  * four unit buttons each overwrite one unit field from the other, and Add returns the model under
  * the key "TrimModel".
  */
@@ -46,8 +46,8 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
 
         private void OnAdd()
         {
-            // Overwrites the trim's colour with the selected item's name, which OnDialogOpened set
-            // to the preloaded trim's colour when it had one.
+            // Overwrites the trim's colour with the selected item's name, which OnDialogOpened
+            // selected from the preloaded trim's colour when it had one.
             TrimModelObj.Color = SelectedColorItem.Name;
 
             RequestClose?.Invoke(new DialogParameters { { "TrimModel", TrimModelObj } },
@@ -127,9 +127,9 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
                 // If the trim has no colour, the selection stays as the colour loading left it.
                 if (trimModel.Color is not null)
                 {
-                    // Renames the currently selected item rather than selecting a different one,
-                    // so that OnAdd reads the trim's colour back from it.
-                    SelectedColorItem.Name = trimModel.Color;
+                    // Selects the matching entry, or an entry of its own for a colour not in the
+                    // list, so that OnAdd reads the trim's colour back from it.
+                    SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == trimModel.Color) ?? new Model.BomEditor.ColorItemModel { Name = trimModel.Color };
                     TrimModelObj.Color = trimModel.Color;
                 }
             }

@@ -84,9 +84,8 @@ namespace BraleRa.Wpf.ViewModels.SizLibrary
             get => _selectedLibrary;
             set
             {
-                // This is fire-and-forget, so ordering is not guaranteed. A fast second selection
-                // can interleave with an earlier load that is still running, and both may add into
-                // _libraryFiles.
+                // This is fire-and-forget: a load that a later selection overtakes leaves the list
+                // and the busy flag to the later load.
                 if (SetProperty(ref _selectedLibrary, value))
                     _ = LoadFilesForLibraryAsync(value);
             }
@@ -150,6 +149,7 @@ namespace BraleRa.Wpf.ViewModels.SizLibrary
                 IsBusy = true;
 
                 var files = await _sizLibraryService.GetSizLibraryFilesAsync(library.Id);
+                if (library != SelectedLibrary) return;
                 // The list is cleared only after the fetch succeeds, so a failed fetch leaves the
                 // previous library's files shown.
                 _libraryFiles.Clear();  // Clear before adding new files
@@ -192,6 +192,7 @@ namespace BraleRa.Wpf.ViewModels.SizLibrary
                     fileModel.IsEnabled = isEnabled;
 
                     // Add file to the collection
+                    if (library != SelectedLibrary) return;
                     _libraryFiles.Add(fileModel);
 
                     // Notify UI that the LibraryFiles collection has changed
@@ -205,7 +206,7 @@ namespace BraleRa.Wpf.ViewModels.SizLibrary
             }
             finally
             {
-                IsBusy = false;
+                if (library == SelectedLibrary || SelectedLibrary is null) IsBusy = false;
             }
         }
 
