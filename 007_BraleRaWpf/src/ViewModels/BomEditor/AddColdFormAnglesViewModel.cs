@@ -68,7 +68,7 @@ public class AddColdFormAnglesViewModel : BomEditorDialogViewModelBase
 			if (coldFormAnglesModelObj.Color is not null)
 			{
 				// The matching list entry is selected; a colour not in the list gets its own entry.
-				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == coldFormAnglesModelObj.Color) ?? new ColorItemModel { Name = coldFormAnglesModelObj.Color };
+				SelectColor(coldFormAnglesModelObj.Color);
 				ColdFormAnglesModelObj.Color = coldFormAnglesModelObj.Color;
 			}
 		}

@@ -67,7 +67,7 @@ public class AddFrameBoltsFastenersViewModel : BomEditorDialogViewModelBase
 		{
 			BoltsFastenersModelObj = boltsFastenersModel;
 			if (boltsFastenersModel.Color is not null)
-				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == boltsFastenersModel.Color) ?? new ColorItemModel { Name = boltsFastenersModel.Color };
+				SelectColor(boltsFastenersModel.Color);
 		}
 	}
 

@@ -52,7 +52,7 @@ public class AddFrameSealantsClosuresViewModel : BomEditorDialogViewModelBase
 		{
 			SealantsClosuresModelObj = sealantsClosuresModel;
 			if (sealantsClosuresModel.Color is not null)
-				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == sealantsClosuresModel.Color) ?? new ColorItemModel { Name = sealantsClosuresModel.Color };
+				SelectColor(sealantsClosuresModel.Color);
 		}
 	}
 	private void LengthMmConverterMethod()

@@ -93,7 +93,7 @@ public class AddFrameSecondaryViewModel : BomEditorDialogViewModelBase
 			if (platesModel.Color != null)
 			{
 				// The matching list entry is selected; a colour not in the list gets its own entry.
-				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == platesModel.Color) ?? new ColorItemModel { Name = platesModel.Color };
+				SelectColor(platesModel.Color);
 				SecondaryModelObj.Color = platesModel.Color;
 			}
 		}

@@ -57,7 +57,7 @@ public class AddFrameSheetingViewModel : BomEditorDialogViewModelBase
 		{
 			SheetingModelObj = sheetingModel;
 			if (sheetingModel.Color is not null)
-				SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == sheetingModel.Color) ?? new ColorItemModel { Name = sheetingModel.Color };
+				SelectColor(sheetingModel.Color);
 		}
 	}
 

@@ -59,7 +59,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
             {
                 StructuralModelObj = structuralModel;
                 if (structuralModel.Color is not null)
-                    SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == structuralModel.Color) ?? new Model.BomEditor.ColorItemModel { Name = structuralModel.Color };
+                    SelectColor(structuralModel.Color);
             }
         }
 

@@ -129,7 +129,7 @@ namespace BraleRa.Wpf.ViewModels.BomEditor
                 {
                     // Selects the matching entry, or an entry of its own for a colour not in the
                     // list, so that OnAdd reads the trim's colour back from it.
-                    SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == trimModel.Color) ?? new Model.BomEditor.ColorItemModel { Name = trimModel.Color };
+                    SelectColor(trimModel.Color);
                     TrimModelObj.Color = trimModel.Color;
                 }
             }

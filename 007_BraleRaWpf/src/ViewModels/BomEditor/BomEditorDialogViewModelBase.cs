@@ -56,6 +56,14 @@ public class BomEditorDialogViewModelBase : DialogViewModelBase
   }
 
   /// <summary>
+  /// Selects the list entry of this colour name, or an entry of its own for a name not in the list.
+  /// </summary>
+  protected void SelectColor(string color)
+  {
+    SelectedColorItem = ColorItems.FirstOrDefault(item => item.Name == color) ?? new ColorItemModel { Name = color };
+  }
+
+  /// <summary>
   /// Replaces the colour list rather than appending. The part type is matched case-insensitively
   /// against model names; it takes precedence over the vendor flag.
   /// </summary>
